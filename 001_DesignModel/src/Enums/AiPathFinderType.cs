@@ -1,0 +1,8 @@
+namespace Design.Model.Enums
+{
+    public enum AiPathFinderType
+    {
+        Astar,
+        Jpoint
+    }
+}

@@ -1,0 +1,10 @@
+namespace Design.Model.Enums
+{
+    public enum AiTargetType
+    {
+        Any,
+        Bots,
+        Players,
+        None
+    }
+}

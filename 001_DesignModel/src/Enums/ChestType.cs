@@ -1,0 +1,11 @@
+namespace Design.Model.Enums
+{
+    public enum ChestType
+    {
+        Bronze,
+
+        Silver,
+
+        Gold
+    }
+}

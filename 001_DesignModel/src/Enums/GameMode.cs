@@ -1,0 +1,9 @@
+namespace Design.Model.Enums
+{
+    public enum GameMode
+    {
+        Solo,
+        
+        Squad
+    }
+}

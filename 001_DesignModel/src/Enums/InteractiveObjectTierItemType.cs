@@ -1,0 +1,7 @@
+namespace Design.Model.Enums
+{
+    public enum InteractiveObjectTierItemType
+    {
+        Explosive
+    }
+}

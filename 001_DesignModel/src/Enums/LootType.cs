@@ -1,0 +1,15 @@
+namespace Design.Model.Enums
+{
+    public enum LootType
+    {
+        Common,
+
+        Uncommon,
+
+        Rare,
+
+        Epic,
+
+        Legendary
+    }
+}

@@ -1,0 +1,13 @@
+namespace Design.Model.Enums
+{
+    public enum MarketBundleTag
+    {
+        None,
+
+        BestPrice,
+
+        BestSeller,
+
+        Discount
+    }
+}

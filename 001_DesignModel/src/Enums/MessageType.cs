@@ -1,0 +1,15 @@
+namespace Design.Model.Enums
+{
+    public enum MessageType
+    {
+        Service,
+
+        PromoCode,
+
+        SpecialOffer,
+
+        BetReward,
+
+        ReferralReward
+    }
+}

@@ -1,0 +1,13 @@
+namespace Design.Model.Enums
+{
+    public enum OutfitCategory
+    {
+        Head,
+
+        Torso,
+
+        Legs,
+
+        Feet
+    }
+}

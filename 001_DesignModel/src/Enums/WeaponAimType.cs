@@ -1,0 +1,13 @@
+namespace Design.Model.Enums
+{
+    public enum WeaponAimType
+    {
+        None,
+
+        Standard,
+
+        Sniper,
+        
+        Scale
+    }
+}

@@ -1,0 +1,15 @@
+namespace Design.Model.Enums
+{
+    public enum WeaponAnimationType
+    {
+        None,
+
+        TwoHandedMelee,
+
+        OneHandedRange,
+
+        TwoHandedRange,
+
+        Binoculars
+    }
+}

@@ -1,0 +1,17 @@
+namespace Design.Model.Enums
+{
+    public enum WeaponBehavior
+    {
+        Melee,
+
+        Single,
+
+        Scatter,
+
+        Automatic,
+
+        Semiautomatic,
+
+        Explosive
+    }
+}

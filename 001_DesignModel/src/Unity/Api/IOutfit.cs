@@ -1,0 +1,9 @@
+namespace Design.Model.Unity.Api
+{
+    public interface IOutfit
+    {
+        int DesignId { get; }
+
+        int Level { get; }
+    }
+}

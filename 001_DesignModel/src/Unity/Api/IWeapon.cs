@@ -1,0 +1,7 @@
+namespace Design.Model.Unity.Api
+{
+    public interface IWeapon
+    {
+        int DesignId { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace NORLAVEX.Battle.Effects.Domain
+{
+    /// <summary>
+    /// An effect with only a duration.
+    /// </summary>
+    public class BoostEffect : Effect
+    {
+    }
+}

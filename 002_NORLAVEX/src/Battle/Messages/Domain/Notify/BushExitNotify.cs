@@ -1,0 +1,18 @@
+using NORLAVEX.Battle.Extensions;
+using NORLAVEX.Battle.Unit;
+
+namespace NORLAVEX.Battle.Messages.Domain.Notify
+{
+	/// <summary>
+	/// Local notice that a unit left a bush.
+	/// </summary>
+	public sealed class BushExitNotify : global::NORLAVEX.Battle.Messages.Domain.Message, global::NORLAVEX.Battle.Messages.Domain.IMessageNotify, global::Torderia.Messaging.IMessage
+	{
+		public override void Clear()
+		{
+			base.Clear();
+			UnitController = null;
+		}
+		public IUnitController UnitController { get; set; }
+	}
+}

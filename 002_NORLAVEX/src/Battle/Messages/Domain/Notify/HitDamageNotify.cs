@@ -1,0 +1,11 @@
+using NORLAVEX.Battle.Messages.Domain.Tactic;
+
+namespace NORLAVEX.Battle.Messages.Domain.Notify
+{
+    /// <summary>
+    /// Hit damage notify; all fields come from DealDamageMessage.
+    /// </summary>
+    public class HitDamageNotify : DealDamageMessage, IMessageNotify
+    {
+    }
+}

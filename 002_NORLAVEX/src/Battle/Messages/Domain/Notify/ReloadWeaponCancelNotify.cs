@@ -1,0 +1,20 @@
+using NORLAVEX.Battle.Unit;
+
+namespace NORLAVEX.Battle.Messages.Domain.Notify
+{
+	/// <summary>
+	/// Local notice that a unit's reload was cancelled.
+	/// </summary>
+	public sealed class ReloadWeaponCancelNotify : 
+		global::NORLAVEX.Battle.Messages.Domain.Message, 
+		global::NORLAVEX.Battle.Messages.Domain.IMessageNotify, 
+		global::Torderia.Messaging.IMessage
+	{
+		public override void Clear()
+		{
+			base.Clear();
+			UnitController = null;
+		}
+		public IUnitController UnitController { get; set; }
+	}
+}

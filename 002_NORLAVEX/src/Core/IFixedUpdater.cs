@@ -1,0 +1,10 @@
+namespace NORLAVEX.Core
+{
+    public interface IFixedUpdater
+    {
+        /// <summary>
+        /// Receives the fixed-step delta.
+        /// </summary>
+        void FixedTick(float deltaTime);
+    }
+}

@@ -1,0 +1,41 @@
+using System;
+using NORLAVEX.Battle.Destroyable;
+using NORLAVEX.Battle.Mapping;
+using UnityEngine;
+using Zenject;
+
+namespace NORLAVEX.Factory
+{
+    /// <summary>
+    /// Spawns an explosive object and registers it with the targeting and destroyable systems.
+    /// </summary>
+    public class InteractiveObjectBuilder : IInteractiveObjectBuilder, IDisposable
+    {
+        [Inject] private IExplosiveObjectFactory _explosiveObjectFactory;
+        [Inject] private ITargetFactory _targetFactory;
+        [Inject] private IDestroyableManager _destroyableManager;
+        [Inject] private DestroyableIdMapper _destroyableIdMapper;
+
+        
+        public void CreateInteractiveObject(Vector3 position,Vector3 rotation,int currentHealth, int designId, int runtimeId)
+        {
+            // Create returns null for an unknown design id, which makes the next line throw.
+            var explosiveObjectController = _explosiveObjectFactory.Create(designId);
+            explosiveObjectController.DestroyableView.Transform.position = position;
+            explosiveObjectController.DestroyableView.Transform.rotation = Quaternion.Euler(rotation);
+            // Health comes from the caller, which may differ from the design's initial health.
+            explosiveObjectController.DestroyableModel.ChangeHealth(currentHealth);
+      
+            _targetFactory.CreateTargetSelectableView(explosiveObjectController.Target, explosiveObjectController.DestroyableModel.Name)
+                .ApplyTargetContainer(explosiveObjectController.DestroyableView.TargetContainer);
+
+            // Registered both by transform and by runtime id so it can be found either way.
+            _destroyableManager.RegisterDestroyable(explosiveObjectController.DestroyableView.Transform, explosiveObjectController);
+            _destroyableIdMapper.RegisterDestroyable(explosiveObjectController, runtimeId);
+        }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace NORLAVEX.Lobby.Profile
+{
+    /// <summary>
+    /// Quest reset cadence.
+    /// </summary>
+    public enum QuestType
+    {
+        Daily,
+        Weekly
+    }
+}

@@ -1,0 +1,10 @@
+namespace NORLAVEX.Lobby.Rest.Api.Model
+{
+    public enum VersionCheckResult
+    {
+        /// <summary>
+        /// Client version check result; UpdateRequired blocks play.
+        /// </summary>
+        Ok, UpdateRecommended, UpdateRequired
+    }
+}

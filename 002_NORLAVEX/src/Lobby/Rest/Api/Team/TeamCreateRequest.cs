@@ -1,0 +1,9 @@
+namespace NORLAVEX.Lobby.Rest.Api.Team
+{
+    /// <summary>
+    /// No fields. Serializes to an empty object.
+    /// </summary>
+    public class TeamCreateRequest : Convertable<TeamCreateRequest>
+    {
+    }
+}

@@ -1,0 +1,13 @@
+using NORLAVEX.Lobby.Profile;
+using NORLAVEX.UI.Views;
+
+namespace NORLAVEX.Lobby.Screens.Quests
+{
+    public interface IQuestItemView
+    {
+        /// <summary>
+        /// Fills the view from one quest's data.
+        /// </summary>
+        void ApplyQuest(IQuestInfo questInfo);
+    }
+}

@@ -1,0 +1,15 @@
+using Design.Model.Unity.Api;
+using Design.Model.Utils.Mtg;
+using Torderia.Messaging.Protocol.Dto.States;
+using UnityEngine;
+
+namespace NORLAVEX.Network.Domain
+{
+   /// <summary>
+   /// Backpack world item; Type is kept as a raw int.
+   /// </summary>
+   public class Backpack : GameObject
+   {
+      public int Type { get; set; }
+   }
+}

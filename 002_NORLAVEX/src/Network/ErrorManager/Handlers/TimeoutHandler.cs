@@ -1,0 +1,42 @@
+using JetBrains.Annotations;
+using NORLAVEX.Core.ZenjectUi;
+using NORLAVEX.Core.ZenjectUi.Layers;
+using NORLAVEX.Core.ZenjectUi.Signals;
+using NORLAVEX.Lobby.Popups;
+using NORLAVEX.Lobby.Popups.Domain;
+using NORLAVEX.Lobby.Rest;
+
+namespace NORLAVEX.Network.ErrorManager.Handlers
+{
+   /// <summary>
+   /// Uses a timeout header and passes no error info to the popup.
+   /// </summary>
+   public sealed class TimeoutHandler : IErrorHandler
+   {
+      private readonly ViewFacade _viewFacade;
+      private readonly IViewManager _viewManager;
+
+      public TimeoutHandler([NotNull] ViewFacade viewFacade, [NotNull] IViewManager viewManager)
+      {
+         _viewFacade = viewFacade;
+         _viewManager = viewManager;
+      }
+
+      public void Handle(IErrorInfo errorInfo)
+      {
+         // Leaves an already open NoInternet popup in place rather than stacking another.
+         if ((_viewManager.GetLayerById(ViewLayers.PopupLayer).CurrentWindow as NoInternetPresenter) != null)
+         {
+            return;
+         }
+
+         var model = new NoInternetModel
+         {
+            ServerError = true,
+            HeaderKey = "NoInternetPopup.Timeout.Header"
+         };
+
+         _viewFacade.OpenPopup<NoInternetPresenter>(model);
+      }
+   }
+}

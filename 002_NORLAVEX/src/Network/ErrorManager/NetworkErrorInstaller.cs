@@ -1,0 +1,15 @@
+using Zenject;
+
+namespace NORLAVEX.Network.ErrorManager
+{
+   public class NetworkErrorInstaller : Installer<NetworkErrorInstaller>
+   {
+      /// <summary>
+      /// NonLazy makes the error manager subscribe at install time rather than on first request.
+      /// </summary>
+      public override void InstallBindings()
+      {
+         Container.BindInterfacesAndSelfTo<NetworkErrorManager>().AsSingle().NonLazy();
+      }
+   }
+}

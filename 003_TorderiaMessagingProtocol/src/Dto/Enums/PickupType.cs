@@ -1,0 +1,17 @@
+namespace Torderia.Messaging.Protocol.Dto.Enums
+{
+    /// <summary>
+    /// None is 0, the default for an unset pickup.
+    /// </summary>
+    public enum PickupType
+    {
+        None,
+        Accessory,
+        Ammo,
+        Backpack,
+        Booster,
+        Kit,
+        Resource,
+        Weapon
+    }
+}

@@ -1,0 +1,11 @@
+using Torderia.Messaging.Protocol.Dto.Base;
+
+namespace Torderia.Messaging.Protocol.Dto
+{
+    /// <summary>
+    /// A Container subtype with no fields of its own.
+    /// </summary>
+    public class SceneObjects : Container
+    {
+    }
+}
