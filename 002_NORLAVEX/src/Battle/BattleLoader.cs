@@ -1,7 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using Loging;
-using Loging.Configs;
 using NORLAVEX.Lobby.Loading.LoadingRules;
 using NORLAVEX.Lobby.Signals.Room;
 using NORLAVEX.Lobby.Room;

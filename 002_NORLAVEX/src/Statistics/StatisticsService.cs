@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using NORLAVEX.Core;
 using JetBrains.Annotations;
-using NORLAVEX.Loging;
+using Loging;
 using NORLAVEX.Statistics.Adapters;
 using NORLAVEX.Statistics.Adapters.Bi;
 using NORLAVEX.Statistics.Events;

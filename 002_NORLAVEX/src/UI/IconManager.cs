@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.U2D;
-using UnityServiceLocator;
 
 namespace NORLAVEX.UI
 {

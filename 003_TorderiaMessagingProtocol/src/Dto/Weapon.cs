@@ -1,4 +1,3 @@
-using Torderia.Messaging.Common.Extensions;
 using Torderia.Messaging.IO;
 using Torderia.Messaging.Protocol.Dto.Base;
 

@@ -1,4 +1,3 @@
-using Torderia.Messaging.Common.Extensions;
 using Torderia.Messaging.IO;
 
 namespace Torderia.Messaging.Protocol.Dto

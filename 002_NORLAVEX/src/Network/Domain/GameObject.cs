@@ -1,6 +1,4 @@
 using Design.Model.Unity.Api;
-using Design.Model.Utils.Mtg;
-using Torderia.Messaging.Protocol.Dto.States;
 using UnityEngine;
 
 namespace NORLAVEX.Network.Domain

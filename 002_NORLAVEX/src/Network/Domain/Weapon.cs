@@ -1,4 +1,3 @@
-using Torderia.Messaging.Protocol.Dto.States;
 using UnityEngine;
 
 namespace NORLAVEX.Network.Domain

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Common.Domain;
 using Design.Model.Enums;
 using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Core.ZenjectUi.Layers;

@@ -1,4 +1,3 @@
-using Design.Logging;
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Betting;
 using Zenject;

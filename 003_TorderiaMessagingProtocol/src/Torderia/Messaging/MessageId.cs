@@ -1,5 +1,3 @@
-using Torderia.Messaging.Protocol.Messages;
-
 namespace Torderia.Messaging
 {
     /// <summary>

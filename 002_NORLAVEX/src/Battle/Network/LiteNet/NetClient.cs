@@ -1,6 +1,7 @@
 using System;
 using LiteNetLib;
 using LiteNetLib.Utils;
+using SendOptions = LiteNetLib.DeliveryMethod;
 using LiteNetLibWrapper.Messaging;
 using LiteNetLibWrapper.Messaging.Extensions;
 using Torderia.Messaging;
@@ -32,10 +33,10 @@ namespace NORLAVEX.Battle.Network.LiteNet
         /// -1 and 0 mean not yet connected.
         /// </summary>
         public int Ping => _connection?.Ping ?? -1;
-        public ulong PacketsSent => _client?.Statistics.PacketsSent ?? 0;
-        public ulong PacketsReceived => _client?.Statistics.PacketsReceived ?? 0;
-        public ulong BytesSent => _client?.Statistics.BytesSent ?? 0;
-        public ulong BytesReceived => _client?.Statistics.BytesReceived ?? 0;
+        public ulong PacketsSent => (ulong)(_client?.Statistics.PacketsSent ?? 0);
+        public ulong PacketsReceived => (ulong)(_client?.Statistics.PacketsReceived ?? 0);
+        public ulong BytesSent => (ulong)(_client?.Statistics.BytesSent ?? 0);
+        public ulong BytesReceived => (ulong)(_client?.Statistics.BytesReceived ?? 0);
 
         public NetClient()
         {
@@ -76,7 +77,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
             DisconnectEvent?.Invoke(disconnectInfo.Reason);
         }
 
-        private void OnNetworkError(NetEndPoint endPoint, int socketErrorCode)
+        private void OnNetworkError(System.Net.IPEndPoint endPoint, System.Net.Sockets.SocketError socketErrorCode)
         {
             Debug.LogError($"[Client] Network error: {socketErrorCode} Room id {RoomId}");
             _client.Stop();
@@ -88,29 +89,29 @@ namespace NORLAVEX.Battle.Network.LiteNet
             _characterId = characterId;
             RoomId = roomId;
             Debug.LogFormat("Connect to room id: {2}, address = {0}:{1}; ", ip, port, roomId);
-            // The room id goes to the NetManager constructor, and StopOnFirstError stops the
-            // client on the first socket error.
-            _client = new NetManager(_listener, roomId)
+            // The room id is the connection key; statistics feed the Packets/Bytes properties.
+            _client = new NetManager(_listener)
             {
-                StopOnFirstError = true
+                EnableStatistics = true
             };
             _client.Start();
-            _client.Connect(ip, port);
+            _client.Connect(ip, port, roomId);
             // The peer may not exist yet right after Connect; ProcessEvents picks it up later.
-            _connection = _client.GetFirstPeer();
+            _connection = _client.FirstPeer;
 
             _client.UpdateTime = 1;
         }
 
-        private void OnNetworkReceiveEvent(NetPeer peer, NetDataReader reader)
+        private void OnNetworkReceiveEvent(NetPeer peer, NetPacketReader reader, byte channel, DeliveryMethod deliveryMethod)
         {
             // Only AvailableBytes are parsed, and the message goes back to the pool once dispatch
             // returns, so handlers must not keep it.
-            _reader.SetBytes(reader.Data, 0, reader.AvailableBytes);
+            _reader.SetBytes(reader.RawData, reader.Position, reader.AvailableBytes);
 
             var message = _reader.GetMessage(_messagePool);
             _messageDispatcher.Dispatch(peer, message);
             _messagePool.Recycle(message);
+            reader.Recycle();
         }
 
         /// <summary>
@@ -134,7 +135,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
         public void ProcessEvents()
         {
             if (_connection == null)
-                _connection = _client?.GetFirstPeer();
+                _connection = _client?.FirstPeer;
 
             _client?.PollEvents();
         }

@@ -1,5 +1,4 @@
 using System;
-using BraredexArchitecture.Extensions;
 using NORLAVEX.Core.ZenjectUi.Data;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using UnityEngine;

@@ -1,7 +1,6 @@
 using System;
 using DG.Tweening;
 using JetBrains.Annotations;
-using BraredexArchitecture.Helpers;
 using SolmeVex.Audio;
 using NORLAVEX.Core.ZenjectUi.Layers;
 using NORLAVEX.Core.ZenjectUi.Signals;

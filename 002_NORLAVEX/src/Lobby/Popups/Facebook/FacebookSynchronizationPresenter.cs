@@ -9,7 +9,6 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Zenject.Internal;
 
 namespace NORLAVEX.Lobby.Popups.Facebook
 {

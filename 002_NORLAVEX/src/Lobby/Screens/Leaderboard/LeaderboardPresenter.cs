@@ -14,7 +14,6 @@ namespace NORLAVEX.Lobby.Screens.Leaderboard {
 	using Lobby.Profile;
 	using Lobby.Rest.Api.Model;
 	using Lobby.Services;
-	using Payments.cross;
 	using SolmeVex.Audio;
 	using TMPro;
 	using UnityEngine;

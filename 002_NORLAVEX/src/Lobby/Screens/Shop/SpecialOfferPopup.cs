@@ -1,6 +1,5 @@
 using Design.Model.Enums;
 using JetBrains.Annotations;
-using SampleClassLibrary;
 using SmartLocalization;
 using NORLAVEX.Core.Market;
 using NORLAVEX.Core.ZenjectUi.Presenters;

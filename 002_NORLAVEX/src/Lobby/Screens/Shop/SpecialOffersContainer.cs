@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using JetBrains.Annotations;
-using SampleClassLibrary;
 using NORLAVEX.Core.Market;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Factory;

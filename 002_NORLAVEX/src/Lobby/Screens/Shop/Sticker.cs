@@ -4,7 +4,6 @@ using NORLAVEX.Disposable;
 using NORLAVEX.Domain;
 using NORLAVEX.Factory;
 using NORLAVEX.UI.Domain.PackItems;
-using Tools.AnimComponents;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;

@@ -2,7 +2,7 @@ using Braredex.Tracker.Client;
 using Braredex.Tracker.Client.Dto;
 using Braredex.Tracker.Client.ValueObjects;
 using NORLAVEX.Core;
-using NORLAVEX.Loging;
+using Loging;
 using NORLAVEX.Statistics.Events;
 
 namespace NORLAVEX.Statistics.Handlers.Tracker

@@ -1,4 +1,5 @@
 using LiteNetLib;
+using SendOptions = LiteNetLib.DeliveryMethod;
 using Torderia.Messaging.Protocol;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Network.Handlers;

@@ -1,5 +1,6 @@
 using System;
 using LiteNetLib;
+using SendOptions = LiteNetLib.DeliveryMethod;
 using Torderia.Messaging.Protocol;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Network.Handlers;

@@ -1,5 +1,4 @@
 using LiteNetLib;
-using Torderia.Messaging.Protocol.Network;
 using NORLAVEX.Battle.Destroyable;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages;

@@ -2,7 +2,6 @@ using LiteNetLib;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Network.Handlers;
-using Torderia.Messaging.Protocol.Network;
 using UnityEngine;
 
 namespace NORLAVEX.Battle.Network.LiteNet.Sync

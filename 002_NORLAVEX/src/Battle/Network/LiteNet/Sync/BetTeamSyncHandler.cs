@@ -3,7 +3,6 @@ using NORLAVEX.Battle.Domain;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Network.Handlers;
-using Torderia.Messaging.Protocol.Network;
 using NORLAVEX.Battle.Unit;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.Network.Handlers;
 using Torderia.Messaging.Protocol;
-using Torderia.Messaging.Protocol.Network;
 using NORLAVEX.Battle.Network.LiteNet.Converters;
 
 namespace NORLAVEX.Battle.Network.LiteNet.Sync

@@ -1,5 +1,4 @@
 using LiteNetLib;
-using Torderia.Messaging.Protocol.Network;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.Network.Handlers;

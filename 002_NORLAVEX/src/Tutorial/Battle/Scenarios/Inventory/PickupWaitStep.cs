@@ -6,7 +6,6 @@ using NORLAVEX.UI.Game.Inventory;
 using NORLAVEX.UI.Game.Inventory.Pickup;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Assertions;
 
 namespace NORLAVEX.Tutorial.Battle.Scenarios.Inventory
 {

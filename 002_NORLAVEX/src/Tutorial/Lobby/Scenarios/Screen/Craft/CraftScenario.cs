@@ -1,5 +1,4 @@
 using Design.Model.Enums;
-using Design.SimpleModels.Outfit;
 using System.Collections.Generic;
 using NORLAVEX.Core.ZenjectUi.Layers;
 using NORLAVEX.Lobby.Screens;

@@ -1,6 +1,5 @@
 using DG.Tweening;
 using Design.Model.Enums;
-using Design.SimpleModels.Blueprint;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
 using Design.Model.Enums;
-using Design.SimpleModels.Blueprint;
 using System.Collections.Generic;
 using NORLAVEX.Core.ZenjectUi.Layers;
 using NORLAVEX.Lobby.Popups.CraftOutfit.Requirements;

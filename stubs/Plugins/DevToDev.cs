@@ -1,0 +1,50 @@
+// Stand-in for the DevToDev analytics/push SDK: settings and callbacks are only stored (no push
+// service, so no token ever arrives), analytics values are accepted and dropped.
+using System;
+using System.Collections.Generic;
+
+namespace DevToDev
+{
+    [Flags]
+    public enum DTDNotificationOptions
+    {
+        Badge = 1,
+        Sound = 2,
+        Alert = 4,
+        Provisional = 8
+    }
+
+    public sealed class PushMessage
+    {
+    }
+
+    public sealed class ActionButton
+    {
+    }
+
+    public static class PushManager
+    {
+        public static Action<IDictionary<string, string>> PushReceived { get; set; }
+        public static Action<PushMessage, ActionButton> PushOpened { get; set; }
+        public static Action<string> PushTokenFailed { get; set; }
+        public static Action<string> PushTokenReceived { get; set; }
+        public static DTDNotificationOptions PushNotificationsOptions { get; set; }
+        public static string FirebaseSenderId { get; set; }
+        public static bool PushNotificationsEnabled { get; set; }
+        public static string CustomSmallIcon { get; set; }
+        public static string CustomLargeIcon { get; set; }
+    }
+
+    public static class Analytics
+    {
+        public static string UserId { get; set; }
+    }
+}
+
+namespace DTDEditor
+{
+    public enum DTDPlatform
+    {
+        Android
+    }
+}

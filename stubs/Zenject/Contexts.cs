@@ -1,0 +1,233 @@
+// Stand-in for Zenject (Extenject DI framework): ProjectContext, SceneContext and ZenjectSceneLoader, with the
+// lifecycle kernel they run (NonLazy roots, IInitializable, ITickable/IFixedTickable/ILateTickable from the
+// context's own Update/FixedUpdate/LateUpdate, IDisposable in reverse order when the context is destroyed).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Zenject
+{
+    internal class LifecycleKernel
+    {
+        private List<ITickable> _tickables = new List<ITickable>();
+        private List<IFixedTickable> _fixedTickables = new List<IFixedTickable>();
+        private List<ILateTickable> _lateTickables = new List<ILateTickable>();
+        private List<IDisposable> _disposables = new List<IDisposable>();
+        private DiContainer _container;
+
+        public bool Running { get; private set; }
+
+        public void Start(DiContainer container)
+        {
+            _container = container;
+            container.ResolveRoots();
+            var initializables = container.ResolveAllLocal(typeof(IInitializable)).Cast<IInitializable>().ToList();
+            _tickables = container.ResolveAllLocal(typeof(ITickable)).Cast<ITickable>().ToList();
+            _fixedTickables = container.ResolveAllLocal(typeof(IFixedTickable)).Cast<IFixedTickable>().ToList();
+            _lateTickables = container.ResolveAllLocal(typeof(ILateTickable)).Cast<ILateTickable>().ToList();
+            _disposables = container.ResolveAllLocal(typeof(IDisposable)).Cast<IDisposable>().ToList();
+            Running = true;
+            foreach (var initializable in initializables)
+            {
+                initializable.Initialize();
+            }
+        }
+
+        public void Tick()
+        {
+            _tickables.ForEach(t => t.Tick());
+        }
+
+        public void FixedTick()
+        {
+            _fixedTickables.ForEach(t => t.FixedTick());
+        }
+
+        public void LateTick()
+        {
+            _lateTickables.ForEach(t => t.LateTick());
+        }
+
+        public void Dispose()
+        {
+            if (!Running)
+            {
+                return;
+            }
+            Running = false;
+            for (var i = _disposables.Count - 1; i >= 0; i--)
+            {
+                try
+                {
+                    _disposables[i].Dispose();
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+            var bus = _container.HasLocalBinding(typeof(SignalBus)) ? _container.Resolve<SignalBus>() : null;
+            if (bus != null)
+            {
+                bus.UnsubscribeAll();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The project-wide context: a DontDestroyOnLoad object whose container is the parent of every scene's.
+    /// </summary>
+    public class ProjectContext : MonoBehaviour
+    {
+        private static ProjectContext _instance;
+        private readonly LifecycleKernel _kernel = new LifecycleKernel();
+        private DiContainer _container;
+
+        public static ProjectContext Instance
+        {
+            get
+            {
+                if (_instance == null)
+                {
+                    var gameObject = new GameObject("ProjectContext");
+                    DontDestroyOnLoad(gameObject);
+                    _instance = gameObject.AddComponent<ProjectContext>();
+                }
+                return _instance;
+            }
+        }
+
+        public DiContainer Container
+        {
+            get
+            {
+                if (_container == null)
+                {
+                    _container = new DiContainer();
+                    SignalBusInstaller.Install(_container);
+                    _container.Bind<ZenjectSceneLoader>().AsSingle();
+                }
+                return _container;
+            }
+        }
+
+        /// <summary>
+        /// Runs the project bindings, builds the NonLazy ones and initializes; ticking starts with the next frame.
+        /// </summary>
+        public void Run(Action<DiContainer> installBindings)
+        {
+            installBindings(Container);
+            _kernel.Start(Container);
+        }
+
+        private void Update()
+        {
+            _kernel.Tick();
+        }
+
+        private void FixedUpdate()
+        {
+            _kernel.FixedTick();
+        }
+
+        private void LateUpdate()
+        {
+            _kernel.LateTick();
+        }
+
+        private void OnDestroy()
+        {
+            _kernel.Dispose();
+            if (_instance == this)
+            {
+                _instance = null;
+            }
+        }
+    }
+
+    /// <summary>
+    /// One scene's context: a child container of the project container, living as long as its scene.
+    /// </summary>
+    public class SceneContext : MonoBehaviour
+    {
+        private readonly LifecycleKernel _kernel = new LifecycleKernel();
+
+        public DiContainer Container { get; private set; }
+
+        public void Run(Action<DiContainer> installBindings, params MonoInstaller[] monoInstallers)
+        {
+            Container = ProjectContext.Instance.Container.CreateSubContainer();
+            Container.Bind<SceneContext>().FromInstance(this);
+            SignalBusInstaller.Install(Container);
+            var extraBindings = ZenjectSceneLoader.TakeExtraBindings();
+            if (extraBindings != null)
+            {
+                extraBindings(Container);
+            }
+            foreach (var installer in monoInstallers)
+            {
+                Container.Inject(installer);
+                installer.InstallBindings();
+            }
+            if (installBindings != null)
+            {
+                installBindings(Container);
+            }
+            foreach (var root in gameObject.scene.GetRootGameObjects())
+            {
+                foreach (var behaviour in DiContainer.InjectableBehaviours(root))
+                {
+                    if (!(behaviour is MonoInstaller || behaviour is SceneContext || behaviour is ProjectContext))
+                    {
+                        Container.Inject(behaviour);
+                    }
+                }
+            }
+            _kernel.Start(Container);
+        }
+
+        private void Update()
+        {
+            _kernel.Tick();
+        }
+
+        private void FixedUpdate()
+        {
+            _kernel.FixedTick();
+        }
+
+        private void LateUpdate()
+        {
+            _kernel.LateTick();
+        }
+
+        private void OnDestroy()
+        {
+            _kernel.Dispose();
+        }
+    }
+
+    public class ZenjectSceneLoader
+    {
+        private static Action<DiContainer> _pendingExtraBindings;
+
+        /// <summary>
+        /// The extra bindings are applied by the next SceneContext that runs, before its installers.
+        /// </summary>
+        public void LoadScene(string sceneName, LoadSceneMode loadMode = LoadSceneMode.Single,
+            Action<DiContainer> extraBindings = null)
+        {
+            _pendingExtraBindings = extraBindings;
+            SceneManager.LoadScene(sceneName, loadMode);
+        }
+
+        internal static Action<DiContainer> TakeExtraBindings()
+        {
+            var extraBindings = _pendingExtraBindings;
+            _pendingExtraBindings = null;
+            return extraBindings;
+        }
+    }
+}
