@@ -45,6 +45,7 @@ namespace UnityEngine
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
         public float orthographicSize { get; set; } = 5f;
+        public int cullingMask { get; set; } = -1;
         public RenderTexture targetTexture { get; set; }
         public float aspect => targetTexture != null ? (float)targetTexture.width / targetTexture.height : (float)Screen.width / Screen.height;
 
@@ -79,9 +80,13 @@ namespace UnityEngine
 
     public sealed class AudioSource : Behaviour
     {
-        public void Play()
-        {
-        }
+        public AudioClip clip { get; set; }
+        public bool loop { get; set; }
+        public float volume { get; set; } = 1f;
+        public bool isPlaying { get; private set; }
+
+        public void Play() => isPlaying = true;
+        public void Stop() => isPlaying = false;
     }
 
     public struct AnimatorStateInfo

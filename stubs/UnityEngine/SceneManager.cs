@@ -59,6 +59,8 @@ namespace UnityEngine.SceneManagement
         internal static SceneData ActiveScene => _active ?? (_active = new SceneData("Startup"));
         internal static SceneData DontDestroyScene => _dontDestroy ?? (_dontDestroy = new SceneData("DontDestroyOnLoad"));
 
+        public static Scene GetActiveScene() => new Scene(ActiveScene);
+
         public static void LoadScene(string sceneName) => LoadScene(sceneName, LoadSceneMode.Single);
 
         // At the end of the current frame when called inside Player.Frame, at once otherwise.

@@ -1,5 +1,5 @@
 // Stand-in for Zenject (Extenject DI framework): the fluent binding chains (To, From*, As*, WithId, NonLazy,
-// WhenInjectedInto, UnderTransform, WithInitialSize) returned by Bind/BindMemoryPool/BindFactory.
+// WhenInjectedInto, UnderTransform, WithInitialSize, FromComponentInHierarchy) returned by Bind/BindMemoryPool/BindFactory.
 using System;
 using UnityEngine;
 
@@ -40,6 +40,16 @@ namespace Zenject
         public TSelf FromComponentInNewPrefabResource(string resourcePath)
         {
             Items.PrefabResource = resourcePath;
+            return (TSelf)this;
+        }
+
+        /// <summary>
+        /// The first such component in the context's scene (the project context's objects for the project
+        /// container), inactive objects included; it is not injected again.
+        /// </summary>
+        public TSelf FromComponentInHierarchy()
+        {
+            Items.InHierarchy = true;
             return (TSelf)this;
         }
 

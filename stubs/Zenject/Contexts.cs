@@ -19,17 +19,26 @@ namespace Zenject
 
         public bool Running { get; private set; }
 
-        public void Start(DiContainer container)
+        private List<IInitializable> _initializables = new List<IInitializable>();
+
+        /// <summary>
+        /// Builds the NonLazy roots and collects the lifecycle objects; Initialize runs them later.
+        /// </summary>
+        public void Resolve(DiContainer container)
         {
             _container = container;
             container.ResolveRoots();
-            var initializables = container.ResolveAllLocal(typeof(IInitializable)).Cast<IInitializable>().ToList();
+            _initializables = container.ResolveAllLocal(typeof(IInitializable)).Cast<IInitializable>().ToList();
             _tickables = container.ResolveAllLocal(typeof(ITickable)).Cast<ITickable>().ToList();
             _fixedTickables = container.ResolveAllLocal(typeof(IFixedTickable)).Cast<IFixedTickable>().ToList();
             _lateTickables = container.ResolveAllLocal(typeof(ILateTickable)).Cast<ILateTickable>().ToList();
             _disposables = container.ResolveAllLocal(typeof(IDisposable)).Cast<IDisposable>().ToList();
             Running = true;
-            foreach (var initializable in initializables)
+        }
+
+        public void Initialize()
+        {
+            foreach (var initializable in _initializables)
             {
                 initializable.Initialize();
             }
@@ -119,7 +128,8 @@ namespace Zenject
         public void Run(Action<DiContainer> installBindings)
         {
             installBindings(Container);
-            _kernel.Start(Container);
+            _kernel.Resolve(Container);
+            _kernel.Initialize();
         }
 
         private void Update()
@@ -161,7 +171,7 @@ namespace Zenject
             Container = ProjectContext.Instance.Container.CreateSubContainer();
             Container.Bind<SceneContext>().FromInstance(this);
             SignalBusInstaller.Install(Container);
-            var extraBindings = ZenjectSceneLoader.TakeExtraBindings();
+            var extraBindings = ZenjectSceneLoader.TakeExtraBindings(gameObject.scene.name);
             if (extraBindings != null)
             {
                 extraBindings(Container);
@@ -185,7 +195,16 @@ namespace Zenject
                     }
                 }
             }
-            _kernel.Start(Container);
+            _kernel.Resolve(Container);
+        }
+
+        /// <summary>
+        /// Initialize runs from Start, as the scene kernel does, so the scene's objects have had their
+        /// Awake first.
+        /// </summary>
+        private void Start()
+        {
+            _kernel.Initialize();
         }
 
         private void Update()
@@ -211,22 +230,23 @@ namespace Zenject
 
     public class ZenjectSceneLoader
     {
-        private static Action<DiContainer> _pendingExtraBindings;
+        private static readonly Dictionary<string, Action<DiContainer>> PendingExtraBindings = new Dictionary<string, Action<DiContainer>>();
 
         /// <summary>
-        /// The extra bindings are applied by the next SceneContext that runs, before its installers.
+        /// The extra bindings are applied by the SceneContext of that scene, before its installers.
         /// </summary>
         public void LoadScene(string sceneName, LoadSceneMode loadMode = LoadSceneMode.Single,
             Action<DiContainer> extraBindings = null)
         {
-            _pendingExtraBindings = extraBindings;
+            PendingExtraBindings[sceneName] = extraBindings;
             SceneManager.LoadScene(sceneName, loadMode);
         }
 
-        internal static Action<DiContainer> TakeExtraBindings()
+        internal static Action<DiContainer> TakeExtraBindings(string sceneName)
         {
-            var extraBindings = _pendingExtraBindings;
-            _pendingExtraBindings = null;
+            Action<DiContainer> extraBindings;
+            PendingExtraBindings.TryGetValue(sceneName, out extraBindings);
+            PendingExtraBindings.Remove(sceneName);
             return extraBindings;
         }
     }

@@ -28,10 +28,11 @@ namespace Zenject
         public Func<InjectContext, object> Method;
         public string PrefabResource;
         public Transform Parent;
+        public bool InHierarchy;
 
         public bool IsNew
         {
-            get { return !HasInstance && Method == null; }
+            get { return !HasInstance && Method == null && !InHierarchy; }
         }
 
         public object Create(DiContainer container, InjectContext context, Action<object> onCreated)
@@ -47,6 +48,10 @@ namespace Zenject
             if (PrefabResource != null)
             {
                 return container.InstantiatePrefabResourceForComponent(ConcreteType, PrefabResource, Parent);
+            }
+            if (InHierarchy)
+            {
+                return container.FindComponentInHierarchy(ConcreteType);
             }
             return container.Instantiate(ConcreteType, onCreated);
         }
@@ -537,6 +542,18 @@ namespace Zenject
             if (component == null)
             {
                 throw new ZenjectException("Prefab resource '" + resourcePath + "' has no component '" + componentType + "'.");
+            }
+            return component;
+        }
+
+        internal object FindComponentInHierarchy(Type componentType)
+        {
+            var context = TryResolve<SceneContext>();
+            var roots = context != null ? context.gameObject.scene.GetRootGameObjects() : new[] { ProjectContext.Instance.gameObject };
+            var component = roots.SelectMany(root => root.GetComponentsInChildren<Component>(true)).FirstOrDefault(componentType.IsInstanceOfType);
+            if (component == null)
+            {
+                throw new ZenjectException("Could not find a component of type '" + componentType + "' in the hierarchy.");
             }
             return component;
         }

@@ -10,7 +10,7 @@ namespace NORLAVEX.Core.ZenjectUi
     /// </summary>
     public interface IViewManager : IInitializable
     {
-        Camera GuiCamera { get; }
+        UnityEngine.Camera GuiCamera { get; }
 
         Canvas CurrentCanvas { get; }
 

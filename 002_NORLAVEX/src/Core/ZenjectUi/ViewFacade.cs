@@ -2,10 +2,9 @@ using System;
 using System.Collections.Generic;
 using JetBrains.Annotations;
 using NORLAVEX.Core.ZenjectUi.Layers;
-using NORLAVEX.Core.ZenjectUi.Signals;
 using Zenject;
 
-namespace NORLAVEX.Core.ZenjectUi
+namespace NORLAVEX.Core.ZenjectUi.Signals
 {
     /// <summary>
     /// Only fires signals. The view manager does the actual opening and closing.

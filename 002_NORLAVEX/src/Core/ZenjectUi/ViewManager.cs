@@ -20,7 +20,7 @@ namespace NORLAVEX.Core.ZenjectUi
         [Inject] [UsedImplicitly] private SignalBus _signalBus;
         [Inject] [UsedImplicitly] private ViewFactory _viewFactory;
 
-        [SerializeField] [UsedImplicitly] private Camera  _guiCamera;
+        [SerializeField] [UsedImplicitly] private UnityEngine.Camera  _guiCamera;
         [SerializeField] [UsedImplicitly] private Canvas _currentCanvas;
 
         [SerializeField] [UsedImplicitly] private ViewLayer _notificationLayer;
@@ -31,7 +31,7 @@ namespace NORLAVEX.Core.ZenjectUi
         [SerializeField] [UsedImplicitly] private ViewLayer _debugLayer;
         [SerializeField] [UsedImplicitly] private ViewLayer _tutorialLayer;
 
-        public Camera GuiCamera => _guiCamera;
+        public UnityEngine.Camera GuiCamera => _guiCamera;
         public Canvas CurrentCanvas => _currentCanvas;
 
         private List<ViewLayer> _layers;

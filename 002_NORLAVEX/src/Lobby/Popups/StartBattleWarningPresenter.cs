@@ -35,8 +35,8 @@ namespace NORLAVEX.Lobby.Popups
 
         private void OnOk()
         {
-            // The game mode is always Deathmatch here, whatever mode led to this warning.
-            _signalBus.Fire(new FindRoomSignal { GameMode = GameMode.Deathmatch });
+            // The game mode is always Solo (the older Deathmatch) here, whatever mode led to this warning.
+            _signalBus.Fire(new FindRoomSignal { GameMode = GameMode.Solo });
             Close();
         }
     }

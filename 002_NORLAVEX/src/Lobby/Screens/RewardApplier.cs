@@ -14,6 +14,7 @@ using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Lobby.Signals.Shop;
 using NORLAVEX.UI.Domain.Rewards;
 using Zenject;
+using Material = NORLAVEX.Lobby.Rest.Api.Model.Material;
 #endregion
 
 namespace NORLAVEX.Lobby.Screens

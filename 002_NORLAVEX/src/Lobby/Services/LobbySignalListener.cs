@@ -46,19 +46,20 @@ namespace NORLAVEX.Lobby.Services
             // Closes popups first, so a shop redirect popup is not left above the shop screen.
             _viewFacade.CloseAllViews(ViewLayers.PopupLayer); 
             // Only the soft and hard currencies map to a shop section; any other value throws.
-            var shopSection = openCurrencyShopSignal.Currency switch
+            ShopSection shopSection;
+            switch (openCurrencyShopSignal.Currency)
             {
-                Design.Model.Enums.Currency.Soft => ShopSection.SoftCurrency,
-                Design.Model.Enums.Currency.Hard => ShopSection.HardCurrency,
-                _ => throw new ArgumentOutOfRangeException(nameof(openCurrencyShopSignal.Currency), openCurrencyShopSignal.Currency, null)
-            };
+                case Design.Model.Enums.Currency.Soft: shopSection = ShopSection.SoftCurrency; break;
+                case Design.Model.Enums.Currency.Hard: shopSection = ShopSection.HardCurrency; break;
+                default: throw new ArgumentOutOfRangeException(nameof(openCurrencyShopSignal.Currency), openCurrencyShopSignal.Currency, null);
+            }
 
             var screenData = new ShopPresenterData
             {
                 ActiveSection = shopSection
             };
-            // skipCurrent opens the shop without keeping the current screen to return to.
-            _viewFacade.OpenScreen<ShopPresenter>(screenData, skipCurrent: true);
+            // SetView opens the shop without keeping the current screen to return to.
+            _viewFacade.SetView<ShopPresenter>(ViewLayers.ScreenLayer, screenData);
         }
     }
 }

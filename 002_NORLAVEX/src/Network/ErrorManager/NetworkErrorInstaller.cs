@@ -1,3 +1,4 @@
+using NORLAVEX.Lobby.Signals;
 using Zenject;
 
 namespace NORLAVEX.Network.ErrorManager
@@ -9,6 +10,8 @@ namespace NORLAVEX.Network.ErrorManager
       /// </summary>
       public override void InstallBindings()
       {
+         // Fired by the no-internet popup the manager opens.
+         Container.DeclareSignal<NoInternetSignal>();
          Container.BindInterfacesAndSelfTo<NetworkErrorManager>().AsSingle().NonLazy();
       }
    }

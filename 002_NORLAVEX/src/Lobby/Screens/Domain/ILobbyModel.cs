@@ -2,7 +2,6 @@ using System.Linq.Expressions;
 using Design.Model.Enums;
 using NORLAVEX.Lobby.Rest.Api.Model;
 using NORLAVEX.Lobby.Rest.Proxies;
-using NORLAVEX.UI.Screens.Room.Domain;
 using UniRx;
 
 namespace NORLAVEX.Lobby.Screens.Domain

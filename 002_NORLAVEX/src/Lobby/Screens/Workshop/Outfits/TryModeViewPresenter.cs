@@ -62,16 +62,16 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Outfits
             // outfit in progress, not _workshopItemModel.
             if (outfitInProgress != null)
             {
-                _viewFacade.OpenPopup<FinishPreviousCraftingPopup>(outfitInProgress, openInstantly: true);
+                _viewFacade.OpenPopup<FinishPreviousCraftingPopup>(outfitInProgress, force: true);
             }
             else if(_workshopItemModel.Blueprint.Ingredients.Count == 0)
             {
                 // An outfit with no ingredients is bought outright instead of crafted.
-                _viewFacade.OpenPopup<BuyOutfitPopup>(_workshopItemModel, openInstantly: true);
+                _viewFacade.OpenPopup<BuyOutfitPopup>(_workshopItemModel, force: true);
             }
             else
             {
-                _viewFacade.OpenPopup<CraftPopup>(_workshopItemModel, openInstantly: true);
+                _viewFacade.OpenPopup<CraftPopup>(_workshopItemModel, force: true);
             }
         }
     }

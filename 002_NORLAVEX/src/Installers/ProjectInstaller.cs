@@ -1,0 +1,89 @@
+using System;
+using NORLAVEX.Build;
+using NORLAVEX.DesignModel;
+using NORLAVEX.Lobby.Profile;
+using NORLAVEX.Lobby.Rest;
+using NORLAVEX.Lobby.Rest.Cdn;
+using NORLAVEX.Lobby.Rest.Configuration;
+using NORLAVEX.Lobby.Rest.Proxies;
+using NORLAVEX.Lobby.Services;
+using NORLAVEX.Lobby.Signals;
+using Zenject;
+
+namespace NORLAVEX.Installers
+{
+    /// <summary>
+    /// Project-wide bindings, alive across scene loads: the player's models, the design data, the REST
+    /// client with its configurations, the proxies and services the Loading scene uses and the Lobby
+    /// reads, and the signals these objects fire or subscribe. A scene must not declare these signals
+    /// again: its own declaration would hide the project one from its subscribers.
+    /// </summary>
+    public class ProjectInstaller : Installer<ProjectInstaller>
+    {
+        /// <summary>
+        /// Overrides the address of the first (metadata) call, e.g. "http://127.0.0.1:5080/api/";
+        /// without it the build environment's address is used.
+        /// </summary>
+        public const string RestHostVariable = "NORLAVEX_REST_HOST";
+
+        public override void InstallBindings()
+        {
+            DeclareSignals();
+
+            Container.BindInterfacesAndSelfTo<ProjectInitializer>().AsSingle().NonLazy();
+
+            Container.BindInterfacesAndSelfTo<Token>().AsSingle();
+            Container.BindInterfacesAndSelfTo<LobbyProfileModel>().AsSingle();
+            Container.BindInterfacesAndSelfTo<LobbyMetaModel>().AsSingle();
+            Container.BindInterfacesAndSelfTo<WalletModel>().AsSingle();
+            Container.BindInterfacesAndSelfTo<DesignSnapshot>().AsSingle();
+
+            Container.BindInterfacesAndSelfTo<RestClient>().AsSingle();
+            Container.Bind<IRestConfiguration>().FromMethod(c => new RestConfiguration(BootstrapHost())).AsSingle();
+            Container.Bind<ICdnConfiguration>().To<CdnConfiguration>().AsSingle();
+
+            Container.Bind<IMetadataProxy>().To<MetadataProxy>().AsSingle();
+            Container.BindInterfacesTo<AuthenticationProxy>().AsSingle();
+            Container.BindInterfacesTo<CharacterProxy>().AsSingle();
+            Container.BindInterfacesTo<OutfitProxy>().AsSingle();
+            Container.BindInterfacesTo<UpgradeProxy>().AsSingle();
+            Container.Bind<ICdnProxy>().To<CdnProxy>().AsSingle();
+
+            Container.Bind<IMetadataService>().To<MetadataService>().AsSingle();
+            Container.BindInterfacesTo<AuthenticationService>().AsSingle();
+            Container.Bind<ICdnService>().To<CdnService>().AsSingle();
+            Container.BindInterfacesTo<CharacterService>().AsSingle();
+        }
+
+        private void DeclareSignals()
+        {
+            Container.DeclareSignal<StartLoadGameSignal>();
+            Container.DeclareSignal<LoadingProgressSignal>();
+            Container.DeclareSignal<LoadingFailSignal>();
+            Container.DeclareSignal<EndpointsReadySignal>();
+            Container.DeclareSignal<AuthenticateSignal>();
+            Container.DeclareSignal<PlayerRegisteredSignal>();
+            Container.DeclareSignal<PlayerAuthenticatedSignal>();
+            Container.DeclareSignal<DesignModelLoadedSignal>();
+            Container.DeclareSignal<DesignModelReadySignal>();
+            Container.DeclareSignal<LocalizationLoadedSignal>();
+            Container.DeclareSignal<LocalizationReadySignal>();
+            Container.DeclareSignal<LobbyProfileLoadedSignal>();
+            Container.DeclareSignal<UpgradeCompleteSignal>();
+            Container.DeclareSignal<NetworkErrorSignal>();
+            Container.DeclareSignal<BeginWaitingSignal>();
+            Container.DeclareSignal<EndWaitingSignal>();
+        }
+
+        private static Uri BootstrapHost()
+        {
+            var restHost = System.Environment.GetEnvironmentVariable(RestHostVariable);
+            if (string.IsNullOrEmpty(restHost))
+            {
+                restHost = new Build.Environment.Environment(BuildInfo.Load().Environment).Url;
+            }
+
+            return new Uri(restHost);
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using NORLAVEX.Lobby.Rest.Proxies;
+using NORLAVEX.Lobby.Signals;
+using Zenject;
+
+namespace NORLAVEX.Lobby.Boosters
+{
+    /// <summary>
+    /// The player's boosters: the equipment model, loaded from the server, that rewards add to.
+    /// </summary>
+    public class BoosterInstaller : Installer<BoosterInstaller>
+    {
+        public override void InstallBindings()
+        {
+            Container.DeclareSignal<BoosterEquipSignal>();
+            Container.DeclareSignal<BoosterDisrobeSignal>();
+            Container.Bind<IBoostersProxy>().To<BoostersProxy>().AsSingle();
+            Container.BindInterfacesTo<BoosterEquipment>().AsSingle();
+        }
+    }
+}

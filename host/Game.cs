@@ -1,0 +1,250 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using NORLAVEX.Core.ZenjectUi.Presenters;
+using NORLAVEX.Installers;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.StandIn;
+using UnityEngine.UI;
+using Zenject;
+using Object = UnityEngine.Object;
+
+namespace NORLAVEX.Host
+{
+    /// <summary>
+    /// The player's part: starts the project context and the first scene, runs frames in real time,
+    /// and turns input lines into touches the way the touch screen would.
+    /// </summary>
+    public static class Game
+    {
+        private const float FrameTime = 1f / 30f;
+
+        private static readonly Stopwatch Clock = Stopwatch.StartNew();
+        private static double _lastFrame;
+
+        public static void Start(string firstScene = "Preloader")
+        {
+            SceneManager.SceneBuilder = SceneTable.Build;
+            ProjectContext.Instance.Run(ProjectInstaller.Install);
+            _lastFrame = Clock.Elapsed.TotalSeconds;
+            SceneManager.LoadScene(firstScene);
+        }
+
+        /// <summary>
+        /// Destroys every object, the project context included, so a new Start begins from nothing.
+        /// </summary>
+        public static void Stop()
+        {
+            foreach (var root in Player.RootGameObjects)
+            {
+                Object.DestroyImmediate(root);
+            }
+        }
+
+        /// <summary>
+        /// Runs one frame with the real time passed since the last one, waiting out the rest of a
+        /// thirtieth of a second first.
+        /// </summary>
+        public static void Frame()
+        {
+            var wait = _lastFrame + FrameTime - Clock.Elapsed.TotalSeconds;
+            if (wait > 0)
+            {
+                Thread.Sleep(TimeSpan.FromSeconds(wait));
+            }
+
+            var now = Clock.Elapsed.TotalSeconds;
+            Player.Frame((float) (now - _lastFrame));
+            _lastFrame = now;
+        }
+
+        public static void Wait(double seconds)
+        {
+            RunUntil(() => false, seconds);
+        }
+
+        /// <summary>
+        /// Runs frames until the condition holds or the time is up; tells which came first.
+        /// </summary>
+        public static bool RunUntil(Func<bool> condition, double seconds)
+        {
+            var end = Clock.Elapsed.TotalSeconds + seconds;
+            while (!condition())
+            {
+                if (Clock.Elapsed.TotalSeconds >= end)
+                {
+                    return false;
+                }
+
+                Frame();
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// One input line: click, type, drag, key, wait or screen. Returns what the line printed.
+        /// </summary>
+        public static string Execute(string line)
+        {
+            var parts = line.Trim().Split(new[] {' '}, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0)
+            {
+                return string.Empty;
+            }
+
+            var argument = parts.Length > 1 ? parts[1] : string.Empty;
+            switch (parts[0])
+            {
+                case "click":
+                    return Click(argument);
+                case "type":
+                    return Type(argument);
+                case "drag":
+                    return Drag(argument);
+                case "key":
+                    Player.PressKey((KeyCode) Enum.Parse(typeof(KeyCode), argument, true));
+                    return string.Empty;
+                case "wait":
+                    Wait(double.Parse(argument, CultureInfo.InvariantCulture));
+                    return string.Empty;
+                case "screen":
+                    return Screen();
+                default:
+                    return "unknown command: " + parts[0];
+            }
+        }
+
+        /// <summary>
+        /// Finds an active object by name or by the end of its path (a clone's "(Clone)" is ignored).
+        /// When several match, the newest wins, as it is drawn on top.
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            return Active().LastOrDefault(o => (Path(o) + "/").EndsWith("/" + name.Trim('/') + "/") || Path(o) == name);
+        }
+
+        public static string Click(string name)
+        {
+            var target = Find(name);
+            if (target == null)
+            {
+                return "not found: " + name;
+            }
+
+            var eventData = new PointerEventData(EventSystem.current) {position = target.transform.position};
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerClickHandler);
+            return "clicked " + Path(target);
+        }
+
+        private static string Type(string argument)
+        {
+            var parts = argument.Split(new[] {' '}, 2);
+            var target = Find(parts[0]);
+            var input = target == null ? null : target.GetComponent<TMP_InputField>();
+            if (input == null)
+            {
+                return "no input field: " + parts[0];
+            }
+
+            input.text = parts.Length > 1 ? parts[1] : string.Empty;
+            return "typed into " + Path(target);
+        }
+
+        private static string Drag(string argument)
+        {
+            var parts = argument.Split(' ');
+            var target = Find(parts[0]);
+            if (target == null)
+            {
+                return "not found: " + parts[0];
+            }
+
+            var delta = new Vector2(float.Parse(parts[1], CultureInfo.InvariantCulture), float.Parse(parts[2], CultureInfo.InvariantCulture));
+            var start = (Vector2) target.transform.position;
+            var eventData = new PointerEventData(EventSystem.current) {position = start, pressPosition = start, dragging = true};
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.beginDragHandler);
+            eventData.delta = delta;
+            eventData.position = start + delta;
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.dragHandler);
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.endDragHandler);
+            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);
+            return "dragged " + Path(target);
+        }
+
+        /// <summary>
+        /// The open windows, each with its layer, and under it the texts and buttons it shows.
+        /// </summary>
+        public static string Screen()
+        {
+            var text = new StringBuilder();
+            foreach (var window in Active().Select(o => o.GetComponent<WindowPresenter>()).Where(w => w != null))
+            {
+                text.AppendLine((window.Layer == null ? "-" : window.Layer.name) + ": " + window.GetType().Name);
+                var children = new List<GameObject>();
+                Collect(window.transform, children);
+                foreach (var child in children.Skip(1))
+                {
+                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                    var button = child.GetComponent<Button>();
+                    if (label != null)
+                    {
+                        text.AppendLine("  " + Path(child, window.transform) + ": \"" + label + "\"");
+                    }
+                    else if (button != null)
+                    {
+                        text.AppendLine("  " + Path(child, window.transform) + " [button" + (button.interactable ? "]" : ", disabled]"));
+                    }
+                }
+            }
+
+            return text.ToString();
+        }
+
+        private static IEnumerable<GameObject> Active()
+        {
+            var found = new List<GameObject>();
+            foreach (var root in Player.RootGameObjects)
+            {
+                Collect(root.transform, found);
+            }
+
+            return found;
+        }
+
+        private static void Collect(Transform transform, List<GameObject> found)
+        {
+            if (!transform.gameObject.activeInHierarchy)
+            {
+                return;
+            }
+
+            found.Add(transform.gameObject);
+            for (var i = 0; i < transform.childCount; i++)
+            {
+                Collect(transform.GetChild(i), found);
+            }
+        }
+
+        private static string Path(GameObject gameObject, Transform top = null)
+        {
+            var names = new List<string>();
+            for (var transform = gameObject.transform; transform != null && transform != top; transform = transform.parent)
+            {
+                names.Insert(0, transform.name.Replace("(Clone)", string.Empty));
+            }
+
+            return string.Join("/", names);
+        }
+    }
+}
