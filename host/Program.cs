@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Threading;
+using UnityEngine;
 using UnityEngine.StandIn;
 
 namespace NORLAVEX.Host
@@ -9,7 +10,7 @@ namespace NORLAVEX.Host
     /// <summary>
     /// Starts the game and reads input lines from stdin (click NAME, type NAME TEXT, drag NAME DX DY,
     /// key KEYCODE, wait SECONDS, screen, quit). PlayerPrefs are kept in the file NORLAVEX_PREFS names,
-    /// by default ~/.norlavex/prefs.txt, so a restart keeps the stored account.
+    /// by default ~/.norlavex/prefs.txt, so a restart keeps the stored account; the app's files go beside it.
     /// </summary>
     public static class Program
     {
@@ -17,7 +18,7 @@ namespace NORLAVEX.Host
         {
             var prefs = Environment.GetEnvironmentVariable("NORLAVEX_PREFS") ??
                         Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".norlavex", "prefs.txt");
-            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs)));
+            Application.persistentDataPath = Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(prefs))).FullName;
             if (File.Exists(prefs))
             {
                 Player.LoadPrefs(prefs);
@@ -27,7 +28,7 @@ namespace NORLAVEX.Host
             new Thread(() =>
             {
                 string line;
-                while ((line = Console.ReadLine()) != null)
+                while ((line = System.Console.ReadLine()) != null)
                 {
                     lines.Add(line);
                 }
@@ -36,7 +37,7 @@ namespace NORLAVEX.Host
             }) {IsBackground = true}.Start();
 
             var interrupted = false;
-            Console.CancelKeyPress += (sender, e) =>
+            System.Console.CancelKeyPress += (sender, e) =>
             {
                 e.Cancel = true;
                 interrupted = true;
@@ -56,7 +57,7 @@ namespace NORLAVEX.Host
                     var output = Game.Execute(line);
                     if (output.Length > 0)
                     {
-                        Console.WriteLine(output.TrimEnd());
+                        System.Console.WriteLine(output.TrimEnd());
                     }
                 }
                 else if (lines.IsCompleted)

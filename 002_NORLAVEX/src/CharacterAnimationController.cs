@@ -37,10 +37,10 @@ public class CharacterAnimationController : MonoBehaviour
     /// </summary>
     private Dictionary<WeaponAnimationType, int> _animationWeaponTypeIndex = new Dictionary<WeaponAnimationType, int>
     {
-        {WeaponAnimationType.ShotGun, 1 },
-        {WeaponAnimationType.Pistol, 0 },
-        {WeaponAnimationType.Rifle, 2 },
-        {WeaponAnimationType.ThrowingKnife, 3 },
+        {WeaponAnimationType.OneHandedRange, 1 },
+        {WeaponAnimationType.TwoHandedMelee, 0 },
+        {WeaponAnimationType.TwoHandedRange, 2 },
+        {WeaponAnimationType.Binoculars, 3 },
     };
 
     private WeaponAnimationType _curWeaponType;
@@ -210,19 +210,19 @@ public class CharacterAnimationController : MonoBehaviour
 
         // Each weapon kind plays its own left-hand grenade aim state. A weapon kind without a
         // branch plays nothing but still raises the left-hand layer.
-        if (currentWeaponType == WeaponAnimationType.ThrowingKnife)
+        if (currentWeaponType == WeaponAnimationType.Binoculars)
         {
             Animator.Play(_grenadeAimB, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.Pistol)
+        else if (currentWeaponType == WeaponAnimationType.TwoHandedMelee)
         {
             Animator.Play(_grenadeAimM, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.ShotGun)
+        else if (currentWeaponType == WeaponAnimationType.OneHandedRange)
         {
             Animator.Play(_grenadeAimP, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.Rifle)
+        else if (currentWeaponType == WeaponAnimationType.TwoHandedRange)
         {
             Animator.Play(_grenadeAimH, _layerIndexLeftHand);
         }
@@ -244,19 +244,19 @@ public class CharacterAnimationController : MonoBehaviour
         // a prior aim. The aim clip is then replaced by the throw clip on the same layer.
         GrenadeSetAim();
 
-        if (currentWeaponType == WeaponAnimationType.ThrowingKnife)
+        if (currentWeaponType == WeaponAnimationType.Binoculars)
         {
             Animator.Play(_grenadeThrowB, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.Pistol)
+        else if (currentWeaponType == WeaponAnimationType.TwoHandedMelee)
         {
             Animator.Play(_grenadeThrowM, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.ShotGun)
+        else if (currentWeaponType == WeaponAnimationType.OneHandedRange)
         {
             Animator.Play(_grenadeThrowP, _layerIndexLeftHand);
         }
-        else if (currentWeaponType == WeaponAnimationType.Rifle)
+        else if (currentWeaponType == WeaponAnimationType.TwoHandedRange)
         {
             Animator.Play(_grenadeThrowH, _layerIndexLeftHand);
         }
@@ -281,7 +281,7 @@ public class CharacterAnimationController : MonoBehaviour
         _forceAim = 1.75f;
         Animator.SetLayerWeight(_layerIndexAttack, 1.0f);
 
-        if (_curWeaponType == WeaponAnimationType.Pistol)
+        if (_curWeaponType == WeaponAnimationType.TwoHandedMelee)
         {
             // 0.733 is the default attack duration, so the multiplier scales the clip to fit the
             // given time. For example, time 0.5 gives about 1.47x speed. A time of zero divides to
@@ -290,15 +290,15 @@ public class CharacterAnimationController : MonoBehaviour
             Animator.SetFloat(_meleeAttackSpeedMultiplierHash, speedMultiplier);
             Animator.Play(_shootMHash, _layerIndexAttack);
         }
-        else if (_curWeaponType == WeaponAnimationType.ShotGun)
+        else if (_curWeaponType == WeaponAnimationType.OneHandedRange)
         {
             Animator.Play(_shootPHash, _layerIndexAttack);
         }
-        else if (_curWeaponType == WeaponAnimationType.Rifle)
+        else if (_curWeaponType == WeaponAnimationType.TwoHandedRange)
         {
             Animator.Play(_shootHHash, _layerIndexAttack);
         }
-        else if (_curWeaponType == WeaponAnimationType.ThrowingKnife)
+        else if (_curWeaponType == WeaponAnimationType.Binoculars)
         {
             Animator.Play(_shootBHash, _layerIndexAttack);
         }

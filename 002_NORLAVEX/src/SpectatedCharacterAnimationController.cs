@@ -19,10 +19,10 @@ public class SpectatedCharacterAnimationController : MonoBehaviour
     /// </summary>
     private Dictionary<WeaponAnimationType, int> _animationWeaponTypeIndex = new Dictionary<WeaponAnimationType, int>
     {
-        {WeaponAnimationType.ShotGun, 1 },
-        {WeaponAnimationType.Pistol, 0 },
-        {WeaponAnimationType.Rifle, 2 },
-        {WeaponAnimationType.ThrowingKnife, 3 },
+        {WeaponAnimationType.OneHandedRange, 1 },
+        {WeaponAnimationType.TwoHandedMelee, 0 },
+        {WeaponAnimationType.TwoHandedRange, 2 },
+        {WeaponAnimationType.Binoculars, 3 },
     };
 
     private bool _isWeaponChange;

@@ -35,9 +35,24 @@ namespace DevToDev
         public static string CustomLargeIcon { get; set; }
     }
 
+    public sealed class CustomEventParams
+    {
+        public void AddParam(string name, string value)
+        {
+        }
+    }
+
     public static class Analytics
     {
         public static string UserId { get; set; }
+
+        public static void SetActiveLog(bool isActive)
+        {
+        }
+
+        public static void CustomEvent(string eventName, CustomEventParams eventParams)
+        {
+        }
     }
 }
 

@@ -33,6 +33,12 @@ namespace UniRx
             _value = initialValue;
         }
 
+        /// <summary>
+        /// Every constructor sets a value (the default one sets default(T)), so a property always
+        /// has one.
+        /// </summary>
+        public bool HasValue => true;
+
         public T Value
         {
             get { return _value; }

@@ -131,9 +131,14 @@ namespace UnityEngine
         }
     }
 
+    public class PhysicMaterial : Object
+    {
+    }
+
     public class Collider : Component
     {
         public bool isTrigger { get; set; }
+        public PhysicMaterial material { get; set; }
     }
 
     public sealed class CapsuleCollider : Collider

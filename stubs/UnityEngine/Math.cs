@@ -414,6 +414,20 @@ namespace UnityEngine
         public Vector3 direction { get; set; }
     }
 
+    public struct Bounds
+    {
+        public Bounds(Vector3 center, Vector3 size)
+        {
+            this.center = center;
+            this.size = size;
+        }
+
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; }
+        public Vector3 min => center - size * 0.5f;
+        public Vector3 max => center + size * 0.5f;
+    }
+
     public static class Mathf
     {
         public const float PI = (float)Math.PI;

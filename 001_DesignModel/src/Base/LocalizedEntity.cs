@@ -27,9 +27,9 @@ namespace Design.Model.Base
 
         /// <summary>
         /// For a type Weapon with id "ak" and field Name this gives "Weapon.ak.Name"; a null id
-        /// leaves an empty middle segment.
+        /// leaves an empty middle segment. Without a field it gives the Name key.
         /// </summary>
-        public string GetLocalizationField(LocalizationField field)
+        public string GetLocalizationField(LocalizationField field = LocalizationField.Name)
         {
             return string.Format("{0}.{1}.{2}", GetLocalizationPrefix(), LocalizationId, field);
         }

@@ -17,6 +17,8 @@ namespace Design.Model.Enums
 
         Booster                     = 5,
 
-        UpgradePoint                = 6
+        UpgradePoint                = 6,
+
+        Specific                    = 7
     }
 }

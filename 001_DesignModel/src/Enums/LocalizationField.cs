@@ -7,6 +7,16 @@ namespace Design.Model.Enums
     {
         Name,
 
-        Description
+        Description,
+
+        Header,
+
+        Content,
+
+        Title,
+
+        Text,
+
+        Outfit
     }
 }

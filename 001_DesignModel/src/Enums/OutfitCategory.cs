@@ -8,6 +8,8 @@ namespace Design.Model.Enums
 
         Legs,
 
-        Feet
+        Feet,
+
+        Primary
     }
 }

@@ -12,6 +12,10 @@ namespace Design.Model.Enums
 
         Semiautomatic,
 
-        Explosive
+        Explosive,
+
+        ChargedShot,
+
+        Throw
     }
 }

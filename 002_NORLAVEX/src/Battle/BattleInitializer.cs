@@ -40,9 +40,9 @@ namespace NORLAVEX.Battle
             // that signal are not lost.
             _signalBus.Subscribe<CreateUnitSignal>(OnCreateUnit);
             
-            if (_roomModel.GameMode == GameMode.Default)
+            if (_roomModel.GameMode == GameMode.Solo)
             {
-                // The Default mode opens the regular room screen, and every other mode opens the
+                // The Solo mode opens the regular room screen, and every other mode opens the
                 // squad room screen.
                 _viewFacade.OpenScreen<RoomPresenter>(null,true);
             }

@@ -1,6 +1,5 @@
 using NORLAVEX.Battle.Effects.Domain;
 using NORLAVEX.Battle;
-using NORLAVEX.Battle.SceneObjects.Bushes;
 using NORLAVEX.Battle.Unit;
 namespace NORLAVEX.Bushes
 {

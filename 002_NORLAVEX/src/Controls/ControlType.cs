@@ -12,6 +12,8 @@ namespace NORLAVEX.Controls
         Joystick3 = 5,
         Combine = 6,
         Bot = 7,
-        Network = 8
+        Network = 8,
+        Touchpad = 9,
+        AutoJoystick = 10
     }
 }

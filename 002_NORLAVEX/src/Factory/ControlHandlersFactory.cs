@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using NORLAVEX.Battle.Unit.ControlHandler;
 using NORLAVEX.Controls;
 using NORLAVEX.Network.Interpolation;
-using NORLAVEX.Settings;
 using Zenject;
 
 namespace NORLAVEX.Factory

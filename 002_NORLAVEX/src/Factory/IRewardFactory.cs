@@ -9,6 +9,6 @@ namespace NORLAVEX.Factory
     /// </summary>
     public interface IRewardFactory
     {
-        IRewardItemView CreateRewardItemView(Type type, Transform parentTransform);
+        IRewardItemView CreateRewardItemView(Type viewModelType, Transform target);
     }
 }

@@ -1,5 +1,6 @@
 using NORLAVEX.Battle.Weapon;
 using NORLAVEX.Battle.Weapon.DTO;
+using Design.Model.Unity.Attributes;
 using Zenject;
 
 namespace NORLAVEX.Factory

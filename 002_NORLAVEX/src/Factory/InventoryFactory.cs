@@ -17,7 +17,7 @@ namespace NORLAVEX.Factory
         /// </summary>
         public IInventory Create()
         {
-            var inventory = new Inventory.Inventory(_designModel.BattleRulesSettings.KitStackLimit, _designModel.BattleRulesSettings.AccessoryStackLimit);
+            var inventory = new Inventory(_designModel.BattleRulesSettings.KitStackLimit, _designModel.BattleRulesSettings.AccessoryStackLimit);
 
             foreach (var designAmmo in _designModel.Ammos)
             {

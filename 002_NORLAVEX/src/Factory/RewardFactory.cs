@@ -40,9 +40,9 @@ namespace NORLAVEX.Factory
         /// <summary>
         /// Lookup is by exact type, so an unlisted type or a subclass throws KeyNotFoundException.
         /// </summary>
-        public IRewardItemView CreateRewardItemView(Type type, Transform parentTransform)
+        public IRewardItemView CreateRewardItemView(Type viewModelType, Transform target)
         {
-            return _rewardViewMapping[type].Invoke(parentTransform);
+            return _rewardViewMapping[viewModelType].Invoke(target);
         }
 
         #region Create

@@ -1,7 +1,6 @@
 using NORLAVEX.Battle.Destroyable;
 using NORLAVEX.Battle.Squad.UI;
 using NORLAVEX.Core.ZenjectUi;
-using NORLAVEX.Core.ZenjectUi.Windows;
 using NORLAVEX.Lobby.Screens.Workshop;
 using NORLAVEX.UI.Game.BattleStats;
 using JetBrains.Annotations;

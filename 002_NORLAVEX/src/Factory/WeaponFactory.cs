@@ -1,6 +1,7 @@
 using NORLAVEX.Battle.Destroyable;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Weapon.DTO;
+using Design.Model.Unity.Attributes;
 using UnityEngine;
 using Zenject;
 using Component = UnityEngine.Component;
@@ -107,8 +108,8 @@ namespace NORLAVEX.Factory
                     // Melee hits come from the shared melee pool, so no per-asset pool is needed.
                     case Design.Model.Enums.WeaponBehavior.Melee:
                         break;
-                    case Design.Model.Enums.WeaponBehavior.SingleShoot:
-                    case Design.Model.Enums.WeaponBehavior.ScatterShoot:
+                    case Design.Model.Enums.WeaponBehavior.Single:
+                    case Design.Model.Enums.WeaponBehavior.Scatter:
                     case Design.Model.Enums.WeaponBehavior.Automatic:
                     // ChargedShot reuses default bullets here, but GetWeapon has no case for it
                     // and throws when such a weapon is built.
@@ -154,10 +155,10 @@ namespace NORLAVEX.Factory
                 case Design.Model.Enums.WeaponBehavior.Melee:
                     weaponController = GetMeleeWeapon(unit, weaponModel);
                     break;
-                case Design.Model.Enums.WeaponBehavior.SingleShoot:
+                case Design.Model.Enums.WeaponBehavior.Single:
                     weaponController = GetSingleShootWeapon(unit, weaponModel);
                     break;
-                case Design.Model.Enums.WeaponBehavior.ScatterShoot:
+                case Design.Model.Enums.WeaponBehavior.Scatter:
                     weaponController = GetScatterShootWeapon(unit, weaponModel);
                     break;
                 case Design.Model.Enums.WeaponBehavior.Automatic:

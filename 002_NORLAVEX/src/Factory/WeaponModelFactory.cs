@@ -12,6 +12,8 @@ namespace NORLAVEX.Factory
     using Design.Model.Enums;
     using UnityEngine;
     using Battle.Weapon.DTO;
+    using Design.Model.Unity.Attributes;
+    using Ammo = NORLAVEX.Battle.Inventory.Ammo;
     using Zenject;
     using Weapon = Design.Model.Entity.Weapon;
 
@@ -51,10 +53,10 @@ namespace NORLAVEX.Factory
                 case Design.Model.Enums.WeaponBehavior.Melee:
                     model = GetMeleeModel(designModel);
                     break;
-                case Design.Model.Enums.WeaponBehavior.SingleShoot:
+                case Design.Model.Enums.WeaponBehavior.Single:
                     model = GetSingleShootModel(designModel, ammo, chargedAmmo);
                     break;
-                case Design.Model.Enums.WeaponBehavior.ScatterShoot:
+                case Design.Model.Enums.WeaponBehavior.Scatter:
                     model = GetScatterShootModel(designModel, ammo, chargedAmmo);
                     break;
                 case Design.Model.Enums.WeaponBehavior.Automatic:

@@ -1,13 +1,19 @@
 using System;
+using NORLAVEX.Battle.Signals.Domain;
 using NORLAVEX.Build;
+using NORLAVEX.Core.Store;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest;
 using NORLAVEX.Lobby.Rest.Cdn;
 using NORLAVEX.Lobby.Rest.Configuration;
 using NORLAVEX.Lobby.Rest.Proxies;
+using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Tutorial.Model;
+using NORLAVEX.Tutorial.Rest.Proxies;
+using NORLAVEX.Tutorial.Services;
 using Zenject;
 
 namespace NORLAVEX.Installers
@@ -37,6 +43,10 @@ namespace NORLAVEX.Installers
             Container.BindInterfacesAndSelfTo<LobbyMetaModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<WalletModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<DesignSnapshot>().AsSingle();
+            // The room the lobby entered; the battle scenes read it after the lobby is gone.
+            Container.BindInterfacesAndSelfTo<RoomModel>().AsSingle();
+            // Where the battle runs; the lobby's room checker fills it, the battle scene reads it.
+            Container.Bind<IBattleInfo>().To<BattleInfo>().AsSingle();
 
             Container.BindInterfacesAndSelfTo<RestClient>().AsSingle();
             Container.Bind<IRestConfiguration>().FromMethod(c => new RestConfiguration(BootstrapHost())).AsSingle();
@@ -53,6 +63,16 @@ namespace NORLAVEX.Installers
             Container.BindInterfacesTo<AuthenticationService>().AsSingle();
             Container.Bind<ICdnService>().To<CdnService>().AsSingle();
             Container.BindInterfacesTo<CharacterService>().AsSingle();
+
+            // Tutorial progress outlives the lobby and battle scenes that read and complete it.
+            Container.Bind<TutorialProgressModel>().AsSingle();
+            Container.BindInterfacesTo<TutorialProxy>().AsSingle();
+            Container.BindInterfacesTo<PingProxy>().AsSingle();
+            Container.Bind<TutorialService>().AsSingle();
+
+            // The app store lives as long as the app: it is initialized once.
+            Container.Bind<IPurchaseService>().To<UnityPurchaseService>().AsSingle();
+            Container.Bind<IPurchaseController>().To<PurchaseController>().AsSingle();
         }
 
         private void DeclareSignals()

@@ -8,6 +8,7 @@ using NORLAVEX.Attributes;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.Attributes;
 using NORLAVEX.Battle.Weapon.DTO;
+using WeaponInfo = NORLAVEX.Attributes.WeaponInfo;
 using NORLAVEX.Network.Domain;
 
 namespace NORLAVEX.Services
@@ -43,15 +44,15 @@ namespace NORLAVEX.Services
 
             switch (activeKit.Type)
             {
-                case Torderia.Messaging.Protocol.Dto.Enums.KitType.KitMedical:
+                case Torderia.Messaging.Protocol.Dto.Enums.KitType.Medical:
                     Builder.WithMedicalKit(activeKit);
                     break;
                 
-                case Torderia.Messaging.Protocol.Dto.Enums.KitType.KitGrenade:
+                case Torderia.Messaging.Protocol.Dto.Enums.KitType.Steam:
                     Builder.WithSteamKit(activeKit);
                     break;
 
-                // Any kit type other than medical or grenade throws, after the builder already
+                // Any kit type other than medical or steam throws, after the builder already
                 // holds the other inputs.
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -6,6 +6,7 @@ using Design.Model.Unity.Attributes;
 using NORLAVEX.Attributes;
 using NORLAVEX.Battle.Unit.Attributes;
 using NORLAVEX.Battle.Weapon.DTO;
+using WeaponInfo = NORLAVEX.Attributes.WeaponInfo;
 using NORLAVEX.Lobby.Boosters;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest.Api.Model;
@@ -32,7 +33,7 @@ namespace NORLAVEX.Services
         /// </summary>
         public static LobbyAttributesModel GetAttributes(IEnumerable<CharacterUpgrade> upgrades,
             IEnumerable<IOutfitModel> outfits,
-            IEnumerable<NORLAVEX.Lobby.Boosters.Booster> boosters, WeaponInfo weaponInfo)
+            IEnumerable<NORLAVEX.Lobby.Booster> boosters, WeaponInfo weaponInfo)
         {
             var upgradesInfo = new List<UpgradeInfo>();
             var outfitsInfo = new List<OutfitInfo>();

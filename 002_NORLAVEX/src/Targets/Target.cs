@@ -1,7 +1,6 @@
 using System;
 using NORLAVEX.Core.Extensions;
 using NORLAVEX.Battle.Destroyable;
-using NORLAVEX.Battle.Handlers;
 using NORLAVEX.Battle.Weapon;
 using UnityEngine;
 using UniRx;

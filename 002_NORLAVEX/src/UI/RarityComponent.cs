@@ -1,4 +1,3 @@
-using NORLAVEX.UI.Screens.Results;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.UI;

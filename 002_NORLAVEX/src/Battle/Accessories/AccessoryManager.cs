@@ -73,11 +73,11 @@ namespace NORLAVEX.Battle.Accessories
 			}
 		}
 
-		protected Grenade GetGrenadeDesign(int designId)
+		protected Design.Model.Entity.Accessories.Grenade GetGrenadeDesign(int designId)
 		{
 			// Returns null and logs when the id is missing or belongs to a non-grenade design; the
 			// callers below then dereference it and throw.
-			var designObject = DesignSnapshot.AccessoryObjects.Find(o => o.Id == designId) as Grenade;
+			var designObject = DesignSnapshot.AccessoryObjects.Find(o => o.Id == designId) as Design.Model.Entity.Accessories.Grenade;
 			if (designObject == null)
 			{
 				UnityEngine.Debug.LogError($"No such grenade design id = {designId}");

@@ -15,7 +15,6 @@ using NORLAVEX.Battle.Effects;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Notify;
-using NORLAVEX.Battle.Messages.Domain.Notify.Prewarm;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.SceneObjects;
@@ -25,6 +24,10 @@ using NORLAVEX.Battle.Weapon;
 using NORLAVEX.DesignModel;
 using UnityEngine;
 using Zenject;
+using Ammo = Torderia.Messaging.Protocol.Dto.Ammo;
+using Backpack = Torderia.Messaging.Protocol.Dto.Backpack;
+using Booster = Torderia.Messaging.Protocol.Dto.Booster;
+using ImpactOfPlayer = NORLAVEX.Battle.Domain.ImpactOfPlayer;
 
 namespace NORLAVEX.Battle.Developer {
     /// <summary>
@@ -287,8 +290,8 @@ namespace NORLAVEX.Battle.Developer {
             // otherwise this throws.
             var designId = _weaponsRuntimeIds[dealDamageNotify.WeaponRuntimeId].Id;
             var designWeapon = _designSnapshot.Weapons.FirstOrDefault(weapon => weapon.Id == designId);
-            var damageAttribute = designWeapon.Attributes.FirstOrDefault(a => a.Type == WeaponAttributeType.Damage);
-            var fireRangeAttribute = designWeapon.Attributes.FirstOrDefault(a => a.Type == WeaponAttributeType.FireRange);
+            var damageAttribute = designWeapon.Attributes.FirstOrDefault(a => a.Type == WeaponAttributeType.DamagePerShot);
+            var fireRangeAttribute = designWeapon.Attributes.FirstOrDefault(a => a.Type == WeaponAttributeType.Range);
             var playerDamage = damageAttribute == null ? 0 : (int) damageAttribute.Value;
             // FireRange acts as a damage multiplier scaled by the enhance factor and never goes
             // below 1. Example: damage 20, FireRange 1.5, factor 0.2 gives 1.5 × 1.2 = 1.8 and
@@ -331,7 +334,7 @@ namespace NORLAVEX.Battle.Developer {
         /// ExplosiveObject; its radius applies to every destroyed object.
         /// </summary>
         private void ExplosiveObjectDamage(IDestroyableController target, IDestroyableController shooter, int weaponRuntimeId) {
-            var explosiveObject = _designSnapshot.InteractiveObjects.FirstOrDefault() as ExplosiveObject;
+            var explosiveObject = _designSnapshot.InteractiveObjects.FirstOrDefault() as Design.Model.Entity.Interactives.ExplosiveObject;
             if (explosiveObject != null) {
                 var range = explosiveObject.Radius;
                 foreach (var entry in _idMapper.ItemById) {

@@ -140,7 +140,7 @@ namespace NORLAVEX.Battle.Effects
             // Stealth is reset for every kit type. Only a heal kit also gets a HealEffect, and a
             // new instance is created on each use.
             _effectManager.ResetEffect(_unitMapper.GetItem(useKitEndSync.PlayerId), typeof(StealthEffect));
-            if (useKitEndSync.Type == Torderia.Messaging.Protocol.Dto.Enums.KitType.Heal)
+            if (useKitEndSync.Type == Torderia.Messaging.Protocol.Dto.Enums.KitType.Medical)
             {
                 _effectManager.ApplyEffect(_unitMapper.GetItem(useKitEndSync.PlayerId), new HealEffect());
             }

@@ -135,12 +135,12 @@ namespace NORLAVEX.Battle.Inventory
         /// </summary>
         public IStackableSlot<Kit> GetKitSlot(Torderia.Messaging.Protocol.Dto.Enums.KitType kitType)
         {
-            return kitType switch
+            switch (kitType)
             {
-                Torderia.Messaging.Protocol.Dto.Enums.KitType.Medical => MedicalKitsSlot,
-                Torderia.Messaging.Protocol.Dto.Enums.KitType.Steam => SteamKitsSlot,
-                _ => throw new ArgumentOutOfRangeException(nameof(kitType), kitType, null)
-            };
+                case Torderia.Messaging.Protocol.Dto.Enums.KitType.Medical: return MedicalKitsSlot;
+                case Torderia.Messaging.Protocol.Dto.Enums.KitType.Steam: return SteamKitsSlot;
+                default: throw new ArgumentOutOfRangeException(nameof(kitType), kitType, null);
+            }
         }
 
         public KitInfo ActiveKit { get; set; }

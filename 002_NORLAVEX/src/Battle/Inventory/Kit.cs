@@ -35,12 +35,13 @@ namespace NORLAVEX.Battle.Inventory
 
             // Public constructors only pass Medical or Steam, so the throw guards new kit types
             // added without a prefix.
-            var localizationKeyPrefix = type switch
+            string localizationKeyPrefix;
+            switch (type)
             {
-                KitType.Medical => "MedicalKit",
-                KitType.Steam => "SteamKit",
-                _ => throw new ArgumentOutOfRangeException(nameof(type), type, null)
-            };
+                case KitType.Medical: localizationKeyPrefix = "MedicalKit"; break;
+                case KitType.Steam: localizationKeyPrefix = "SteamKit"; break;
+                default: throw new ArgumentOutOfRangeException(nameof(type), type, null);
+            }
 
             var localizationId = localizedEntity.LocalizationId;
             NameLocalizationKey = localizationKeyPrefix + "." + localizationId + ".Name";

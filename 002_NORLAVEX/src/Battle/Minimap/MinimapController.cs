@@ -14,7 +14,6 @@ using Design.Model;
 using Design.Model.Base;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.Screens;
-using NORLAVEX.Battle.Services;
 using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.Signals;
 using NORLAVEX.Core.Extensions;

@@ -169,7 +169,7 @@ namespace NORLAVEX.Battle.Popups
             // Accessory objects and weapons live in separate design tables, so the category
             // decides which one the id is looked up in; an unknown id gives a null key to the
             // localizer.
-            if (weaponCategory == WeaponCategory.AccessoryObject)
+            if (weaponCategory == WeaponCategory.Grenade)
                 name = LanguageManager.Instance.GetTextValue(_designSnapshot.AccessoryObjects.FirstOrDefault(o => o.Id == designId)?.GetLocalizationField(LocalizationField.Name));
             else name = LanguageManager.Instance.GetTextValue(_designSnapshot.Weapons.FirstOrDefault(o => o.Id == designId)?.GetLocalizationField(LocalizationField.Name));
             return name;

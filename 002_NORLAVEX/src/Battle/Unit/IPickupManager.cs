@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using NORLAVEX.Battle.Data;
 using NORLAVEX.Battle.SceneObjects;
 using Zenject;
 

@@ -42,5 +42,6 @@ namespace NORLAVEX.Battle.Unit
         public IEnumerable<NORLAVEX.Attributes.OutfitInfo> Outfits { get; set; }
         public IEnumerable<NORLAVEX.Attributes.UpgradeInfo> Upgrades { get; set; }
         public bool IsSpectatorTarget { get; set; }
+        public float ImmortalTime { get; set; }
     }
 }

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Destroyable;
-using NORLAVEX.Battle.Level;
-using NORLAVEX.Battle.Unit.Mortar;
 using NORLAVEX.Battle.Weapon;
 using NORLAVEX.CharacterConstructor;
 using NORLAVEX.Targets.Pointers;

@@ -11,7 +11,6 @@ using NORLAVEX.Battle.Weapon.Melee.View;
 using NORLAVEX.Battle.Weapon.Projectile;
 using NORLAVEX.Battle.Weapon.Projectile.Domain;
 using NORLAVEX.Core;
-using NORLAVEX.Model;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -14,7 +14,6 @@ using NORLAVEX.Battle.Weapon.Projectile.Domain;
 using NORLAVEX.Battle.Weapon.Range.Model;
 using NORLAVEX.Battle.Weapon.Range.View;
 using NORLAVEX.Core;
-using NORLAVEX.Model;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

@@ -26,6 +26,11 @@ namespace NORLAVEX.Core.Extensions
             return rectTransform.rect.size;
         }
 
+        public static void SetSize(this RectTransform rectTransform, Vector2 size)
+        {
+            rectTransform.sizeDelta = size;
+        }
+
         public static void SetWidth(this RectTransform rectTransform, float width)
         {
             rectTransform.sizeDelta = new Vector2(width, rectTransform.sizeDelta.y);
@@ -42,6 +47,14 @@ namespace NORLAVEX.Core.Extensions
         }
 
         /// <summary>
+        /// The ground-plane part of a world position: x and z, height dropped.
+        /// </summary>
+        public static Vector2 VectorXZ(this Vector3 vector)
+        {
+            return new Vector2(vector.x, vector.z);
+        }
+
+        /// <summary>
         /// Time left from now until the first day reset after start.
         /// </summary>
         public static TimeSpan GetRemainingTime(this DateTime now, DateTime start, TimeSpan newDayOffset)
@@ -54,7 +67,7 @@ namespace NORLAVEX.Core.Extensions
         /// </summary>
         public static TimeSpan Ceiling(this TimeSpan value, TimeSpan step)
         {
-            return TimeSpan.FromTicks((long) Math.Ceiling((double) value.Ticks / step.Ticks) * step.Ticks);
+            return TimeSpan.FromTicks((long) System.Math.Ceiling((double) value.Ticks / step.Ticks) * step.Ticks);
         }
     }
 }

@@ -7,6 +7,6 @@ namespace NORLAVEX.Core.Market
     /// </summary>
     public interface IMarketService
     {
-        void Buy(IMarketItem marketItem, Action<object> success, Action<object> fail, Action<object> cancel);
+        void Buy(IMarketItem marketItem, Action<object> success, Action<object> fail = null, Action<object> cancel = null);
     }
 }

@@ -8,5 +8,13 @@ namespace NORLAVEX.Core.Ui
     public class TabToggleButton : Toggle
     {
         public Toggle Toggle => this;
+
+        /// <summary>
+        /// Turns this tab on.
+        /// </summary>
+        public void SetActive()
+        {
+            isOn = true;
+        }
     }
 }

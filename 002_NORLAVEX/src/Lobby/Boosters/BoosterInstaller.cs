@@ -1,5 +1,8 @@
 using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Lobby.Screens.Workshop.Boosters;
+using NORLAVEX.Lobby.Services;
+using NORLAVEX.Lobby.Services.Stores;
 using Zenject;
 
 namespace NORLAVEX.Lobby.Boosters
@@ -15,6 +18,9 @@ namespace NORLAVEX.Lobby.Boosters
             Container.DeclareSignal<BoosterDisrobeSignal>();
             Container.Bind<IBoostersProxy>().To<BoostersProxy>().AsSingle();
             Container.BindInterfacesTo<BoosterEquipment>().AsSingle();
+            Container.Bind<IBoosterService>().To<BoosterService>().AsSingle();
+            Container.Bind<BoosterStoreService>().AsSingle();
+            Container.BindMemoryPool<BoosterListItem, BoosterListItem.Pool>().FromComponentInNewPrefabResource("Prefabs/Items/BoosterListItem");
         }
     }
 }

@@ -9,6 +9,15 @@ using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Lobby.Signals.Room;
 using NORLAVEX.Lobby.Signals.Shop;
 using NORLAVEX.Lobby.Waiting;
+using NORLAVEX.Build;
+using NORLAVEX.Core.Market;
+using NORLAVEX.Lobby.Market;
+using NORLAVEX.Lobby.Popups.Inventory;
+using NORLAVEX.Lobby.Screens.Shop;
+using NORLAVEX.Lobby.Screens.Workshop;
+using NORLAVEX.Lobby.Screens.Workshop.Materials;
+using NORLAVEX.Lobby.Services.Stores;
+using NORLAVEX.Pool;
 using Zenject;
 
 namespace NORLAVEX.Lobby.Installer
@@ -47,6 +56,44 @@ namespace NORLAVEX.Lobby.Installer
             Container.BindInterfacesTo<RewardListener>().AsSingle();
             Container.BindInterfacesTo<LobbySignalListener>().AsSingle();
             Container.BindInterfacesTo<WaitingHandler>().AsSingle();
+
+            // Market, stores, craft, materials, outfits, status notifications.
+            Container.Bind<IMarketProxy>().To<MarketProxy>().AsSingle();
+            Container.Bind<ICraftProxy>().To<CraftProxy>().AsSingle();
+            Container.Bind<IMaterialProxy>().To<MaterialProxy>().AsSingle();
+            if (BuildInfo.Load().Environment == "dev")
+            {
+                Container.Bind<IIapMarketProxy>().To<DevIapMarketProxy>().AsSingle();
+            }
+            else
+            {
+                Container.Bind<IIapMarketProxy>().To<GooglePlayIapMarketProxy>().AsSingle();
+            }
+
+            Container.BindInterfacesAndSelfTo<LobbyMarketService>().AsSingle();
+            Container.Bind<IMarketBuilder>().To<LobbyMarketBuilder>().AsSingle();
+            Container.BindInterfacesTo<PurchaseInitializer>().AsSingle();
+            Container.Bind<IStoreService>().To<StoreService>().AsSingle();
+            Container.Bind<SoftCurrencyStoreService>().AsSingle();
+            Container.Bind<HardCurrencyStoreService>().AsSingle();
+            Container.Bind<SpecialOfferStoreService>().AsSingle();
+            Container.Bind<DailyDealStoreService>().AsSingle();
+            Container.Bind<ICraftService>().To<CraftService>().AsSingle();
+            Container.BindInterfacesAndSelfTo<MaterialService>().AsSingle();
+            Container.Bind<IOutfitService>().To<OutfitService>().AsSingle();
+            Container.Bind<WorkshopService>().AsSingle();
+            Container.Bind<UpgradesFactory>().AsSingle();
+            Container.BindInterfacesTo<StatusNotificationService>().AsSingle();
+            Container.BindInterfacesTo<LobbyOutfitCraftChecker>().AsSingle();
+            Container.BindInterfacesAndSelfTo<SpecialOfferChecker>().AsSingle();
+
+            Container.BindMemoryPool<WorkshopListItem, WorkshopItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/WorkshopListItem");
+            Container.BindMemoryPool<RequiredMaterialListItem, RequiredMaterialItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/RequiredMaterialListItem");
+            Container.BindMemoryPool<InventoryItem, ListPool>().FromComponentInNewPrefabResource("Prefabs/Items/InventoryItem");
+            Container.BindMemoryPool<SpecialOfferItem, SpecialOfferItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/SpecialOfferItem");
+            Container.BindFactory<HardCurrencyBundleItem, HardCurrencyItemFactory>().FromComponentInNewPrefabResource("Prefabs/Items/HardCurrencyBundleItem");
+            Container.BindFactory<SoftCurrencyBundleItem, SoftCurrencyItemFactory>().FromComponentInNewPrefabResource("Prefabs/Items/SoftCurrencyBundleItem");
+            Container.BindFactory<DailyDealMaterialItem, DailyDealsMaterialItemFactory>().FromComponentInNewPrefabResource("Prefabs/Items/DailyDealMaterialItem");
         }
 
         private void DeclareSignals()
@@ -71,6 +118,16 @@ namespace NORLAVEX.Lobby.Installer
             Container.DeclareSignal<FacebookFirstConnectSignal>();
             Container.DeclareSignal<FacebookLoginSignal>();
             Container.DeclareSignal<FacebookLogoutSignal>();
+            Container.DeclareSignal<SpecialOfferStatusUpdatedSignal>();
+            Container.DeclareSignal<DailyDealBoughtSignal>();
+            Container.DeclareSignal<TransactionIntializeSignal>();
+            Container.DeclareSignal<TransactionCompleteSignal>();
+            Container.DeclareSignal<OutfitCraftBeginSignal>();
+            Container.DeclareSignal<OutfitCraftFinishSignal>();
+            Container.DeclareSignal<OutfitCraftedSignal>();
+            Container.DeclareSignal<OutfitDressedSignal>();
+            Container.DeclareSignal<MaterialCombinedSignal>();
+            Container.DeclareSignal<StatusNotificationsUpdatedSignal>();
         }
     }
 }

@@ -112,7 +112,7 @@ namespace NORLAVEX.Lobby.Loading
                 return;
             }
 
-            _steps = Math.Min(_steps + 1, StepCount);
+            _steps = System.Math.Min(_steps + 1, StepCount);
             _signalBus.Fire(new LoadingProgressSignal {Progress = _steps * 100 / StepCount});
 
             if (_designModelReady && _localizationReady && _profileLoaded)

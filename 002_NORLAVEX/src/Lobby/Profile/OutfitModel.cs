@@ -8,7 +8,7 @@ namespace NORLAVEX.Lobby.Profile
     /// </summary>
     public class OutfitModel : IOutfitModel
     {
-        public OutfitModel(int id, int level, int setId, bool dressed)
+        public OutfitModel(int id, int level, int setId = -1, bool dressed = false)
         {
             Id       = id;
             Level    = level;

@@ -114,15 +114,19 @@ namespace NORLAVEX.Lobby.RateUs
                 // GameTime compares play seconds since the last show; GlobalTime compares
                 // wall-clock time since the last show, or since the first launch if it was never
                 // shown.
-                bool checkPassed = prevRateUsStep.Type switch
+                bool checkPassed;
+                switch (prevRateUsStep.Type)
                 {
-                    RateUsStepType.GameTime =>
-                        _playtimeTracker.Playtime - PlayerPrefs.GetFloat(PrevRateUsGameTimeKey, 0f) >=
-                        prevRateUsStep.Period.TotalSeconds,
-                    RateUsStepType.GlobalTime =>
-                        DateTimeOffset.UtcNow - GetPrevShowGlobalTime() > prevRateUsStep.Period,
-                    _ => throw new ArgumentOutOfRangeException()
-                };
+                    case RateUsStepType.GameTime:
+                        checkPassed = _playtimeTracker.Playtime - PlayerPrefs.GetFloat(PrevRateUsGameTimeKey, 0f) >=
+                                      prevRateUsStep.Period.TotalSeconds;
+                        break;
+                    case RateUsStepType.Global:
+                        checkPassed = DateTimeOffset.UtcNow - GetPrevShowGlobalTime() > prevRateUsStep.Period;
+                        break;
+                    default:
+                        throw new ArgumentOutOfRangeException();
+                }
                 if (!checkPassed) return;
                 PlayerPrefs.SetInt(NextRateUsStepKey, nextRateUsStep + 1);
             }

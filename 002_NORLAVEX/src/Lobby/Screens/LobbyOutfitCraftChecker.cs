@@ -6,6 +6,7 @@ using JetBrains.Annotations;
 using NORLAVEX.Core;
 using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Core.ZenjectUi.Layers;
+using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Lobby.Market.Items;

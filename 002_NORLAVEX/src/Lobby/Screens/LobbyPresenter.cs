@@ -231,7 +231,7 @@ namespace NORLAVEX.Lobby.Screens
 
             // Rating is rounded to two decimals and formatted for the player's culture, e.g.
             // 1234.567 shows as "1234.57" or "1234,57". It is set once here and not updated later.
-            _userXpText.text = Math.Round(_lobbyProfile.LeaderboardItemModel.Rating, 2)
+            _userXpText.text = System.Math.Round(_lobbyProfile.LeaderboardItemModel.Rating, 2)
                 .ToString(CultureInfo.CurrentCulture);
             _disposables = new CompositeDisposable();
             _dailyBonusContainer.Hide();
@@ -464,7 +464,7 @@ namespace NORLAVEX.Lobby.Screens
             {
                 PlayerPrefs.SetInt("OpenSquadMode", 1);
                 PlayerPrefs.Save();
-                ViewFacade.PopupsQueue.Add(typeof(SquadModeUnlockedPopup));
+                ViewFacade.PopupsQueue.Add(typeof(SquadModeUnlockedPopup), null);
             }
         }
     }

@@ -11,9 +11,7 @@ using NORLAVEX.DesignModel;
 using NORLAVEX.Lobby.Popups.Squad;
 using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Services;
-using NORLAVEX.Lobby.Shared;
 using NORLAVEX.Lobby.Signals.Room;
-using NORLAVEX.Lobby.Signals.Squad;
 using UniRx;
 using UnityEngine;
 using Zenject;
@@ -161,9 +159,9 @@ namespace NORLAVEX.Lobby.Screens
         private void OnGetBattleStatus(Rest.Api.TorderiaStatusResponse responce)
         {
             // Only a team-battle room leads to matchmaking. Any other result is ignored.
-            if (responce.Room != null && responce.Room.Mode == Design.Model.Enums.GameMode.TeamBattle)
+            if (responce.Room != null && responce.Room.Mode == Design.Model.Enums.GameMode.Squad)
             {
-                _signalBus.Fire(new FindRoomSignal() { GameMode = Design.Model.Enums.GameMode.TeamBattle });
+                _signalBus.Fire(new FindRoomSignal() { GameMode = Design.Model.Enums.GameMode.Squad });
             }
         }
 

@@ -1,7 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using NORLAVEX.DesignModel;
-using NORLAVEX.Lobby.Models;
 using NORLAVEX.Lobby.Services;
 using UniRx;
 using Zenject;

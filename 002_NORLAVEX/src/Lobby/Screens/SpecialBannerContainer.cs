@@ -3,7 +3,6 @@
 using System;
 using JetBrains.Annotations;
 using SmartLocalization;
-using NORLAVEX.Core.UI.Presentation;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Factory;

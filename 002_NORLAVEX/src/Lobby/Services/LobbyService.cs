@@ -1,7 +1,6 @@
 using System;
 using NORLAVEX.DesignModel;
 using JetBrains.Annotations;
-using NORLAVEX.Core.Session;
 using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Rest.Api;
 using NORLAVEX.Lobby.Rest.Api.Model;

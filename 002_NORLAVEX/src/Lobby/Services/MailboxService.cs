@@ -196,7 +196,7 @@ namespace NORLAVEX.Lobby.Services
 
                 mailModel = serviceMail;
             }
-            else if (mail.MessageType == MessageType.Reward)
+            else if (mail.MessageType == MessageType.PromoCode)
             {
                 var promoRewardMail = new PromoRewardMail(mail.Id)
                 {
@@ -230,7 +230,7 @@ namespace NORLAVEX.Lobby.Services
 
                 mailModel = specialOfferMail;
             }
-            else if (mail.MessageType == MessageType.BetPrize)
+            else if (mail.MessageType == MessageType.BetReward)
             {
                 var betPrizeMail = new BetPrizeMail(mail.Id)
                 {

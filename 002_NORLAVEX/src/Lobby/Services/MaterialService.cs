@@ -101,6 +101,22 @@ namespace NORLAVEX.Lobby.Services
             return receipts;
         }
 
+        /// <summary>
+        /// One model per ingredient of a blueprint; see GetRequiredMaterial.
+        /// </summary>
+        public List<MaterialItemModel> GetRequiredMaterials(List<Ingredient> ingredients)
+        {
+            return ingredients.Select(i => GetRequiredMaterial(i.MaterialId, i.Amount)).ToList();
+        }
+
+        /// <summary>
+        /// One model per material a recipe takes; see GetRequiredMaterial.
+        /// </summary>
+        public List<MaterialItemModel> GetRequiredMaterials(List<MaterialRecipe> recipes)
+        {
+            return recipes.Select(r => GetRequiredMaterial(r.RequiredMaterialId, r.Amount)).ToList();
+        }
+
         public Material GetReceiptById(int materialId)
         {
             return _designSnapshot.Materials.FirstOrDefault(m => m.Id == materialId);
@@ -192,6 +208,22 @@ namespace NORLAVEX.Lobby.Services
                     Source = "Shop"
                 });
             }
+        }
+
+        /// <summary>
+        /// The amount held against the amount required; a shortfall is marked to be bought at the
+        /// material's convert price.
+        /// </summary>
+        private MaterialItemModel GetRequiredMaterial(int? materialId, int requiredAmount)
+        {
+            var amount = _lobbyProfile.Materials.FirstOrDefault(m => m.Id == materialId)?.Amount ?? 0;
+            var material = _designSnapshot.Materials.FirstOrDefault(m => m.Id == materialId);
+            return new MaterialItemModel(amount, material)
+            {
+                RequiredMaterialAmount = requiredAmount,
+                IsBuy = amount < requiredAmount,
+                ConvertPrice = material?.ConvertPrice
+            };
         }
 
         private void OnGetMaterialsSuccess(List<Rest.Api.Model.Material> materials, Action success)

@@ -4,7 +4,6 @@ using JetBrains.Annotations;
 using Loging;
 using Design.Model.Entity;
 using NORLAVEX.Lobby.Rest.Proxies;
-using NORLAVEX.Lobby.Services.Api;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest;
 using Zenject;

@@ -1,7 +1,6 @@
 using JetBrains.Annotations;
 using Loging;
 using NORLAVEX.Lobby.Rest.Proxies;
-using NORLAVEX.Lobby.Services.Api;
 using NORLAVEX.Lobby.Signals;
 using Zenject;
 

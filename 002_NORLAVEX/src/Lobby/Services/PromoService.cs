@@ -3,7 +3,6 @@ using Loging;
 using NORLAVEX.Lobby.Rest;
 using NORLAVEX.Lobby.Rest.Api;
 using NORLAVEX.Lobby.Rest.Proxies;
-using NORLAVEX.Lobby.Services.Api;
 using NORLAVEX.Lobby.Signals;
 using Zenject;
 

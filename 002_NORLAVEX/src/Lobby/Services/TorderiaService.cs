@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Loging;
 using NORLAVEX.Lobby.Rest.Api;
 using NORLAVEX.Lobby.Rest.Proxies;
-using NORLAVEX.Lobby.Services.Api;
 using NORLAVEX.Lobby.Room;
 using Zenject;
 using Design.Model.Enums;

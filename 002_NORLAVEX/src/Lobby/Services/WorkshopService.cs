@@ -79,7 +79,7 @@
           {
             var outfit = _designSnapshot.Outfits.FirstOrDefault(o => o.Id == playerOutfit.Id);
             // Owned outfits missing from the design snapshot are skipped rather than failing.
-            if (outfit is { Category: var outfitCategory } && outfitCategory == category)
+            if (outfit != null && outfit.Category == category)
             {
               var item =  outfit.Levels.FirstOrDefault(lvl => lvl.Level == playerOutfit.Level);
               return item?.UpgradeInfluences;
@@ -97,7 +97,7 @@
           if (playerOutfit.Dressed)
           {
             var outfit = _designSnapshot.Outfits.FirstOrDefault(o => o.Id == playerOutfit.Id);
-            if (outfit is { Category: var outfitCategory } && outfitCategory == category)
+            if (outfit != null && outfit.Category == category)
             {
               var item =  outfit.Levels.FirstOrDefault(o => o.Level == playerOutfit.Level);
               return item?.Outfit;
@@ -115,7 +115,7 @@
           if (playerOutfit.Dressed)
           {
             var outfit = _designSnapshot.Outfits.FirstOrDefault(o => o.Id == playerOutfit.Id);
-            if (outfit is { Category: var outfitCategory } && outfitCategory == category)
+            if (outfit != null && outfit.Category == category)
             {
               // Unlike the other lookups, a missing level entry makes item null and the next line
               // throws.

@@ -12,7 +12,6 @@ using NORLAVEX.Battle.Weapon;
 using NORLAVEX.Controls;
 using NORLAVEX.Core.Camera.OffsetBehaviours;
 using NORLAVEX.Core.Camera.ScaleBehaviours;
-using NORLAVEX.Core.Utilities;
 using UnityEngine;
 using Zenject;
 
@@ -115,7 +114,7 @@ namespace NORLAVEX.Targets.Pointers
                     var unitRotationEuleY = Quaternion.Euler(new Vector3(0, unitRotationY, 0)).eulerAngles.y;
                     var aimRotationEuleY = Quaternion.Euler(new Vector3(0, aimRotationY, 0)).eulerAngles.y;
 
-                    var diff = Math.Abs(aimRotationEuleY - unitRotationEuleY);
+                    var diff = System.Math.Abs(aimRotationEuleY - unitRotationEuleY);
                     // Within 0.5 degrees the pointer locks exactly onto the unit and the 1 s hold
                     // timer is refilled.
                     if (diff < 0.5f)
@@ -230,15 +229,15 @@ namespace NORLAVEX.Targets.Pointers
             _currentPointerRule = GetRule(weaponModel);
             _currentPointerRule.Init(_aimConus);
             // Both camera behaviours are zeroed first so that switching weapons drops the previous
-            // weapon's settings. Only Snipe (offset) or Boss (scale) then gets values.
+            // weapon's settings. Only Sniper (offset) or Scale (scale) then gets values.
             _offsetBehaviour.Initialize(0, 0, 0);
             _scaleBehaviour.Initialize(0, 0, 0);
-            if (weaponModel.AimType == WeaponAimType.Snipe)
+            if (weaponModel.AimType == WeaponAimType.Sniper)
             {
                 _offsetBehaviour.Initialize(weaponModel.SnipeDistance, weaponModel.SnipeSmoothTime,
                     weaponModel.SnipeResetTime);
             }
-            else if (weaponModel.AimType == WeaponAimType.Boss)
+            else if (weaponModel.AimType == WeaponAimType.Scale)
             {
                 _scaleBehaviour.Initialize(weaponModel.SnipeDistance, weaponModel.SnipeSmoothTime,
                     weaponModel.SnipeResetTime);

@@ -163,9 +163,9 @@ namespace NORLAVEX.Tutorial.Battle
         private void OnUseKitBeginSync(UseKitBeginSync useKitBeginSync)
         {
             _messageSubscriber.Unsubscribe<UseKitBeginSync>(OnUseKitBeginSync);
-            // A Med kit reports UseSteamKit and any other kit reports UseMedKit; the mapping is
+            // A Medical kit reports UseSteamKit and any other kit reports UseMedKit; the mapping is
             // kept as written.
-            CompleteStep(useKitBeginSync.Type == Torderia.Messaging.Protocol.Dto.Enums.KitType.Med
+            CompleteStep(useKitBeginSync.Type == Torderia.Messaging.Protocol.Dto.Enums.KitType.Medical
                 ? TutorialStepStatics.UseSteamKit
                 : TutorialStepStatics.UseMedKit);
         }

@@ -304,9 +304,9 @@ namespace NORLAVEX.Tutorial.Battle
 
         private void CreateShotgun(Vector3 shotgunPos)
         {
-            // Takes the first automatic shotgun in design data; none there would make shotgun null
+            // Takes the first shotgun in design data; none there would make shotgun null
             // and the next line throws.
-            var shotgun = DesignSnapshot.Weapons.FirstOrDefault(weapon => weapon.Category == WeaponCategory.AutomaticShotgun);
+            var shotgun = DesignSnapshot.Weapons.FirstOrDefault(weapon => weapon.Category == WeaponCategory.Shotgun);
             var weaponId = shotgun.Id;
             var weaponDto = TutorialClient.ServerSimulation.CreateWeaponDto(weaponId);
             // Spawns unloaded, so the player has to reload.

@@ -8,11 +8,9 @@ using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Screens;
-using NORLAVEX.Lobby.Screens.ChooseGameMode;
 using NORLAVEX.Lobby.Screens.Domain;
 using NORLAVEX.Lobby.Screens.Quests;
 using NORLAVEX.Lobby.Screens.Shop;
-using NORLAVEX.Lobby.Screens.Shop.Store;
 using NORLAVEX.Lobby.Screens.Workshop;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
@@ -199,7 +197,7 @@ namespace NORLAVEX.Tutorial.Lobby
             
             // Stops waiting once Battle mode appears, or after 2 notifications (the initial push
             // plus one change) even without it.
-            if (_lobbyModel.ExistModes.Contains(GameMode.Battle) || _getBattleStatusCounter == 2)
+            if (_lobbyModel.ExistModes.Contains(GameMode.Solo) || _getBattleStatusCounter == 2)
             {
                 // This disposes the shared CompositeDisposable; a disposed one also disposes
                 // anything added to it later.
@@ -244,7 +242,7 @@ namespace NORLAVEX.Tutorial.Lobby
 
             // On the lobby screen, the craft notification badge stays lit until the Craft tutorial
             // is complete.
-            if (currentScreen is LobbyPresenter && !_tutorialService.IsCompletedTutorial(TutorialScenario.Craft))
+            if (currentScreen is LobbyPresenter && !_tutorialService.IsCompletedTutorial(TutorialScenario.FirstCraft))
             {
                 _lobbyNotificationInfo.NewCraftItem.Value = true;
             }
@@ -270,14 +268,14 @@ namespace NORLAVEX.Tutorial.Lobby
 
             if (workshopPresenter != null && workshopPresenter.OutfitsPresenter.isActiveAndEnabled)
             {
-                if (!_tutorialService.IsCompletedTutorial(TutorialScenario.Craft))
+                if (!_tutorialService.IsCompletedTutorial(TutorialScenario.FirstCraft))
                 {
-                    RunTutorialStep(TutorialScenario.Craft, TutorialScenarioType.Craft);
+                    RunTutorialStep(TutorialScenario.FirstCraft, TutorialScenarioType.Craft);
                     _currenTutorialScenario?.Activate();
                     return;
                 }
 
-                if (_tutorialService.IsCompletedTutorial(TutorialScenario.Craft) &&
+                if (_tutorialService.IsCompletedTutorial(TutorialScenario.FirstCraft) &&
                     !_tutorialService.IsCompletedTutorial(TutorialScenario.Outfit))
                 {
                     RunTutorialStep(TutorialScenario.Outfit, TutorialScenarioType.Outfit);
@@ -332,7 +330,7 @@ namespace NORLAVEX.Tutorial.Lobby
                   
                     _signalBus.Fire(new CompleteCraftTutorialSignal());                    
                     _tutorialEventsHandler.CompleteStep(TutorialStepStatics.BeginFirstCraft);
-                    _tutorialScenarios.Remove(TutorialScenario.Craft);
+                    _tutorialScenarios.Remove(TutorialScenario.FirstCraft);
                     break;
 
                 case TutorialScenarioType.Outfit:

@@ -8,6 +8,7 @@ using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest;
 using NORLAVEX.Tutorial.Rest.Api;
 using NORLAVEX.Tutorial.Rest.Proxies;
+using NORLAVEX.Tutorial.Model;
 using Zenject;
 using JetBrains.Annotations;
 

@@ -71,9 +71,9 @@ namespace NORLAVEX.UI.Game
                 _text.fontSharedMaterial = material;
             }
 
-            // Only Currency.Real gets the hard-currency sprite. Every other currency value falls
+            // Only Currency.Hard gets the hard-currency sprite. Every other currency value falls
             // back to the soft sprite.
-            _buttonBackground.sprite = price.Currency == Currency.Real
+            _buttonBackground.sprite = price.Currency == Currency.Hard
                 ? _hardCurrencySprite
                 : _softCurrencySprite;
 

@@ -7,5 +7,6 @@ namespace Torderia.Messaging.Protocol.Dto.Enums
     {
         Loot,
         Death,
+        Small,
     }
 }

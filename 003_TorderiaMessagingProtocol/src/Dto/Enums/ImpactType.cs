@@ -8,6 +8,14 @@ namespace Torderia.Messaging.Protocol.Dto.Enums
         None,
         Player,
         DangerZone,
-        InteractiveObject
+        InteractiveObject,
+        // Older names the client uses for the same values.
+        SelfDestroy = None,
+        DestroyedByPlayer = Player,
+        Unit = Player,
+        Explosion = InteractiveObject,
+        Safezone = DangerZone,
+        // A kill by a bot: the kill feed treats it like a player's; no protocol value stands for it.
+        Bot = 4
     }
 }

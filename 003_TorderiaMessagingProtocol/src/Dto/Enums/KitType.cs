@@ -7,5 +7,13 @@ namespace Torderia.Messaging.Protocol.Dto.Enums
     {
         Medical,
         Steam,
+        MedicalKit = Medical,
+        HealthKit = Medical,
+        SteamHealth = Steam,
+        // The lobby battle-info catalogue's filters: defence kits heal (medical), attack kits
+        // boost (steam); All lets every kit through and is never sent.
+        Defence = Medical,
+        Attack = Steam,
+        All = 2,
     }
 }

@@ -12,6 +12,11 @@ namespace Torderia.Messaging.Protocol.Dto.Enums
         Booster,
         Kit,
         Resource,
-        Weapon
+        Weapon,
+        Material = Resource,
+        Kits = Kit,
+        Medkit = Kit,
+        Armor = 8,
+        Bag = 9
     }
 }

@@ -6,7 +6,6 @@ using Torderia.Messaging.Protocol.Dto.Simple;
 using NORLAVEX.Battle.Developer;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
-using NORLAVEX.Battle.Messages.Domain.Sync.Unit;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.SceneObjects.Domain;
 using NORLAVEX.Battle.Unit;
@@ -126,7 +125,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
             }
         }
 
-        public void CreateWeaponOnScene(Weapon weaponDto)
+        public void CreateWeaponOnScene(Torderia.Messaging.Protocol.Dto.Weapon weaponDto)
         {
             var sceneObjectSpawnSync = GetMessage<SceneObjectSpawnSync>();
             var weaponModel = new WeaponModel(weaponDto, ServerSimulation.SceneId);

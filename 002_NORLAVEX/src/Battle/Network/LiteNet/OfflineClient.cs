@@ -6,6 +6,7 @@ using NORLAVEX.Battle.Attributes;
 using NORLAVEX.Battle.Developer;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages;
+using NORLAVEX.Battle.Messages.Domain;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.Network.Proxy;
@@ -14,6 +15,7 @@ using NORLAVEX.Battle.Signals.Domain;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.Attributes;
 using NORLAVEX.Battle.Weapon.DTO;
+using Design.Model.Unity.Attributes;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Network.Domain;
 using NORLAVEX.Services;
@@ -21,6 +23,7 @@ using UniRx;
 using UnityEngine;
 using Zenject;
 using Vector3 = UnityEngine.Vector3;
+using GameObject = UnityEngine.GameObject;
 
 namespace NORLAVEX.Battle.Network.LiteNet
 {
@@ -168,7 +171,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
                 FirstWeapon = _designSnapshot.Weapons.FirstOrDefault(weapon =>
                     weapon.Category == Design.Model.Enums.WeaponCategory.Melee),
                 SecondWeapon = _designSnapshot.Weapons.FirstOrDefault(weapon =>
-                    weapon.Category == Design.Model.Enums.WeaponCategory.Handgun)
+                    weapon.Category == Design.Model.Enums.WeaponCategory.Pistol)
             };
         }
         protected CreatePlayerSync CreatePlayer(string characterId, OfflineCharacterInitialSettings settings)

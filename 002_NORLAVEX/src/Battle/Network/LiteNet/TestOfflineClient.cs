@@ -4,13 +4,10 @@ using System.Collections.Generic;
 using System.Linq;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
-using NORLAVEX.Battle.Messages.Domain.Sync.Trigger;
-using NORLAVEX.Battle.Network.Proxy.Events;
 using NORLAVEX.Battle.Signals.Domain;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.Attributes;
 using NORLAVEX.Battle.Weapon;
-using NORLAVEX.Battle.Weapon.Behaviours;
 using NORLAVEX.Network.Domain;
 using UniRx;
 using UnityEngine;
@@ -49,7 +46,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
             var melee = DesignSnapshot.Weapons.FirstOrDefault(weapon =>
                 weapon.Behavior == Design.Model.Enums.WeaponBehavior.Melee);
             var handgun = DesignSnapshot.Weapons.FirstOrDefault(weapon =>
-                weapon.Category == Design.Model.Enums.WeaponCategory.Handgun);
+                weapon.Category == Design.Model.Enums.WeaponCategory.Pistol);
             // The value is read but not used. If there is no Health attribute, FirstOrDefault
             // returns null and reading Value throws.
             var characterAttribute = DesignSnapshot.CharacterInitialSettings.Attributes.FirstOrDefault(attribute =>
@@ -114,9 +111,9 @@ namespace NORLAVEX.Battle.Network.LiteNet
             playerSettings.Position = new Vector3(364f, 0f, 345f);
             playerSettings.InitialHealth = int.MaxValue;
             playerSettings.FirstWeapon = DesignSnapshot.Weapons.FirstOrDefault(weapon =>
-                weapon.Category == Design.Model.Enums.WeaponCategory.Handgun);
+                weapon.Category == Design.Model.Enums.WeaponCategory.Pistol);
             playerSettings.SecondWeapon = DesignSnapshot.Weapons.FirstOrDefault(weapon =>
-                weapon.Category == Design.Model.Enums.WeaponCategory.Handgun);
+                weapon.Category == Design.Model.Enums.WeaponCategory.Pistol);
             AddPlayer(playerSettings, false);
         }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
-using NORLAVEX.Battle.Misc;
 using NORLAVEX.Battle.Popups.BattleFinish;
 using NORLAVEX.Battle.Spectator;
 using NORLAVEX.Battle.Unit;
@@ -81,7 +80,7 @@ namespace NORLAVEX.Battle.Squad.Spectator
                 return;
             }
 
-            if (GetRandomAliveTeammate() is { } playerId)
+            if (GetRandomAliveTeammate() is int playerId)
             {
                 SpectatePlayer(playerId);
             }
@@ -98,7 +97,7 @@ namespace NORLAVEX.Battle.Squad.Spectator
 
             // The requested id is ignored while teammates live; a random living teammate is chosen
             // instead.
-            if (GetRandomAliveTeammate() is { } nextId)
+            if (GetRandomAliveTeammate() is int nextId)
             {
                 SpectatePlayer(nextId);
             }

@@ -19,7 +19,7 @@ namespace NORLAVEX.Battle.Weapon.Domain
         public int AmmoPerShoot = 5;
 
         public ScatterShootModel(WeaponAnimationType weaponAnimationType, Ammo ammo, int chargedAmmo) : base(
-            WeaponCategory.ScatterShootWeapon, weaponAnimationType, ammo, chargedAmmo)
+            WeaponCategory.Shotgun, weaponAnimationType, ammo, chargedAmmo)
         {
             DamagePerShot = 55F;
             ProjectileSpeed = 16F;

@@ -22,7 +22,7 @@ namespace NORLAVEX.Lobby.Popups.Leaderboard
             _name.text = model.Name;
             // Rating is rounded to two decimals and formatted with the player's culture, e.g.
             // 12.3456 gives "12.35" or "12,35".
-            _score.text = Math.Round(model.Rating, 2).ToString(CultureInfo.CurrentCulture);
+            _score.text = System.Math.Round(model.Rating, 2).ToString(CultureInfo.CurrentCulture);
         }
     }
 }

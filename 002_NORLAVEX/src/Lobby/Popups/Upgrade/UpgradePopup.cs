@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using NORLAVEX.Attributes;
-using NORLAVEX.Attributes.Extensions;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Factory;
@@ -131,7 +130,7 @@ namespace NORLAVEX.Lobby.Popups.Upgrade {
 
                     // Damage reduction is read from the first armor value plus one, so a reduction
                     // of 0.2 against a base of 0 shows as 20%.
-                    if (characterModifier.Type == CharacterAttributeType.DamageReduction)
+                    if (characterModifier.Type == CharacterAttributeType.Armor)
                     {
                         earned = current.Armor.First().Value + 1;
                         current_p = baseAttributes.Armor.First().Value + 1;

@@ -1,5 +1,4 @@
 using NORLAVEX.Lobby.Profile;
-using NORLAVEX.UI.Views;
 
 namespace NORLAVEX.Lobby.Screens.Quests
 {

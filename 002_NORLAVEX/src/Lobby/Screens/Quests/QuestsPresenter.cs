@@ -10,7 +10,6 @@ namespace NORLAVEX.Lobby.Screens.Quests {
     using Lobby.Rest.Api;
     using Lobby.Services;
     using Lobby.Signals;
-    using List;
     using Mails;
     using SmartLocalization.Scripts.uGUI;
     using UnityEngine;

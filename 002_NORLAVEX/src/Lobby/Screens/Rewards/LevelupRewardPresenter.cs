@@ -58,7 +58,7 @@ namespace NORLAVEX.Lobby.Screens.Rewards
                 }
                 catch (Exception e)
                 {
-                    Console.WriteLine(e);
+                    System.Console.WriteLine(e);
                     // The exception is printed and thrown again, so one failing item still stops
                     // the rest of the list.
                     throw;

@@ -5,7 +5,6 @@ using NORLAVEX.Core.Market;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Market.Items;
-using NORLAVEX.Lobby.Screens.Inventory;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;

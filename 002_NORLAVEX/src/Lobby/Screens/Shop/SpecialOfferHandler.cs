@@ -1,6 +1,6 @@
 using System;
 using NORLAVEX.Core;
-using NORLAVEX.Core.Localization.DesignExtension;
+using Design.Model.Enums;
 using NORLAVEX.Core.Market;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Lobby.Market.Items;

@@ -5,7 +5,6 @@ using NORLAVEX.Core.Market;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Lobby.Services.Stores;
 using NORLAVEX.Lobby.Signals.Shop;
-using NORLAVEX.Lobby.Signals.Shop.RequestSignals;
 using UnityEngine.UI;
 using Zenject;
 using NORLAVEX.Factory;

@@ -1,9 +1,6 @@
 using JetBrains.Annotations;
 using SmartLocalization.Scripts.uGUI;
-using NORLAVEX.Disposable;
-using NORLAVEX.Domain;
 using NORLAVEX.Factory;
-using NORLAVEX.UI.Domain.PackItems;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -38,7 +35,7 @@ namespace NORLAVEX.Lobby.Screens.Shop
 					tagKey = BestpriceTagKey;
 					color = _bestPriceColor;
 					break;
-				case MarketBundleTag.Bestseller:
+				case MarketBundleTag.BestSeller:
 					tagKey = BestsellerTagKey;
 					color = _bestsellerColor;
 					break;

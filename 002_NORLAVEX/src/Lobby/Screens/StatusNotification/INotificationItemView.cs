@@ -1,6 +1,5 @@
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest.Api.Model;
-using NORLAVEX.UI.Views;
 using UnityEngine;
 using UnityEngine.UI;
 

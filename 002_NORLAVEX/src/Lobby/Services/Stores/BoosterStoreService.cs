@@ -6,8 +6,6 @@
   using NORLAVEX.Lobby.Market.Items;
   using NORLAVEX.Lobby.Rest;
   using NORLAVEX.Lobby.Rest.Api.Model;
-  using NORLAVEX.Lobby.Rest.Api.Model.Request;
-  using NORLAVEX.Lobby.Rest.Api.Model.Response;
   using NORLAVEX.Lobby.Rest.Proxies;
   using Zenject;
 

@@ -33,7 +33,7 @@ namespace NORLAVEX.Tutorial.Battle.UI
         /// <summary>
         /// The step key and dialog model are optional; the key defaults to an empty string.
         /// </summary>
-        void ShowMessage(TutorialDialogPosition tutorialDialogPosition, string tutorialStepKey = "", TutorialDialogModel dialogModel = null);
+        void ShowMessage(TutorialDialogPosition positionType, string messageKey = "", TutorialDialogModel dialogModel = null);
         void ShowAnimation(TutorialAnimationType animationType, Transform curTransform=null);
         /// <summary>
         /// Doors are addressed by index.
@@ -59,7 +59,7 @@ namespace NORLAVEX.Tutorial.Battle.UI
         /// <summary>
         /// Shows only the controls listed in flags.
         /// </summary>
-        void ShowControls(JoystickControlEnum[] flags);
+        void ShowControls(params JoystickControlEnum[] flags);
         /// <summary>
         /// y defaults to 20.
         /// </summary>

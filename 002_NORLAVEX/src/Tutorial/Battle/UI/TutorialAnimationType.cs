@@ -37,6 +37,10 @@ namespace NORLAVEX.Tutorial.Battle.UI
         OpenShopButton,
         OutfitStats,
         LobbyCharacter,
-        StorageSlot
+        StorageSlot,
+        AxeFirst,
+        AxeSecond,
+        AxeHit,
+        Hit
     }
 }

@@ -11,6 +11,7 @@ namespace NORLAVEX.Tutorial.Lobby.Installer
         {
             Container.DeclareSignal<ShowDialogSignal>();
             Container.DeclareSignal<HideDialogSignal>();
+            Container.DeclareSignal<CompleteCraftTutorialSignal>();
             Container.Bind<ITutorialViewManager>().To<TutorialViewManager>().AsSingle();
             // NonLazy so the manager and event handler are built when the container is, not on
             // first request.

@@ -1,4 +1,3 @@
-using NORLAVEX.Battle.Messages.Domain.Tactic;
 
 namespace NORLAVEX.Battle.Messages.Domain.Notify
 {

@@ -1,4 +1,3 @@
-using NORLAVEX.Battle.Extensions;
 using NORLAVEX.Battle.Unit;
 
 namespace NORLAVEX.Battle.Messages.Domain.Notify

@@ -1,4 +1,3 @@
-using NORLAVEX.Battle.Messages.Domain.Tactic;
 using NORLAVEX.Battle.Unit;
 
 namespace NORLAVEX.Battle.Messages.Domain.Notify

@@ -1,4 +1,5 @@
 using Torderia.Messaging.Protocol.Dto.Enums;
+using NORLAVEX.Battle.Synced;
 
 namespace NORLAVEX.Battle.Messages.Domain.Sync
 {

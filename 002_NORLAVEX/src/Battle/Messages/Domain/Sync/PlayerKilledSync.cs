@@ -1,4 +1,5 @@
 using NORLAVEX.Battle.Domain;
+using NORLAVEX.Battle.Synced;
 
 namespace NORLAVEX.Battle.Messages.Domain.Sync
 {

@@ -1,3 +1,5 @@
+using NORLAVEX.Battle.Synced;
+
 namespace NORLAVEX.Battle.Messages.Domain.Sync
 {
     /// <summary>

@@ -4,7 +4,7 @@ namespace NORLAVEX.Battle.Messages.Domain.Sync
 	/// Synced form of the weapon slot choice; adds the player id so the change can be matched to
 	/// the player who made it.
 	/// </summary>
-	public class SelectWeaponSlotSync : global::NORLAVEX.Battle.Messages.Domain.Tactic.SelectWeaponSlot, global::NORLAVEX.Battle.Messages.Domain.IMessageSync, global::Torderia.Messaging.IMessage, global::NORLAVEX.Battle.Synced.ISyncId
+	public class SelectWeaponSlotSync : global::NORLAVEX.Battle.Messages.Domain.SelectWeaponSlot, global::NORLAVEX.Battle.Messages.Domain.IMessageSync, global::Torderia.Messaging.IMessage, global::NORLAVEX.Battle.Synced.ISyncId
 	{
 		public override void Clear()
 		{

@@ -1,5 +1,5 @@
 using NORLAVEX.Battle.Synced;
-using NORLAVEX.Battle.Weapon.DTO;
+using Design.Model.Unity.Attributes;
 
 namespace NORLAVEX.Battle.Messages.Domain.Sync
 {

@@ -1,4 +1,3 @@
-using NORLAVEX.Battle.Messages.Domain.Tactic;
 using UnityEngine;
 
 namespace NORLAVEX.Battle.Messages.Domain.Sync

@@ -4,6 +4,7 @@ using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.Network.Handlers;
 using Torderia.Messaging.Protocol;
 using NORLAVEX.Battle.Network.LiteNet.Converters;
+using BattleAwaitSync = Torderia.Messaging.Protocol.BattleAwaitSync;
 using NORLAVEX.Battle.Unit;
 using UnityEngine;
 

@@ -5,7 +5,6 @@ using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Network.Handlers;
-using NORLAVEX.Battle.Unit.Player;
 
 namespace NORLAVEX.Battle.Network.LiteNet.Sync
 {

@@ -4,6 +4,7 @@ using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Battle.Network.Handlers;
 using Torderia.Messaging.Protocol;
 using NORLAVEX.Battle.Network.LiteNet.Converters;
+using BattleRestoreSync = Torderia.Messaging.Protocol.BattleRestoreSync;
 
 namespace NORLAVEX.Battle.Network.LiteNet.Sync
 {

@@ -1,4 +1,3 @@
-using NORLAVEX.Core.Debugging.Logging;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Lobby.Popups.CraftOutfit;

@@ -19,9 +19,9 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.EnhancedShoot
 
         protected override void OnActive()
         {
-            // The axe slot is derived from slot 0: a knife there puts the axe in slot 1, otherwise
-            // the axe is in slot 0.
-            var isFirstWeaponIsMelee = TutorialClient.LocalPlayer.Inventory.GetWeapon(0).WeaponModel.Category == WeaponCategory.Knife;
+            // The axe slot is derived from slot 0: a melee weapon there puts the axe in slot 1,
+            // otherwise the axe is in slot 0.
+            var isFirstWeaponIsMelee = TutorialClient.LocalPlayer.Inventory.GetWeapon(0).WeaponModel.Category == WeaponCategory.Melee;
 
             _axeSlotIndex = isFirstWeaponIsMelee ? 1 : 0;
             TutorialViewManager.ShowMessage(TutorialDialogPosition.LowerCenter, "Tutorial_Axe_Select_Key");

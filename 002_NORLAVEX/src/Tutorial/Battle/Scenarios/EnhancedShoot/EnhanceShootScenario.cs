@@ -42,7 +42,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.EnhancedShoot
             // The step is chosen from the active weapon before the bot is spawned.
             ChooseStep();
             TutorialClient.MessageSubscriber.Subscribe<DealDamageSync>(OnDealDamageSync);
-            _botId = TutorialClient.CreateBot(BotHealth, WeaponCategory.Melee, WeaponCategory.Knife);
+            _botId = TutorialClient.CreateBot(BotHealth, WeaponCategory.Melee, WeaponCategory.Melee);
 
             var botStartPosition = GameObject.Find("TutorialLogic/SpawnPoints/Tutor8_Bot3").transform.position;
             _botDestinationPosition = GameObject.Find("TutorialLogic/PathPoints/Path_Tutor8_Bot3/Step1_Tutor8_Bot3").transform.position;
@@ -137,10 +137,10 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.EnhancedShoot
         {
             TutorialViewManager.HideMessage(false);
             TutorialViewManager.ShowAnimation(TutorialAnimationType.None);
-            // Both kits use the first medkit id from the design snapshot, with the Small type.
+            // Both kits use the first medkit id from the design snapshot, with the Medical type.
             var medicalKit = DesignSnapshot.MedicalKits[0].Id;
-            var medicalKitDto1 = TutorialClient.ServerSimulation.CreateKitDto(medicalKit, KitType.Small);
-            var medicalKitDto2 = TutorialClient.ServerSimulation.CreateKitDto(medicalKit, KitType.Small);
+            var medicalKitDto1 = TutorialClient.ServerSimulation.CreateKitDto(medicalKit, KitType.Medical);
+            var medicalKitDto2 = TutorialClient.ServerSimulation.CreateKitDto(medicalKit, KitType.Medical);
             var gameObjects = new System.Collections.Generic.List<Torderia.Messaging.Protocol.Dto.Base.GameObject>();
             gameObjects.Add(medicalKitDto1);
             gameObjects.Add(medicalKitDto2);

@@ -24,9 +24,9 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.EnhancedShoot
 
         protected override void OnActive()
         {
-            var isFirstWeaponIsMelee = TutorialClient.LocalPlayer.Inventory.GetWeapon(0).WeaponModel.Category == WeaponCategory.Knife;
+            var isFirstWeaponIsMelee = TutorialClient.LocalPlayer.Inventory.GetWeapon(0).WeaponModel.Category == WeaponCategory.Melee;
 
-            // Same slot rule as AxeSelectStep: a knife in slot 0 means the axe is in slot 1.
+            // Same slot rule as AxeSelectStep: a melee weapon in slot 0 means the axe is in slot 1.
             _axeSlotIndex = isFirstWeaponIsMelee ? 1 : 0;
             TutorialViewManager.ShowMessage(TutorialDialogPosition.LowerCenter, "Tutorial_EnhancedShoot_Key");
             TutorialViewManager.ShowAnimation(_axeSlotIndex == 0 ?  TutorialAnimationType.Hit : TutorialAnimationType.AxeHit);

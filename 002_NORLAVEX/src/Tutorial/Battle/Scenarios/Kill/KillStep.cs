@@ -14,8 +14,8 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Kill
     /// </summary>
     public class KillStep : Step
     {
-        private const WeaponCategory FirstBotWeapon = WeaponCategory.Knife;
-        private const WeaponCategory SecondBotWeapon = WeaponCategory.Knife;
+        private const WeaponCategory FirstBotWeapon = WeaponCategory.Melee;
+        private const WeaponCategory SecondBotWeapon = WeaponCategory.Melee;
         /// <summary>
         /// One health point, so any single hit kills a bot.
         /// </summary>

@@ -3,10 +3,9 @@ using System.Linq;
 using Design.Model;
 using Design.Model.Entity;
 using NORLAVEX.Battle.Destroyable;
-using NORLAVEX.Battle.Serialization;
 using NORLAVEX.Tutorial.Battle.UI;
 using NORLAVEX.Tutorial.UI;
-using NORLAVEX.Tutorial.UI.Dialog;
+using NORLAVEX.Tutorial.Battle.UI.Dialog;
 using NORLAVEX.Statistics.Statics;
 using NORLAVEX.Targets;
 using UnityEngine;
@@ -119,8 +118,8 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.InteractiveObject
             
             if (medKit != null)
             {
-                // The kit type is always BigMedKit, whichever asset name is passed in.
-                var kitDto = TutorialClient.ServerSimulation.CreateKitDto(medKit.Id, KitType.BigMedKit);
+                // The kit type is always Medical, whichever asset name is passed in.
+                var kitDto = TutorialClient.ServerSimulation.CreateKitDto(medKit.Id, KitType.Medical);
                 var pickUpItems = new List<Torderia.Messaging.Protocol.Dto.Base.GameObject>();
                 pickUpItems.Add(kitDto);
                 TutorialClient.ServerSimulation.CreateBox(position, pickUpItems);

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using NORLAVEX.Battle;
 using NORLAVEX.Tutorial.Battle.UI;
 using NORLAVEX.Tutorial.UI;
-using NORLAVEX.Tutorial.UI.Dialog;
+using NORLAVEX.Tutorial.Battle.UI.Dialog;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Statistics.Statics;
 using UnityEngine;
@@ -145,7 +145,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.KillByTap
         {
             for (var i = 0; i < TotalBots; i++)
             {
-                var botId = TutorialClient.CreateBot(_botHealth, WeaponCategory.Pistol, WeaponCategory.SubMachineGun);
+                var botId = TutorialClient.CreateBot(_botHealth, WeaponCategory.Pistol, WeaponCategory.Smg);
                 var bot = TutorialClient.GetUnitController(botId);
                 _botPointers[i] =
                     TutorialViewManager.AddCharacterArrow(bot.InfoView.CanvasContainer, 20f);

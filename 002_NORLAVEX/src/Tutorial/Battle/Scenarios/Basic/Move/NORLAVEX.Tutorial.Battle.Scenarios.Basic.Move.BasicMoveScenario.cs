@@ -65,7 +65,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.Move
 			// float noise in the position.
 			if (Vector3.Distance(TutorialClient.LocalPlayer.View.Transform.position, _startPosition) > 0.001f)
 			{
-				TutorialEventHandler.CompleteStep(Statistics.Statics.TutorialStepStatics.StartMove);
+				TutorialEventHandler.CompleteStep(NORLAVEX.Statistics.Statics.TutorialStepStatics.StartMove);
 				TutorialViewManager.ShowAnimation(TutorialAnimationType.None);
 				// Set before ShowPosition so the next frame returns early and FinishPoint is
 				// subscribed only once.
@@ -87,7 +87,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.Move
 
 		private void OnFinishMove()
 		{
-			TutorialEventHandler.CompleteStep(Statistics.Statics.TutorialStepStatics.FinishMove);
+			TutorialEventHandler.CompleteStep(NORLAVEX.Statistics.Statics.TutorialStepStatics.FinishMove);
 			// FinishScenario runs as the callback once the map pointer is hidden, not right away.
 			TutorialViewManager.HideItemPointerOnMap(FinishScenario);
 		}

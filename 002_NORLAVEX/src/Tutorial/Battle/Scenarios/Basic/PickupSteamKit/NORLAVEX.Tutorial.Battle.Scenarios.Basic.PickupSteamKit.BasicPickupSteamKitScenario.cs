@@ -133,10 +133,10 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.PickupSteamKit
 
 		private void CreatePickupBox(Vector3 position)
 		{
-			// Throws if no steam kit has this asset name, because the null-forgiving operator
-			// leaves FirstOrDefault's null unchecked.
-			int kitId = DesignSnapshot.SteamKits.FirstOrDefault(s => s.AssetName == SpeedKitAssetName)!.Id;
-			var medKit = TutorialClient.ServerSimulation.CreateKitDto(kitId, KitType.SpeedKit);
+			// Throws if no steam kit has this asset name, because FirstOrDefault's null is left
+			// unchecked.
+			int kitId = DesignSnapshot.SteamKits.FirstOrDefault(s => s.AssetName == SpeedKitAssetName).Id;
+			var medKit = TutorialClient.ServerSimulation.CreateKitDto(kitId, KitType.Steam);
 			var medList = new System.Collections.Generic.List<Torderia.Messaging.Protocol.Dto.Base.GameObject> {medKit};
 
 			TutorialClient.ServerSimulation.CreateBox(position, medList);
@@ -163,7 +163,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.PickupSteamKit
 		{
 			// Only a speed kit counts; other kit types leave the joystick free and the
 			// subscription in place.
-			if (useKitBeginSync.Type == KitType.SpeedKit)
+			if (useKitBeginSync.Type == KitType.Steam)
 			{
 				// Movement stays locked while the kit is in use and is released in OnUseKitEnd.
 				TutorialViewManager.JoystickControlView.BlockControl = true;
@@ -174,7 +174,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.PickupSteamKit
 
 		private void OnUseKitEnd(UseKitEndNotify useKitEndNotify)
 		{
-			if (useKitEndNotify.Type == KitType.SpeedKit)
+			if (useKitEndNotify.Type == KitType.Steam)
 			{
 				TutorialViewManager.JoystickControlView.BlockControl = false;
 				// This subscribes again rather than unsubscribing; OnFinishScenario then removes

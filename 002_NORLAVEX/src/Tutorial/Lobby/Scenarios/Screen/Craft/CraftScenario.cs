@@ -14,6 +14,7 @@ using CraftStep = NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps.CraftStep
 using OpenBlueprintsTabStep = NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps.OpenBlueprintsTabStep;
 using OpenCraftStep = NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps.OpenCraftStep;
 using SelectBlueprintStep = NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps.SelectBlueprintStep;
+using TutorialScenario = NORLAVEX.Tutorial.Battle.Scenarios.TutorialScenario;
 
 namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft
 {
@@ -29,7 +30,7 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft
     public class CraftScenario : TutorialScenario
     {
         private readonly SignalBus _signalBus;
-        private readonly Dictionary<CraftStepEnum, Step> _steps = new();
+        private readonly Dictionary<CraftStepEnum, Step> _steps = new Dictionary<CraftStepEnum, Step>();
 
         public override TutorialScenarioType Type => TutorialScenarioType.Craft;
 

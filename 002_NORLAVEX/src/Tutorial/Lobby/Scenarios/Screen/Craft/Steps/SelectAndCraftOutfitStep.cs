@@ -36,8 +36,8 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps
         /// <summary>
         /// Blueprint ids of the highlighted items; every later prompt is limited to them.
         /// </summary>
-        private readonly List<int> _ids = new();
-        private readonly List<Transform> _animations = new();
+        private readonly List<int> _ids = new List<int>();
+        private readonly List<Transform> _animations = new List<Transform>();
 
         protected override void OnActive()
         {

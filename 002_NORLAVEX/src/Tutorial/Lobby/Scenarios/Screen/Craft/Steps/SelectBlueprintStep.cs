@@ -1,7 +1,6 @@
 using Design.Model.Enums;
 using System.Collections.Generic;
 using NORLAVEX.Core.ZenjectUi.Layers;
-using NORLAVEX.Lobby.Popups.CraftOutfit.Requirements;
 using NORLAVEX.Lobby.Screens.Workshop;
 using NORLAVEX.Tutorial.Battle.Scenarios;
 using NORLAVEX.Tutorial.Battle.Steps;

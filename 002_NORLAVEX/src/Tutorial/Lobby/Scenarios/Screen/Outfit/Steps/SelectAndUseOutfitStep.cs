@@ -1,6 +1,5 @@
 using System.Linq;
 using NORLAVEX.Core.ZenjectUi.Layers;
-using NORLAVEX.Core.ZenjectUi.Popups.Default;
 using NORLAVEX.Lobby.Screens.Workshop;
 using NORLAVEX.Statistics.Statics;
 using NORLAVEX.Tutorial.Battle.Scenarios;

@@ -1,0 +1,9 @@
+namespace NORLAVEX.Battle.StatefulObjects
+{
+    /// <summary>
+    /// Keeps the stateful objects of the battle scene.
+    /// </summary>
+    public interface IStatefulObjectManager
+    {
+    }
+}

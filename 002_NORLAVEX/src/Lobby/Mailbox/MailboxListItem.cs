@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace NORLAVEX.Lobby.Mailbox
+{
+    /// <summary>
+    /// One row of the mailbox list; pooled by MailboxItemPool.
+    /// </summary>
+    public class MailboxListItem : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace NORLAVEX.Statistics.Events
+{
+    /// <summary>
+    /// Every slot is filled.
+    /// </summary>
+    public sealed class AllSlotsFilledEvent : StatisticEvent
+    {
+    }
+}
