@@ -123,12 +123,19 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// Finds an active object by name or by the end of its path (a clone's "(Clone)" is ignored).
-        /// When several match, the newest wins, as it is drawn on top.
+        /// Finds an active object by name or by the end of its path; a window's full type name may be
+        /// given by its short name, and a clone's "(Clone)" is ignored. When several match, the newest
+        /// wins, as it is drawn on top.
         /// </summary>
         public static GameObject Find(string name)
         {
-            return Active().LastOrDefault(o => (Path(o) + "/").EndsWith("/" + name.Trim('/') + "/") || Path(o) == name);
+            var wanted = name.Trim('/').Split('/');
+            return Active().LastOrDefault(o =>
+            {
+                var path = Path(o).Split('/');
+                return path.Length >= wanted.Length && wanted.Select((part, i) => path[path.Length - wanted.Length + i])
+                    .Zip(wanted, (have, want) => have == want || have.EndsWith("." + want)).All(match => match);
+            });
         }
 
         public static string Click(string name)

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the signed-in player's character. Profile (character, account dates,
-// leaderboard entry), perks, owned outfits, and upgrades: research the next level for its cost in upgrade
+// leaderboard entry), perks, owned outfits and materials, and upgrades: research the next level for its cost in upgrade
 // points, or reset them all and get the points back.
 using System.Linq;
 
@@ -67,6 +67,13 @@ namespace GameServer
                     o.Dressed
                 })
             };
+        }
+
+        [Route("GET", "material/materials")]
+        private static object Materials(Request request)
+        {
+            var account = request.RequireAccount();
+            return new {Materials = account.Materials.Select(m => new {Id = m.Key, Amount = m.Value})};
         }
 
         [Route("GET", "upgrade/upgrades")]

@@ -280,7 +280,7 @@ namespace GameServer
         /// <summary>
         /// One item of a loot, drawn by weight.
         /// </summary>
-        private static LootItem Pick(Loot loot)
+        internal static LootItem Pick(Loot loot)
         {
             var items = loot?.Items ?? new List<LootItem>();
             var roll = Random.Next(Math.Max(1, items.Sum(i => Math.Max(0, i.Weight))));
@@ -296,7 +296,7 @@ namespace GameServer
             return items.FirstOrDefault();
         }
 
-        private static void Add(GrantedReward reward, GameItem item)
+        internal static void Add(GrantedReward reward, GameItem item)
         {
             var currency = item as CurrencyGameItem;
             var material = item as MaterialGameItem;
@@ -319,7 +319,7 @@ namespace GameServer
         /// Puts a reward into the account: currencies, XP (and the level it reaches), points, materials,
         /// outfits (a higher level replaces a lower one) and boosters.
         /// </summary>
-        private static void Credit(Server server, Account account, GrantedReward reward)
+        internal static void Credit(Server server, Account account, GrantedReward reward)
         {
             var state = State(account);
             account.Wallet.Soft += reward.Soft;

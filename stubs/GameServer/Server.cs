@@ -25,6 +25,7 @@ namespace GameServer
 
         private readonly HttpListener _listener = new HttpListener();
         private readonly List<RouteHandler> _routes;
+        private volatile bool _stopped;
 
         public Server(int port, string minVersion, string resourcesRoot)
         {
@@ -83,7 +84,7 @@ namespace GameServer
                 {
                     context = _listener.GetContext();
                 }
-                catch (Exception) when (!_listener.IsListening)
+                catch (Exception) when (_stopped || !_listener.IsListening)
                 {
                     return;
                 }
@@ -97,6 +98,8 @@ namespace GameServer
 
         public void Stop()
         {
+            // Set first: a GetContext that is waiting may fail before the listener reports it stopped.
+            _stopped = true;
             _listener.Stop();
         }
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): there is no store account, so the store
 // initializes with the configured products (no store price: 0, no currency) and every purchase
-// fails as declined, unless the host has approved the next purchase of that product with
+// fails as declined, unless a test has approved the next purchase of that product with
 // UnityEngine.Purchasing.StandIn.Store.Approve(productId, receipt).
 using System;
 using System.Collections.Generic;

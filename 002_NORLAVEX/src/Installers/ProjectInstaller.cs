@@ -42,6 +42,7 @@ namespace NORLAVEX.Installers
             Container.BindInterfacesAndSelfTo<LobbyProfileModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<LobbyMetaModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<WalletModel>().AsSingle();
+            Container.Bind<ICharacterStatisticsModel>().To<CharacterStatisticsModel>().AsSingle();
             Container.BindInterfacesAndSelfTo<DesignSnapshot>().AsSingle();
             // The room the lobby entered; the battle scenes read it after the lobby is gone.
             Container.BindInterfacesAndSelfTo<RoomModel>().AsSingle();

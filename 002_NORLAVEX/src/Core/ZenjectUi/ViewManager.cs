@@ -200,9 +200,14 @@ namespace NORLAVEX.Core.ZenjectUi
             }
         }
 
+        /// <summary>
+        /// Empties the layer's queue first, so closing its current window leaves the layer empty.
+        /// </summary>
         private void OnCloseAllViewsByLayer(CloseAllViewsByLayerSignal closeAllViewsByLayer)
         {
-            _uiLayersDict[closeAllViewsByLayer.ViewLayers].ClearLine();
+            var layer = _uiLayersDict[closeAllViewsByLayer.ViewLayers];
+            layer.ClearLine();
+            layer.CurrentWindow?.Close();
         }
 
         private void OnCloseView(CloseViewByLayerSignal closeViewByLayerSignal)

@@ -1,9 +1,12 @@
 using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Profile;
+using NORLAVEX.Lobby.Rest.Api;
 using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Character;
 using NORLAVEX.Lobby.Screens.Domain;
+using NORLAVEX.Lobby.Screens.Leaderboard;
+using NORLAVEX.Lobby.Screens.Quests;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Lobby.Signals.Room;
@@ -37,7 +40,7 @@ namespace NORLAVEX.Lobby.Installer
             Container.Bind<ILobbyNotificationInfo>().To<LobbyNotificationInfo>().AsSingle();
 
             Container.Bind<IUiFactory>().To<UiFactory>().AsSingle();
-            Container.Bind<IIconFactory>().To<IconFactory>().AsSingle();
+            Container.BindInterfacesAndSelfTo<IconFactory>().AsSingle();
             Container.Bind<IRewardFactory>().To<RewardFactory>().AsSingle();
             Container.Bind<LobbyCharacterPresenter>().FromComponentInNewPrefabResource("Views/LobbyCharacterPresenter").AsSingle();
 
@@ -46,11 +49,14 @@ namespace NORLAVEX.Lobby.Installer
             Container.Bind<ILeaderboardProxy>().To<LeaderboardProxy>().AsSingle();
             Container.Bind<ITeamProxy>().To<TeamProxy>().AsSingle();
             Container.Bind<IFacebookProxy>().To<FacebookProxy>().AsSingle();
+            Container.Bind<IQuestsProxy>().To<QuestsProxy>().AsSingle();
 
             Container.Bind<IRewardService>().To<RewardService>().AsSingle();
             Container.Bind<IDailyBonusService>().To<DailyBonusService>().AsSingle();
             Container.BindInterfacesAndSelfTo<LeaderboardService>().AsSingle();
             Container.BindInterfacesAndSelfTo<TeamService>().AsSingle();
+            Container.Bind<IQuestsService>().To<QuestsService>().AsSingle();
+            Container.BindInterfacesTo<QuestsUpdateChecker>().AsSingle();
 
             Container.BindInterfacesTo<RewardApplier>().AsSingle();
             Container.BindInterfacesTo<RewardListener>().AsSingle();
@@ -90,6 +96,7 @@ namespace NORLAVEX.Lobby.Installer
             Container.BindMemoryPool<WorkshopListItem, WorkshopItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/WorkshopListItem");
             Container.BindMemoryPool<RequiredMaterialListItem, RequiredMaterialItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/RequiredMaterialListItem");
             Container.BindMemoryPool<InventoryItem, ListPool>().FromComponentInNewPrefabResource("Prefabs/Items/InventoryItem");
+            Container.BindMemoryPool<LeaderboardItem, LeaderboardItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/LeaderboardItem");
             Container.BindMemoryPool<SpecialOfferItem, SpecialOfferItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/SpecialOfferItem");
             Container.BindFactory<HardCurrencyBundleItem, HardCurrencyItemFactory>().FromComponentInNewPrefabResource("Prefabs/Items/HardCurrencyBundleItem");
             Container.BindFactory<SoftCurrencyBundleItem, SoftCurrencyItemFactory>().FromComponentInNewPrefabResource("Prefabs/Items/SoftCurrencyBundleItem");
@@ -104,7 +111,10 @@ namespace NORLAVEX.Lobby.Installer
             Container.DeclareSignal<RewardTakenSignal>();
             Container.DeclareSignal<ItemTakenSignal>();
             Container.DeclareSignal<AttachmentTakenSignal>();
+            Container.DeclareSignal<QuestStatusUpdatedSignal>();
+            Container.DeclareSignal<QuestRewardUpdatedSignal>();
             Container.DeclareSignal<QuestRewardTakenSignal>();
+            Container.DeclareSignal<MailUpdatedSignal>();
             Container.DeclareSignal<SpecialOfferBoughtSignal>();
             Container.DeclareSignal<DailyBonusStartSignal>();
             Container.DeclareSignal<DailyBonusTakenSignal>();

@@ -3,24 +3,26 @@ using JetBrains.Annotations;
 using NORLAVEX.Lobby.Loading.LoadingRules;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Tutorial.Services;
 using Zenject;
 
 namespace NORLAVEX.Lobby.Loading
 {
     /// <summary>
-    /// The Loading scene's flow: endpoints, then sign-in, then the design data, the localization and
-    /// the profile together; when all three are in, the Lobby scene is loaded. LoadingProgressSignal
-    /// reports the percentage as steps complete; a network error on the way fires LoadingFailSignal
-    /// (its popup offers the retry). StartLoadGameSignal starts the flow again.
+    /// The Loading scene's flow: endpoints, then sign-in, then the design data, the localization, the
+    /// profile and the tutorial progress together; when all four are in, the Lobby scene is loaded.
+    /// LoadingProgressSignal reports the percentage as steps complete; a network error on the way fires
+    /// LoadingFailSignal (its popup offers the retry). StartLoadGameSignal starts the flow again.
     /// </summary>
     public sealed class LoadingInitializer : IInitializable, IDisposable
     {
         private const string LobbyScene = "Lobby";
-        private const int StepCount = 5;
+        private const int StepCount = 6;
 
         [Inject, UsedImplicitly] private readonly IMetadataService _metadataService;
         [Inject, UsedImplicitly] private readonly ICdnService _cdnService;
         [Inject, UsedImplicitly] private readonly ICharacterService _characterService;
+        [Inject, UsedImplicitly] private readonly TutorialService _tutorialService;
         [Inject, UsedImplicitly] private readonly ZenjectSceneLoader _sceneLoader;
         [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
 
@@ -28,6 +30,7 @@ namespace NORLAVEX.Lobby.Loading
         private bool _designModelReady;
         private bool _localizationReady;
         private bool _profileLoaded;
+        private bool _tutorialLoaded;
         private bool _done;
 
         public void Initialize()
@@ -60,6 +63,7 @@ namespace NORLAVEX.Lobby.Loading
             _designModelReady = false;
             _localizationReady = false;
             _profileLoaded = false;
+            _tutorialLoaded = false;
             _done = false;
             _signalBus.Fire(new LoadingProgressSignal {Progress = 0});
             _metadataService.GetEndpoints();
@@ -77,6 +81,7 @@ namespace NORLAVEX.Lobby.Loading
             _cdnService.LoadDesignModel();
             _cdnService.LoadLocalization();
             _characterService.GetProfile();
+            _tutorialService.GetStatus(completed => OnTutorialLoaded());
         }
 
         private void OnDesignModelReady()
@@ -94,6 +99,12 @@ namespace NORLAVEX.Lobby.Loading
         private void OnProfileLoaded()
         {
             _profileLoaded = true;
+            Step();
+        }
+
+        private void OnTutorialLoaded()
+        {
+            _tutorialLoaded = true;
             Step();
         }
 
@@ -115,7 +126,7 @@ namespace NORLAVEX.Lobby.Loading
             _steps = System.Math.Min(_steps + 1, StepCount);
             _signalBus.Fire(new LoadingProgressSignal {Progress = _steps * 100 / StepCount});
 
-            if (_designModelReady && _localizationReady && _profileLoaded)
+            if (_designModelReady && _localizationReady && _profileLoaded && _tutorialLoaded)
             {
                 _done = true;
                 new SingleLoadRule(LobbyScene).Load(_sceneLoader);

@@ -8,6 +8,7 @@ using NORLAVEX.Battle.Network;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Lobby.Rest.Cdn;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Services;
 using NORLAVEX.Utils;
 using SmartLocalization;
 using UnityEngine;
@@ -86,6 +87,8 @@ namespace NORLAVEX.Lobby.Services
             }
 
             _designSnapshot.Create(model);
+            AttributesCalculator.Init(model);
+            LobbyAttributesCalculator.Init(model);
             DebugSettings.Instance.Settings = model.DebugSettings ?? new Design.Model.Entity.Settings.DebugSettings();
 
             _signalBus.Fire<DesignModelReadySignal>();

@@ -1,0 +1,55 @@
+// Stand-in for the game's server: tutorial progress. The scenarios the client reports completed are kept per
+// account (by the number the client sends), and the battle tutorial's completion on the account.
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    public static class RoutesTutorial
+    {
+        private static readonly Dictionary<string, List<int>> Scenarios = new Dictionary<string, List<int>>();
+
+        [Route("GET", "tutorial/status")]
+        private static object Status(Request request)
+        {
+            var account = request.RequireAccount();
+            return new {Completed = account.TutorialCompleted, CompletedScenarios = Completed(account)};
+        }
+
+        private sealed class ScenarioRequest
+        {
+            public int Scenario { get; set; }
+            public bool Skipped { get; set; }
+        }
+
+        [Route("POST", "tutorial/scenario/complete")]
+        private static object CompleteScenario(Request request)
+        {
+            var completed = Completed(request.RequireAccount());
+            var scenario = request.Json<ScenarioRequest>().Scenario;
+            if (!completed.Contains(scenario))
+            {
+                completed.Add(scenario);
+            }
+
+            return null;
+        }
+
+        [Route("POST", "tutorial/battle/complete")]
+        private static object CompleteBattle(Request request)
+        {
+            request.RequireAccount().TutorialCompleted = true;
+            return null;
+        }
+
+        private static List<int> Completed(Account account)
+        {
+            List<int> completed;
+            if (!Scenarios.TryGetValue(account.Id, out completed))
+            {
+                Scenarios[account.Id] = completed = new List<int>();
+            }
+
+            return completed;
+        }
+    }
+}
