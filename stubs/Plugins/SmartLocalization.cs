@@ -87,10 +87,9 @@ namespace SmartLocalization.Scripts
     }
 
     /// <summary>
-    /// Shows its key's text on the uGUI Text of its object.
+    /// Shows its key's text, formatted with its arguments, on the text component of its object.
     /// </summary>
-    [RequireComponent(typeof(Text))]
-    public class LocalizedText : MonoBehaviour, ILocalizedText
+    public abstract class LocalizedTextBase : MonoBehaviour, ILocalizedText
     {
         [SerializeField] private string _key;
         private object[] _args;
@@ -100,8 +99,6 @@ namespace SmartLocalization.Scripts
             get { return _key; }
             set { _key = value; }
         }
-
-        public Text Text => GetComponent<Text>();
 
         public void UpdateValue()
         {
@@ -121,6 +118,8 @@ namespace SmartLocalization.Scripts
             Refresh();
         }
 
+        protected abstract void Show(string text);
+
         private void Start()
         {
             if (!string.IsNullOrEmpty(_key))
@@ -129,7 +128,21 @@ namespace SmartLocalization.Scripts
 
         private void Refresh()
         {
-            Text.text = LanguageManager.Localize(_key, _args);
+            Show(LanguageManager.Localize(_key, _args));
+        }
+    }
+
+    /// <summary>
+    /// Shows its key's text on the uGUI Text of its object.
+    /// </summary>
+    [RequireComponent(typeof(Text))]
+    public class LocalizedText : LocalizedTextBase
+    {
+        public Text Text => GetComponent<Text>();
+
+        protected override void Show(string text)
+        {
+            Text.text = text;
         }
     }
 }
@@ -140,46 +153,13 @@ namespace SmartLocalization.Scripts.uGUI
     /// Shows its key's text on the TextMeshPro text of its object.
     /// </summary>
     [RequireComponent(typeof(TextMeshProUGUI))]
-    public class LocalizedTextMeshPro : MonoBehaviour, ILocalizedText
+    public class LocalizedTextMeshPro : LocalizedTextBase
     {
-        [SerializeField] private string _key;
-        private object[] _args;
-
-        public string Key
-        {
-            get { return _key; }
-            set { _key = value; }
-        }
-
         public TextMeshProUGUI Text => GetComponent<TextMeshProUGUI>();
 
-        public void UpdateValue()
+        protected override void Show(string text)
         {
-            UpdateValue(_key);
-        }
-
-        public void UpdateValue(string key, params object[] args)
-        {
-            _key = key;
-            _args = args;
-            Refresh();
-        }
-
-        public void UpdateArgs(params object[] args)
-        {
-            _args = args;
-            Refresh();
-        }
-
-        private void Start()
-        {
-            if (!string.IsNullOrEmpty(_key))
-                Refresh();
-        }
-
-        private void Refresh()
-        {
-            Text.text = LanguageManager.Localize(_key, _args);
+            Text.text = text;
         }
     }
 }

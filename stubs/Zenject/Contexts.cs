@@ -86,12 +86,40 @@ namespace Zenject
     }
 
     /// <summary>
+    /// A context ticks the lifecycle objects of its container from its own Update, FixedUpdate and
+    /// LateUpdate, and disposes them when it is destroyed.
+    /// </summary>
+    public abstract class Context : MonoBehaviour
+    {
+        internal readonly LifecycleKernel Kernel = new LifecycleKernel();
+
+        private void Update()
+        {
+            Kernel.Tick();
+        }
+
+        private void FixedUpdate()
+        {
+            Kernel.FixedTick();
+        }
+
+        private void LateUpdate()
+        {
+            Kernel.LateTick();
+        }
+
+        protected virtual void OnDestroy()
+        {
+            Kernel.Dispose();
+        }
+    }
+
+    /// <summary>
     /// The project-wide context: a DontDestroyOnLoad object whose container is the parent of every scene's.
     /// </summary>
-    public class ProjectContext : MonoBehaviour
+    public class ProjectContext : Context
     {
         private static ProjectContext _instance;
-        private readonly LifecycleKernel _kernel = new LifecycleKernel();
         private DiContainer _container;
 
         public static ProjectContext Instance
@@ -128,28 +156,13 @@ namespace Zenject
         public void Run(Action<DiContainer> installBindings)
         {
             installBindings(Container);
-            _kernel.Resolve(Container);
-            _kernel.Initialize();
+            Kernel.Resolve(Container);
+            Kernel.Initialize();
         }
 
-        private void Update()
+        protected override void OnDestroy()
         {
-            _kernel.Tick();
-        }
-
-        private void FixedUpdate()
-        {
-            _kernel.FixedTick();
-        }
-
-        private void LateUpdate()
-        {
-            _kernel.LateTick();
-        }
-
-        private void OnDestroy()
-        {
-            _kernel.Dispose();
+            base.OnDestroy();
             if (_instance == this)
             {
                 _instance = null;
@@ -160,10 +173,8 @@ namespace Zenject
     /// <summary>
     /// One scene's context: a child container of the project container, living as long as its scene.
     /// </summary>
-    public class SceneContext : MonoBehaviour
+    public class SceneContext : Context
     {
-        private readonly LifecycleKernel _kernel = new LifecycleKernel();
-
         public DiContainer Container { get; private set; }
 
         public void Run(Action<DiContainer> installBindings, params MonoInstaller[] monoInstallers)
@@ -195,7 +206,7 @@ namespace Zenject
                     }
                 }
             }
-            _kernel.Resolve(Container);
+            Kernel.Resolve(Container);
         }
 
         /// <summary>
@@ -204,27 +215,7 @@ namespace Zenject
         /// </summary>
         private void Start()
         {
-            _kernel.Initialize();
-        }
-
-        private void Update()
-        {
-            _kernel.Tick();
-        }
-
-        private void FixedUpdate()
-        {
-            _kernel.FixedTick();
-        }
-
-        private void LateUpdate()
-        {
-            _kernel.LateTick();
-        }
-
-        private void OnDestroy()
-        {
-            _kernel.Dispose();
+            Kernel.Initialize();
         }
     }
 
