@@ -83,7 +83,12 @@ namespace NORLAVEX.Tests
             {
                 session.Start();
                 session.WaitFor<LobbyPresenter>();
-                Assert.True(session.Project.Resolve<IDesignSnapshot>().Weapons.Count > 1);
+                var design = session.Project.Resolve<IDesignSnapshot>();
+                Assert.True(design.Weapons.Count > 1);
+                var influences = design.OutfitLevels.SelectMany(level => level.UpgradeInfluences).ToList();
+                Assert.NotEmpty(influences);
+                Assert.All(influences, influence => Assert.Same(design.Upgrades.Single(u => u.Id == influence.UpgradeId), influence.Upgrade));
+                Assert.All(design.UpgradeLevels, level => Assert.Contains(level, level.Upgrade.Levels));
                 Assert.Equal("Connection lost", LanguageManager.Instance.GetTextValue("NoInternetPopup.Disconnect.Header"));
                 Assert.NotNull(LanguageManager.Instance.GetTextValue("Weapon.axe.Name"));
 

@@ -40,7 +40,7 @@ namespace NORLAVEX.Tests
 
                 facade.CloseView(ViewLayers.PopupLayer);
                 Assert.True(Game.RunUntil(() => popups.CurrentWindow is NoInternetPresenter, 5));
-                Assert.Single(Object.FindObjectsOfType<WindowPresenter>().Where(w => w.Layer == popups));
+                Assert.Single(Object.FindObjectsOfType<WindowPresenter>(), w => w.Layer == popups);
 
                 facade.OpenPopup<UniversalPopup>(new UniversalPopupModel {UniversalPopupType = UniversalPopupType.Maintenance});
                 Assert.True(Game.RunUntil(() => popups.CurrentWindow is UniversalPopup, 5));
