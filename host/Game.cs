@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using NORLAVEX.Core.ZenjectUi.Layers;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Installers;
 using TMPro;
@@ -190,7 +191,8 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// The open windows, each with its layer, and under it the texts and buttons it shows.
+        /// The open windows, each with its layer, and under it the texts and buttons it shows; then the other
+        /// views on a layer.
         /// </summary>
         public static string Screen()
         {
@@ -212,6 +214,21 @@ namespace NORLAVEX.Host
                     {
                         text.AppendLine("  " + Path(child, window.transform) + " [button" + (button.interactable ? "]" : ", disabled]"));
                     }
+                }
+            }
+
+            // Views put on a layer beside the windows (the tutorial's pointer, dialogs and info panel),
+            // with the parts of them that show.
+            foreach (var view in Active().Select(o => o.GetComponent<ViewPresenter>()).Where(v => v != null && !(v is WindowPresenter) &&
+                v.transform.parent != null && v.transform.parent.GetComponent<ViewLayer>() != null))
+            {
+                text.AppendLine(view.transform.parent.name + ": " + view.GetType().Name);
+                var children = new List<GameObject>();
+                Collect(view.transform, children);
+                foreach (var child in children.Skip(1))
+                {
+                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                    text.AppendLine("  " + Path(child, view.transform) + (label == null ? string.Empty : ": \"" + label + "\""));
                 }
             }
 

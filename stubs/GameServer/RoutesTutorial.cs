@@ -41,7 +41,7 @@ namespace GameServer
             return null;
         }
 
-        private static List<int> Completed(Account account)
+        public static List<int> Completed(Account account)
         {
             List<int> completed;
             if (!Scenarios.TryGetValue(account.Id, out completed))

@@ -1,7 +1,9 @@
 // Stand-in for the DevToDev analytics/push SDK: settings and callbacks are only stored (no push
-// service, so no token ever arrives), analytics values are accepted and dropped.
+// service, so no token ever arrives). There is no analytics service: custom events are kept in the
+// order they came (as the SDK queues them to send) and, with the SDK's log on, written to the console.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace DevToDev
 {
@@ -37,21 +39,52 @@ namespace DevToDev
 
     public sealed class CustomEventParams
     {
+        internal readonly List<string> Params = new List<string>();
+
         public void AddParam(string name, string value)
         {
+            Params.Add(name + "=" + value);
         }
     }
 
     public static class Analytics
     {
+        private static readonly List<string> Queue = new List<string>();
+        private static bool _activeLog;
+
         public static string UserId { get; set; }
+
+        /// <summary>
+        /// The custom events sent so far, each as "Name param=value ...".
+        /// </summary>
+        public static List<string> Events
+        {
+            get
+            {
+                lock (Queue)
+                {
+                    return new List<string>(Queue);
+                }
+            }
+        }
 
         public static void SetActiveLog(bool isActive)
         {
+            _activeLog = isActive;
         }
 
         public static void CustomEvent(string eventName, CustomEventParams eventParams)
         {
+            var text = string.Join(" ", new[] {eventName}.Concat(eventParams.Params));
+            lock (Queue)
+            {
+                Queue.Add(text);
+            }
+
+            if (_activeLog)
+            {
+                Console.WriteLine("[DevToDev] " + text);
+            }
         }
     }
 }

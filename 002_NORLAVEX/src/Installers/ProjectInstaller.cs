@@ -11,9 +11,11 @@ using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Statistics;
 using NORLAVEX.Tutorial.Model;
 using NORLAVEX.Tutorial.Rest.Proxies;
 using NORLAVEX.Tutorial.Services;
+using NORLAVEX.Tutorial.Signals;
 using Zenject;
 
 namespace NORLAVEX.Installers
@@ -71,6 +73,15 @@ namespace NORLAVEX.Installers
             Container.BindInterfacesTo<PingProxy>().AsSingle();
             Container.Bind<TutorialService>().AsSingle();
 
+            // Statistics live as long as the app: the service with its adapters, the listener turning the
+            // project's signals into events, the minutes played, and the counters kept on the server.
+            Container.BindInterfacesAndSelfTo<StatisticsService>().AsSingle();
+            Container.BindInterfacesTo<StatisticsListener>().AsSingle();
+            Container.BindInterfacesTo<TimeTracker>().AsSingle();
+            Container.Bind<IClientCacheProxy>().To<ClientCacheProxy>().AsSingle();
+            Container.Bind<ILobbyStatisticsProxy>().To<LobbyStatisticsProxy>().AsSingle();
+            Container.Bind<ILobbyStatisticsService>().To<LobbyStatisticsService>().AsSingle();
+
             // The app store lives as long as the app: it is initialized once.
             Container.Bind<IPurchaseService>().To<UnityPurchaseService>().AsSingle();
             Container.Bind<IPurchaseController>().To<PurchaseController>().AsSingle();
@@ -94,6 +105,10 @@ namespace NORLAVEX.Installers
             Container.DeclareSignal<NetworkErrorSignal>();
             Container.DeclareSignal<BeginWaitingSignal>();
             Container.DeclareSignal<EndWaitingSignal>();
+            Container.DeclareSignal<TimeInGameSignal>();
+            // Fired in the battle scenes, heard by the statistics and the lobby.
+            Container.DeclareSignal<BattleEndSignal>();
+            Container.DeclareSignal<CompleteBattleTutorialSignal>();
         }
 
         private static Uri BootstrapHost()

@@ -4,7 +4,9 @@ using NORLAVEX.Installers;
 using NORLAVEX.Lobby.Boosters;
 using NORLAVEX.Lobby.Installer;
 using NORLAVEX.Lobby.Services;
+using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Network.ErrorManager;
+using NORLAVEX.Statistics;
 using NORLAVEX.Tutorial.Lobby.Installer;
 using Zenject;
 
@@ -24,6 +26,10 @@ namespace NORLAVEX.Lobby
 		    BattleLoadInstaller.Install(Container);
 		    LobbyTutorialInstaller.Install(Container);
 		    BoosterInstaller.Install(Container);
+
+		    // The lobby's statistics: the level reached fires LevelupSignal, the listener sends the events.
+		    Container.DeclareSignal<LevelupSignal>();
+		    Container.BindInterfacesTo<LobbyStatisticsListener>().AsSingle();
 
 		    Container.BindInterfacesAndSelfTo<FacebookService>().AsSingle();
 		    // NonLazy makes Zenject create the initializer at install time so Initialize runs

@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using Braredex.Tracker.Client.Dto;
 using NORLAVEX.Core;
 using JetBrains.Annotations;
 using Loging;
 using NORLAVEX.Statistics.Adapters;
 using NORLAVEX.Statistics.Adapters.Bi;
 using NORLAVEX.Statistics.Events;
+using NORLAVEX.Statistics.Handlers.Tracker;
 using Zenject;
 using Application = UnityEngine.Application;
 
@@ -15,7 +17,7 @@ namespace NORLAVEX.Statistics
 	/// Stamps each event with time, version and session, hands it to every adapter in list order,
 	/// then returns it to the pool for reuse.
 	/// </summary>
-	public sealed class StatisticsService : IInitializable, IDisposable, IStatisticsNotifier, IStatisticsMessageContainer<IStatisticEvent>
+	public sealed class StatisticsService : IInitializable, IDisposable, IStatisticsNotifier, IStatisticsMessageContainer<IStatisticEvent>, ITrackerHandler
 	{
 		private readonly IList<IStatisticAdapter> _adapters;
 		private readonly EventPool<IStatisticEvent> _eventPool;
@@ -55,6 +57,15 @@ namespace NORLAVEX.Statistics
 		public void Dispose()
 		{
 			
+		}
+
+		/// <summary>
+		/// Hands the tracked user to the adapters that report per user.
+		/// </summary>
+		public void ApplyUserDto(TrackerUserDto trackerUserDto)
+		{
+			for (var i = 0; i < _adapters.Count; i++)
+				(_adapters[i] as ITrackerHandler)?.ApplyUserDto(trackerUserDto);
 		}
 		
 		/// <summary>

@@ -120,7 +120,6 @@ namespace NORLAVEX.Lobby.Installer
             Container.DeclareSignal<DailyBonusTakenSignal>();
             Container.DeclareSignal<NotEnoughMoneySignal>();
             Container.DeclareSignal<OpenCurrencyShopSignal>();
-            Container.DeclareSignal<BattleEndSignal>();
             Container.DeclareSignal<FindRoomSignal>();
             Container.DeclareSignal<FindRoomFailSignal>();
             Container.DeclareSignal<ReconnectSignal>();

@@ -1,6 +1,7 @@
 using System;
 using JetBrains.Annotations;
 using NORLAVEX.Lobby.Loading.LoadingRules;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Tutorial.Services;
@@ -23,6 +24,7 @@ namespace NORLAVEX.Lobby.Loading
         [Inject, UsedImplicitly] private readonly ICdnService _cdnService;
         [Inject, UsedImplicitly] private readonly ICharacterService _characterService;
         [Inject, UsedImplicitly] private readonly TutorialService _tutorialService;
+        [Inject, UsedImplicitly] private readonly ILobbyProfileModel _lobbyProfileModel;
         [Inject, UsedImplicitly] private readonly ZenjectSceneLoader _sceneLoader;
         [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
 
@@ -81,7 +83,7 @@ namespace NORLAVEX.Lobby.Loading
             _cdnService.LoadDesignModel();
             _cdnService.LoadLocalization();
             _characterService.GetProfile();
-            _tutorialService.GetStatus(completed => OnTutorialLoaded());
+            _tutorialService.GetStatus(OnTutorialLoaded);
         }
 
         private void OnDesignModelReady()
@@ -102,8 +104,13 @@ namespace NORLAVEX.Lobby.Loading
             Step();
         }
 
-        private void OnTutorialLoaded()
+        /// <summary>
+        /// The status tells whether the battle tutorial is done; the profile keeps it, so it is not
+        /// completed again.
+        /// </summary>
+        private void OnTutorialLoaded(bool completed)
         {
+            _lobbyProfileModel.TutorialCompleted = completed;
             _tutorialLoaded = true;
             Step();
         }

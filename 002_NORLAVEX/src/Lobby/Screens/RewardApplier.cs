@@ -96,6 +96,7 @@ namespace NORLAVEX.Lobby.Screens
                     if (levelup.Level != _lobbyProfile.Level.Value)
                     {
                         _lobbyProfile.Level.Value = levelup.Level;
+                        _signalBus.Fire(new LevelupSignal {Level = levelup.Level});
                     }
                     continue;
                 }

@@ -55,8 +55,8 @@ namespace NORLAVEX.Lobby.Services
             {
                 var takenReward = actualReward == null ? rewardInfo : actualReward.ConvertReward(source, _designSnapshot, rewardInfo.Id);
                 _takenRewards.Enqueue(takenReward);
-                _signalBus.Fire(new RewardTakenSignal {RewardSource = source, RewardInfo = takenReward});
                 SetRewards(rewards);
+                _signalBus.Fire(new RewardTakenSignal {RewardSource = source, RewardInfo = takenReward});
             }, error => LogService.Warning(this, LogType.Network, "Can't take reward {0} (Error:{1})", rewardInfo.Id, error.HttpStatusCode));
         }
 

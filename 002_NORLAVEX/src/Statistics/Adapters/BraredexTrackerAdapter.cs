@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Braredex.Tracker.Client;
 using Braredex.Tracker.Client.Dto;
+using NORLAVEX.Installers;
 using NORLAVEX.Statistics.Events;
 using NORLAVEX.Statistics.Handlers.Tracker;
 
@@ -9,8 +10,9 @@ namespace NORLAVEX.Statistics.Adapters
 {
     /// <summary>
     /// Routes each event to the tracker handlers of its type, which report through the tracker
-    /// client. The tracker service address comes from env NORLAVEX_TRACKER_URL (ending in '/');
-    /// without it the reports go nowhere.
+    /// client. The tracker service address comes from env NORLAVEX_TRACKER_URL (ending in '/'),
+    /// else it is "tracker/" beside the game server named by env NORLAVEX_REST_HOST; without either
+    /// the reports go nowhere.
     /// </summary>
     public sealed class BraredexTrackerAdapter : IStatisticAdapter, ITrackerHandler
     {
@@ -22,6 +24,12 @@ namespace NORLAVEX.Statistics.Adapters
         public void Initialize()
         {
             var url = System.Environment.GetEnvironmentVariable(UrlVariable);
+            if (string.IsNullOrEmpty(url))
+            {
+                var restHost = System.Environment.GetEnvironmentVariable(ProjectInstaller.RestHostVariable);
+                url = string.IsNullOrEmpty(restHost) ? null : restHost.TrimEnd('/') + "/tracker/";
+            }
+
             ITrackerClient trackerClient = new TrackerClient(string.IsNullOrEmpty(url) ? null : new Uri(url));
 
             Add(new BattleFinishedHandler(trackerClient));

@@ -3,13 +3,14 @@ using System.Net.Http;
 using System.Text;
 using Braredex.Tracker.Client.Dto;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
 
 namespace Braredex.Tracker.Client
 {
     /// <summary>
     /// Posts each report as JSON to the tracker service ("user/updated", "user/deposit" under its
-    /// address, which ends in '/'). Without an address the reports go nowhere. The DTO is serialized
-    /// before the call returns, so the caller may change and send it again.
+    /// address, which ends in '/'), the reason by name. Without an address the reports go nowhere. The DTO
+    /// is serialized before the call returns, so the caller may change and send it again.
     /// </summary>
     public sealed class TrackerClient : ITrackerClient
     {
@@ -37,7 +38,7 @@ namespace Braredex.Tracker.Client
             if (_serviceAddress == null)
                 return;
 
-            var content = new StringContent(JsonConvert.SerializeObject(userUpdatedDto), Encoding.UTF8, "application/json");
+            var content = new StringContent(JsonConvert.SerializeObject(userUpdatedDto, new StringEnumConverter()), Encoding.UTF8, "application/json");
             Http.PostAsync(new Uri(_serviceAddress, path), content);
         }
     }

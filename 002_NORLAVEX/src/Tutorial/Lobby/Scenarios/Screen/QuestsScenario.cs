@@ -39,6 +39,12 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen
         }
         
 
+        protected override void OnFinishScenario()
+        {
+            Close();
+            base.OnFinishScenario();
+        }
+
         protected override void OnFinishStep(bool succeed)
         {
             // Unity's bool conversion also skips a destroyed layer.
