@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace GameServer
 {
-    public static class RoutesMarket
+    public static partial class RoutesMarket
     {
         private static readonly Dictionary<string, MarketState> States = new Dictionary<string, MarketState>();
 

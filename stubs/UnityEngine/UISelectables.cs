@@ -1,7 +1,8 @@
 // Stand-in for UnityEngine.UI controls (Unity uGUI package): Selectable, Button, Toggle, ToggleGroup and
 // Slider. Clicks delivered as pointer events (see ExecuteEvents) and values set by code fire their
 // UnityEvents the way uGUI does; visual state transitions are inert.
-// Events, groups and graphic links are runtime state, not serialized: an Instantiate clone gets its own.
+// Events, groups and graphic links are runtime state, not serialized: an Instantiate clone gets its own (a toggle
+// joins the ToggleGroup of its parent object when enabled, as the saved link would).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -104,6 +105,13 @@ namespace UnityEngine.UI
             if (eventData.button != PointerEventData.InputButton.Left || !IsActive() || !IsInteractable())
                 return;
             isOn = !isOn;
+        }
+
+        // The group a saved prefab links: a ToggleGroup on the toggle's parent object.
+        private void OnEnable()
+        {
+            if (m_Group == null && transform.parent != null)
+                group = transform.parent.GetComponent<ToggleGroup>();
         }
     }
 

@@ -95,6 +95,9 @@ namespace NORLAVEX.Lobby.Installer
 
             Container.BindMemoryPool<WorkshopListItem, WorkshopItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/WorkshopListItem");
             Container.BindMemoryPool<RequiredMaterialListItem, RequiredMaterialItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/RequiredMaterialListItem");
+            Container.BindMemoryPool<Screens.BattleInfo.Weapons.WeaponListItem, WeaponItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/WeaponListItem");
+            Container.BindMemoryPool<Screens.BattleInfo.Kits.KitListItem, KitItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/KitListItem");
+            Container.BindMemoryPool<Screens.BattleInfo.Accessories.AccessoryListItem, AccessoryItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/AccessoryListItem");
             Container.BindMemoryPool<InventoryItem, ListPool>().FromComponentInNewPrefabResource("Prefabs/Items/InventoryItem");
             Container.BindMemoryPool<LeaderboardItem, LeaderboardItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/LeaderboardItem");
             Container.BindMemoryPool<SpecialOfferItem, SpecialOfferItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/SpecialOfferItem");

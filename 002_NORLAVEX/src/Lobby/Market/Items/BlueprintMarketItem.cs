@@ -22,6 +22,6 @@ namespace NORLAVEX.Lobby.Market.Items
 
         public bool IsForceCraft { get; set; }
 
-        public Price MaterialsPrice { get; set; }
+        public Price MaterialsPrice { get; set; } = new Price();
     }
 }

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Design.Model.Complex;
+using Design.Model.Enums;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Screens.Workshop.Materials;
 
@@ -8,21 +9,18 @@ namespace NORLAVEX.Lobby.Popups.BuyMaterials
 {
     /// <summary>
     /// The materials a craft or combine lacks and what buying them costs: each missing unit at its
-    /// material's convert price. Price is null when nothing is missing.
+    /// material's convert price. Price is an empty price when nothing is missing.
     /// </summary>
     public class BuyMaterialsModel
     {
         public BuyMaterialsModel(List<MaterialItemModel> materials)
         {
             Materials = materials.Where(m => m.IsBuy).ToList();
-            if (Materials.Count > 0)
+            Price = new Price
             {
-                Price = new Price
-                {
-                    Currency = Materials[0].ConvertPrice.Currency,
-                    Amount = Materials.Sum(m => (m.RequiredMaterialAmount - m.Amount) * m.ConvertPrice.Amount)
-                };
-            }
+                Currency = Materials.Count > 0 ? Materials[0].ConvertPrice.Currency : Currency.Soft,
+                Amount = Materials.Sum(m => (m.RequiredMaterialAmount - m.Amount) * m.ConvertPrice.Amount)
+            };
         }
 
         public List<MaterialItemModel> Materials { get; }
@@ -35,11 +33,6 @@ namespace NORLAVEX.Lobby.Popups.BuyMaterials
         /// </summary>
         public Price GetUnpaidPrice(IWalletModel wallet, Price price)
         {
-            if (Price == null)
-            {
-                return wallet.IsEnoughCurrency(price) ? null : price;
-            }
-
             if (Price.Currency == price.Currency)
             {
                 var total = new Price {Currency = price.Currency, Amount = price.Amount + Price.Amount};

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Lobby.Profile;
+using NORLAVEX.Lobby.Services;
 using NORLAVEX.UI;
 using UniRx;
 using Zenject;
@@ -9,12 +10,14 @@ namespace NORLAVEX.Lobby.Screens.Character
 {
     /// <summary>
     /// The player's character in the lobby, in the profile's skin and dressed outfits; it is
-    /// dressed again whenever the skin or the outfits change.
+    /// dressed again whenever the skin or the owned outfits change. The owned outfits are loaded when it
+    /// starts.
     /// </summary>
     public sealed class LobbyCharacterPresenter : CharacterPresenter
     {
         [Inject, UsedImplicitly] private readonly ILobbyProfileModel _lobbyProfile;
         [Inject, UsedImplicitly] private readonly IDesignSnapshot _designSnapshot;
+        [Inject, UsedImplicitly] private readonly ICharacterService _characterService;
 
         private readonly CompositeDisposable _disposables = new CompositeDisposable();
 
@@ -23,6 +26,7 @@ namespace NORLAVEX.Lobby.Screens.Character
             base.OnStart();
             _lobbyProfile.SkinId.Subscribe(skinId => Dress()).AddTo(_disposables);
             _lobbyProfile.Outfits.ObserveCountChanged().Subscribe(count => Dress()).AddTo(_disposables);
+            _characterService.GetOutfits(null, null);
         }
 
         protected override void OnDestroy()

@@ -10,7 +10,8 @@ namespace NORLAVEX.Lobby.Screens.Workshop
     /// <summary>
     /// The workshop screen (outfits, materials, upgrades, boosters), opened from the lobby's craft
     /// button and the character. The switcher shows one tab at a time; the character's stats stay
-    /// beside them and preview the booster selected in the boosters tab.
+    /// beside them, follow the outfits list as it is rebuilt (worn, taken off, crafted) and preview the
+    /// booster selected in the boosters tab.
     /// </summary>
     public sealed class WorkshopPresenter : WindowPresenter
     {
@@ -44,6 +45,7 @@ namespace NORLAVEX.Lobby.Screens.Workshop
         {
             base.OnAwake();
             _boostersPresenter.SetCharacteristicsPresenter(_characteristicsPresenter);
+            _outfitsPresenter.OnWorkshopListInited += _characteristicsPresenter.UpdateStats;
             _workshopScreenSwitcher.Init(_outfitsPresenter.gameObject, _materialsPresenter.gameObject,
                 _upgradesPresenter.gameObject, _boostersPresenter.gameObject);
         }

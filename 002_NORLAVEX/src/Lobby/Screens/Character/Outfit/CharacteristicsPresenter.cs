@@ -104,7 +104,7 @@ namespace NORLAVEX.Lobby.Screens.Character.Outfit
             UpdateStats();
         }
 
-        private void UpdateStats()
+        public void UpdateStats()
         {
             var weaponInfo = WorkshopStatValues.GetWeaponInfo(_designSnapshot);
             var baseAttributes = WorkshopStatValues.GetBaseAttributes(weaponInfo);

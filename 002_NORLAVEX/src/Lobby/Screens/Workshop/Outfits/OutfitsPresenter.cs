@@ -4,8 +4,10 @@ using NORLAVEX.Core.Ui;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Lobby.Popups.CraftOutfit;
+using NORLAVEX.Lobby.Screens.Character;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Lobby.Screens.Character.Outfit;
 using NORLAVEX.Lobby.Screens.Workshop.WorkshopInformation;
 using UnityEngine;
 using Zenject;
@@ -14,13 +16,17 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Outfits
 {
     /// <summary>
     /// The outfits tab: the workshop list (all outfits first), and for the selected outfit its menu
-    /// (craft, put on or take off) and, when not owned, the try mode view. The list is rebuilt when
-    /// outfits are worn or crafted.
+    /// (craft, put on or take off) and, when not owned, the try mode view. The list is built once the
+    /// owned outfits and the materials are loaded, and rebuilt when outfits are worn or crafted; the
+    /// lobby character puts on and takes off what is worn here.
     /// </summary>
     public class OutfitsPresenter : ViewPresenter
     {
         [Inject, UsedImplicitly] private readonly WorkshopService _workshopService;
         [Inject, UsedImplicitly] private readonly IOutfitService _outfitService;
+        [Inject, UsedImplicitly] private readonly ICharacterService _characterService;
+        [Inject, UsedImplicitly] private readonly MaterialService _materialService;
+        [Inject, UsedImplicitly] private readonly LobbyCharacterPresenter _characterPresenter;
         [Inject, UsedImplicitly] private readonly ViewFacade _viewFacade;
         [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
 
@@ -59,7 +65,7 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Outfits
             _signalBus.Subscribe<OutfitCraftedSignal>(UpdateList);
             _signalBus.Subscribe<OutfitCraftBeginSignal>(UpdateList);
             _workshopList.OnFilter(WorkshopFilterType.All);
-            UpdateList();
+            _characterService.GetOutfits(() => _materialService.GetMaterials(UpdateList), null);
         }
 
         protected override void OnDestroy()
@@ -152,19 +158,28 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Outfits
 
             if (outfit.Dress)
             {
-                _outfitService.UnDress(outfit.Id, (id, category) => UpdateList());
+                _outfitService.UnDress(outfit.Id, (id, category) =>
+                {
+                    _characterPresenter.UnwearOutfit(category.ToString());
+                    UpdateList();
+                });
                 return;
             }
 
             var dressed = _workshopService.GetDressedOutfitModel(outfit.Category);
             if (dressed != null)
             {
-                _outfitService.Dress(outfit.Id, dressed.Id, id => { });
+                _outfitService.Dress(outfit.Id, dressed.Id, id => Wear(outfit));
             }
             else
             {
-                _outfitService.Dress(outfit.Id, id => { });
+                _outfitService.Dress(outfit.Id, id => Wear(outfit));
             }
+        }
+
+        private void Wear(OutfitItemModel outfit)
+        {
+            _characterPresenter.Apply(outfit.Category.ToString(), outfit.AssetName, outfit.Level);
         }
     }
 }
