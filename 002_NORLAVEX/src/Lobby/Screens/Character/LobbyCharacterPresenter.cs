@@ -10,8 +10,8 @@ namespace NORLAVEX.Lobby.Screens.Character
 {
     /// <summary>
     /// The player's character in the lobby, in the profile's skin and dressed outfits; it is
-    /// dressed again whenever the skin or the owned outfits change. The owned outfits are loaded when it
-    /// starts.
+    /// dressed again whenever the skin or the owned outfits change. The owned outfits are loaded when
+    /// it starts.
     /// </summary>
     public sealed class LobbyCharacterPresenter : CharacterPresenter
     {

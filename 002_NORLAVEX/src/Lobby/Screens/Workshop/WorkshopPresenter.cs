@@ -10,8 +10,8 @@ namespace NORLAVEX.Lobby.Screens.Workshop
     /// <summary>
     /// The workshop screen (outfits, materials, upgrades, boosters), opened from the lobby's craft
     /// button and the character. The switcher shows one tab at a time; the character's stats stay
-    /// beside them, follow the outfits list as it is rebuilt (worn, taken off, crafted) and preview the
-    /// booster selected in the boosters tab.
+    /// beside them, follow the outfits list as it is rebuilt (worn, taken off, crafted) and preview
+    /// the booster selected in the boosters tab.
     /// </summary>
     public sealed class WorkshopPresenter : WindowPresenter
     {
