@@ -90,7 +90,8 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// One input line: click, type, drag, key, wait or screen. Returns what the line printed.
+        /// One input line: click, type, drag, key, wait, screen, pause or resume (the app goes to the
+        /// background and comes back). Returns what the line printed.
         /// </summary>
         public static string Execute(string line)
         {
@@ -117,6 +118,10 @@ namespace NORLAVEX.Host
                     return string.Empty;
                 case "screen":
                     return Screen();
+                case "pause":
+                case "resume":
+                    Player.ApplicationPause(parts[0] == "pause");
+                    return string.Empty;
                 default:
                     return "unknown command: " + parts[0];
             }

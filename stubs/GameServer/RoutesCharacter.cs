@@ -35,14 +35,7 @@ namespace GameServer
                     BeforePrevLoginTime = account.PrevLoginTime,
                     PrevLoginIP = account.LastAddress
                 },
-                Leaderboard = new
-                {
-                    account.CharacterId,
-                    account.Name,
-                    account.Level,
-                    account.Rating,
-                    Rank = rank
-                }
+                Leaderboard = RoutesSocial.LeaderboardEntry(account, rank)
             };
         }
 

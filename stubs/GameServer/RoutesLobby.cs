@@ -152,14 +152,7 @@ namespace GameServer
         {
             var account = request.RequireAccount();
             var ranked = request.Server.Accounts.All.OrderByDescending(a => a.Rating).ThenBy(a => a.RegistrationDate).ToList();
-            Func<Account, object> entry = a => new
-            {
-                a.CharacterId,
-                a.Name,
-                a.Level,
-                a.Rating,
-                Rank = ranked.IndexOf(a) + 1
-            };
+            Func<Account, object> entry = a => RoutesSocial.LeaderboardEntry(a, ranked.IndexOf(a) + 1);
             return new {Items = ranked.Take(LeaderboardSize).Select(entry).Concat(new[] {entry(account)})};
         }
 

@@ -116,6 +116,25 @@ namespace GameServer
             return reward;
         }
 
+        /// <summary>
+        /// Moves the counters of the account's current quests with this target by what a battle reported; a quest
+        /// whose counter reaches its level's amount is completed.
+        /// </summary>
+        public static void Count(Server server, Account account, StandardQuestTargetType target, int amount)
+        {
+            var state = State(server, account);
+            foreach (var quest in state.Daily.Quests.Concat(state.Weekly.Quests).Where(q => !q.Completed))
+            {
+                var design = server.Snapshot.StandardQuests.First(q => q.Id == quest.Id);
+                if (design.Target?.Type == target)
+                {
+                    var level = design.Levels.First(l => l.Level == quest.Level);
+                    quest.Counter = Math.Min(level.Amount, quest.Counter + amount);
+                    quest.Completed = quest.Counter >= level.Amount;
+                }
+            }
+        }
+
         private static bool DailyMasterCompleted(QuestState state)
         {
             return state.Daily.Quests.Count > 0 && state.Daily.Quests.All(q => q.Completed);
@@ -190,7 +209,7 @@ namespace GameServer
         /// <summary>
         /// What a design reward gives the player at his level: one item of its loot.
         /// </summary>
-        private static GrantedReward Draw(Reward reward, Account account)
+        internal static GrantedReward Draw(Reward reward, Account account)
         {
             var granted = new GrantedReward();
             var level = reward?.Levels.FirstOrDefault(l => l.LevelMin <= account.Level && account.Level <= l.LevelMax);

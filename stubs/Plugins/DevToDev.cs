@@ -1,5 +1,6 @@
-// Stand-in for the DevToDev analytics/push SDK: settings and callbacks are only stored (no push
-// service, so no token ever arrives), analytics values are accepted and dropped.
+// Stand-in for the DevToDev analytics/push SDK: settings and callbacks are stored; there is no push service
+// to register with, so enabling push reports the token as failed (and why). Analytics values are accepted and
+// dropped.
 using System;
 using System.Collections.Generic;
 
@@ -30,7 +31,20 @@ namespace DevToDev
         public static Action<string> PushTokenReceived { get; set; }
         public static DTDNotificationOptions PushNotificationsOptions { get; set; }
         public static string FirebaseSenderId { get; set; }
-        public static bool PushNotificationsEnabled { get; set; }
+        private static bool _pushNotificationsEnabled;
+
+        public static bool PushNotificationsEnabled
+        {
+            get { return _pushNotificationsEnabled; }
+            set
+            {
+                _pushNotificationsEnabled = value;
+                if (value)
+                {
+                    PushTokenFailed?.Invoke(string.IsNullOrEmpty(FirebaseSenderId) ? "no Firebase sender id" : "no push service on this device");
+                }
+            }
+        }
         public static string CustomSmallIcon { get; set; }
         public static string CustomLargeIcon { get; set; }
     }

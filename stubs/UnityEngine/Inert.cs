@@ -279,7 +279,7 @@ namespace UnityEngine
         }
     }
 
-    // Android bridge: no Java runtime here, calls do nothing.
+    // Android bridge: no Java runtime here, calls do nothing; a static Java object field reads as an (inert) object.
     public sealed class AndroidJavaObject : IDisposable
     {
         public AndroidJavaObject(string className, params object[] args)
@@ -305,7 +305,7 @@ namespace UnityEngine
         {
         }
 
-        public T GetStatic<T>(string fieldName) => default(T);
+        public T GetStatic<T>(string fieldName) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(fieldName) : default(T);
 
         public void Dispose()
         {

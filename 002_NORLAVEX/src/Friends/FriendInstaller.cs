@@ -1,16 +1,28 @@
+using NORLAVEX.Lobby.Rest.Proxies;
+using NORLAVEX.Lobby.Screens;
+using NORLAVEX.Lobby.Services;
 using Zenject;
 
 namespace NORLAVEX.Friends
 {
     /// <summary>
-    /// The friends feature of the lobby. Its button is hidden in the lobby, so nothing on the way
-    /// to the lobby screen needs it yet; the friend list, service and pools are bound here with
-    /// the friends job.
+    /// The friends feature of the lobby: the friend list, its proxy and service with their pools,
+    /// the character info they read through the statistics service, and the poll for invites.
     /// </summary>
     public class FriendInstaller : Installer<FriendInstaller>
     {
         public override void InstallBindings()
         {
+            Container.Bind<IFriendList>().To<FriendList>().AsSingle();
+            Container.Bind<IFriendProxy>().To<FriendProxy>().AsSingle();
+            Container.Bind<IFriendService>().To<FriendService>().AsSingle();
+            Container.BindMemoryPool<FriendInvite, FriendInvite.Pool>();
+            Container.BindMemoryPool<SuggestedFriend, SuggestedFriend.Pool>();
+            Container.BindMemoryPool<SuggestedFacebookFriend, SuggestedFacebookFriend.Pool>();
+            Container.Bind<ILobbyStatisticsProxy>().To<LobbyStatisticsProxy>().AsSingle();
+            Container.Bind<IClientCacheProxy>().To<ClientCacheProxy>().AsSingle();
+            Container.Bind<ILobbyStatisticsService>().To<LobbyStatisticsService>().AsSingle();
+            Container.BindInterfacesTo<InviteStatusChecker>().AsSingle();
         }
     }
 }

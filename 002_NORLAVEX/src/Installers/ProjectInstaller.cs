@@ -11,6 +11,10 @@ using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Lobby.RateUs;
+using NORLAVEX.Notifications;
+using NORLAVEX.Notifications.Commands;
+using NORLAVEX.Services;
 using NORLAVEX.Tutorial.Model;
 using NORLAVEX.Tutorial.Rest.Proxies;
 using NORLAVEX.Tutorial.Services;
@@ -74,6 +78,15 @@ namespace NORLAVEX.Installers
             // The app store lives as long as the app: it is initialized once.
             Container.Bind<IPurchaseService>().To<UnityPurchaseService>().AsSingle();
             Container.Bind<IPurchaseController>().To<PurchaseController>().AsSingle();
+
+            // Play time, local reminders and push live as long as the app, their objects under this context.
+            Container.Bind<IPlaytimeTracker>().To<PlaytimeTracker>().FromComponentInNewPrefabResource("Prefabs/PlaytimeTracker")
+                .UnderTransform(ProjectContext.Instance.transform).AsSingle();
+            Container.BindInterfacesTo<NotificationManager>().AsSingle();
+            Container.BindInterfacesTo<SendNotificationCommand>().AsSingle();
+            Container.Bind<LocalNotificationsScheduler>().FromComponentInNewPrefabResource("Prefabs/LocalNotificationsScheduler")
+                .UnderTransform(ProjectContext.Instance.transform).AsSingle().NonLazy();
+            Container.BindInterfacesTo<PushNotificationsService>().AsSingle();
         }
 
         private void DeclareSignals()
@@ -94,6 +107,7 @@ namespace NORLAVEX.Installers
             Container.DeclareSignal<NetworkErrorSignal>();
             Container.DeclareSignal<BeginWaitingSignal>();
             Container.DeclareSignal<EndWaitingSignal>();
+            Container.DeclareSignal<SendNotificationSignal>();
         }
 
         private static Uri BootstrapHost()

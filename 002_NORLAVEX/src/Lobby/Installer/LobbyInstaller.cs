@@ -19,6 +19,8 @@ using NORLAVEX.Lobby.Popups.Inventory;
 using NORLAVEX.Lobby.Screens.Shop;
 using NORLAVEX.Lobby.Screens.Workshop;
 using NORLAVEX.Lobby.Screens.Workshop.Materials;
+using NORLAVEX.Lobby.Mailbox;
+using NORLAVEX.Lobby.RateUs;
 using NORLAVEX.Lobby.Services.Stores;
 using NORLAVEX.Pool;
 using Zenject;
@@ -62,6 +64,19 @@ namespace NORLAVEX.Lobby.Installer
             Container.BindInterfacesTo<RewardListener>().AsSingle();
             Container.BindInterfacesTo<LobbySignalListener>().AsSingle();
             Container.BindInterfacesTo<WaitingHandler>().AsSingle();
+
+            // Mail, promo codes, pin codes and rate us.
+            Container.Bind<IMailboxProxy>().To<MailboxProxy>().AsSingle();
+            Container.Bind<IMailboxService>().To<MailboxService>().AsSingle();
+            Container.BindMemoryPool<MailboxListItem, MailboxItemPool>().FromComponentInNewPrefabResource("Prefabs/Items/MailboxListItem");
+            Container.Bind<IPromoProxy>().To<PromoProxy>().AsSingle();
+            Container.Bind<IPromoService>().To<PromoService>().AsSingle();
+            Container.Bind<IPincodeProxy>().To<PincodeProxy>().AsSingle();
+            Container.Bind<IPincodeService>().To<PincodeService>().AsSingle();
+            Container.Bind<IRateUsProxy>().To<RateUsProxy>().AsSingle();
+            Container.Bind<IRateUsService>().To<RateUsService>().AsSingle();
+            Container.Bind<IRateUsModel>().To<RateUsModel>().AsSingle();
+            Container.BindInterfacesTo<RateUsBootstrap>().AsSingle();
 
             // Market, stores, craft, materials, outfits, status notifications.
             Container.Bind<IMarketProxy>().To<MarketProxy>().AsSingle();
@@ -138,6 +153,12 @@ namespace NORLAVEX.Lobby.Installer
             Container.DeclareSignal<OutfitDressedSignal>();
             Container.DeclareSignal<MaterialCombinedSignal>();
             Container.DeclareSignal<StatusNotificationsUpdatedSignal>();
+            Container.DeclareSignal<PromoUsedSignal>();
+            Container.DeclareSignal<PromoUseFailSignal>();
+            Container.DeclareSignal<PincodeSuccessSignal>();
+            Container.DeclareSignal<PincodeFailedSignal>();
+            Container.DeclareSignal<PincodeInitiateSuccessSignal>();
+            Container.DeclareSignal<PincodeInitiateFailedSignal>();
         }
     }
 }

@@ -119,6 +119,18 @@ namespace NORLAVEX.Lobby.Services
             }
         }
         
+        public void RejectInvite(string inviteId)
+        {
+            _friendProxy.RejectInvite(inviteId, () => RemoveInvite(_friendList.IncomingInvites, inviteId),
+                errorInfo => LogService.Log(this, LogType.Social, "Could not reject invite: {0}", inviteId));
+        }
+
+        public void CancelInvite(string inviteId)
+        {
+            _friendProxy.CancelInvite(inviteId, () => RemoveInvite(_friendList.OutgoingInvites, inviteId),
+                errorInfo => LogService.Log(this, LogType.Social, "Could not cancel invite: {0}", inviteId));
+        }
+
         public void RemoveFriend(string friendId, Action success, Action fail)
         {
             _friendProxy.RemoveFriend(friendId, OnSuccess, OnFail);
@@ -345,6 +357,16 @@ namespace NORLAVEX.Lobby.Services
         private void OnGetInvitesFail(IErrorInfo errorInfo)
         {
             LogService.Log(this, LogType.Social, "Get all invites fail.");
+        }
+
+        private void RemoveInvite(ICollection<FriendInvite> invites, string inviteId)
+        {
+            FriendInvite invite = invites.FirstOrDefault(i => i.Id == inviteId);
+            if (invite != null)
+            {
+                invites.Remove(invite);
+                _invitePool.Despawn(invite);
+            }
         }
 
         /// <summary>

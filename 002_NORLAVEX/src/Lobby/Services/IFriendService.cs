@@ -17,6 +17,8 @@ namespace NORLAVEX.Lobby.Services
         void SendInvite(string characterId, Action success, Action fail);
         void GetInvites();
         void AcceptInvite(string inviteId);
+        void RejectInvite(string inviteId);
+        void CancelInvite(string inviteId);
         void RemoveFriend(string friendId, Action success, Action fail);
         void GetSuggestedFriends(Action<List<SuggestedFriend>> success, Action fail);
         /// <summary>

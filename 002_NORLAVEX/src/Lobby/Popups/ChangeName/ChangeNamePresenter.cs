@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using Loging;
 using NORLAVEX.Core.ZenjectUi.Presenters;
+using NORLAVEX.Lobby.Popups.PromoCode;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Signals;
@@ -12,7 +13,8 @@ namespace NORLAVEX.Lobby.Popups.ChangeName
 {
     /// <summary>
     /// Renames the player: the name typed is sent to the server, and the name it accepts goes into
-    /// the profile (ChangeNameSignal). An empty or unchanged name just closes the popup.
+    /// the profile (ChangeNameSignal). An empty or unchanged name just closes the popup. It also opens
+    /// the promo code and pin code popups of the player's account.
     /// </summary>
     public sealed class ChangeNamePresenter : WindowPresenter
     {
@@ -22,12 +24,16 @@ namespace NORLAVEX.Lobby.Popups.ChangeName
 
         private TMP_InputField _nameInput;
         private Button _okButton;
+        private Button _promoCodeButton;
+        private Button _pinCodeButton;
 
         public override void BindComponents()
         {
             base.BindComponents();
             BindComponent("NameInput", out _nameInput);
             BindComponent("OkButton", out _okButton);
+            BindComponent("PromoCodeButton", out _promoCodeButton);
+            BindComponent("PinCodeButton", out _pinCodeButton);
         }
 
         protected override void OnStart()
@@ -35,11 +41,15 @@ namespace NORLAVEX.Lobby.Popups.ChangeName
             base.OnStart();
             _nameInput.text = _lobbyProfile.Name.Value;
             _okButton.onClick.AddListener(OnOk);
+            _promoCodeButton.onClick.AddListener(() => ViewFacade.OpenPopup<PromoCodePresenter>());
+            _pinCodeButton.onClick.AddListener(() => ViewFacade.OpenPopup<PinCodePresenter>());
         }
 
         protected override void OnDestroy()
         {
             _okButton.onClick.RemoveListener(OnOk);
+            _promoCodeButton.onClick.RemoveAllListeners();
+            _pinCodeButton.onClick.RemoveAllListeners();
             base.OnDestroy();
         }
 

@@ -36,7 +36,7 @@ namespace NORLAVEX.Lobby.Popups.PromoCode
 
         [SerializeField] [UsedImplicitly] private Sprite _activeButtonSprite;
 
-        [SerializeField] [UsedImplicitly] private IIconFactory _iconFactory;
+        [Inject] [UsedImplicitly] private IIconFactory _iconFactory;
 
         [SerializeField] [UsedImplicitly] private Sprite _unactiveButtonSprite;
 

@@ -39,8 +39,8 @@ namespace NORLAVEX.Lobby.Popups.PromoCode
         private TextMeshProUGUI _descriptionText;
         private string _promoCode;
         /// <summary>
-        /// None is both the starting status and the status reported for a used code, so in either
-        /// state Use closes instead of submitting.
+        /// None until a code is sent; after a code is accepted (Success), Use closes instead of
+        /// submitting.
         /// </summary>
         private PromoCodeStatus _status;
 
@@ -81,7 +81,7 @@ namespace NORLAVEX.Lobby.Popups.PromoCode
 
         private void OnUseCode()
         {
-            if (_status == PromoCodeStatus.None)
+            if (_status == PromoCodeStatus.Success)
             {
                 Close();
                 return;
@@ -101,16 +101,16 @@ namespace NORLAVEX.Lobby.Popups.PromoCode
             // Use becomes active again only on Success; it is left locked for every other status
             // until the text changes.
             SetActiveButton(_status == PromoCodeStatus.Success);
-            _codeInputField.interactable = _status != PromoCodeStatus.None;
+            _codeInputField.interactable = _status != PromoCodeStatus.Success;
             
             // The text key is built from the status name, e.g.
             // "Lobby.PromoCode.Description.Success", so each enum value needs a matching key.
             _descriptionText.text = LanguageManager.Instance.GetTextValue($"Lobby.PromoCode.Description.{_status}") ?? $"Lobby.PromoCode.Description.{_status}";
-            // None is shown in the success colour and icon; every other status, Success included,
-            // uses the failed colour and warning icon.
-            _descriptionText.color = _status == PromoCodeStatus.None ? _successColor : _failedColor;
+            // Success is shown in the success colour and icon; every other status uses the failed
+            // colour and warning icon.
+            _descriptionText.color = _status == PromoCodeStatus.Success ? _successColor : _failedColor;
             
-            _checkIcon.sprite = _iconFactory.CreateIcon(_status == PromoCodeStatus.None ? 
+            _checkIcon.sprite = _iconFactory.CreateIcon(_status == PromoCodeStatus.Success ? 
                 "UI/IconsUI/icon_check" :
                 "UI/IconsUI/icon_warning");
         }
