@@ -105,6 +105,13 @@ namespace UnityEngine.UI
                 return;
             isOn = !isOn;
         }
+
+        // A placeholder prefab's toggle joins the ToggleGroup of its parent, where the prefabs place their groups.
+        protected virtual void OnEnable()
+        {
+            if (m_Group == null && transform.parent != null)
+                group = transform.parent.GetComponent<ToggleGroup>();
+        }
     }
 
     public class ToggleGroup : UIBehaviour
