@@ -18,7 +18,7 @@ namespace GameServer
         /// <summary>
         /// Reviews by account id and platform.
         /// </summary>
-        private static readonly Dictionary<string, Review> Reviews = new Dictionary<string, Review>();
+        private static readonly Dictionary<string, RateUsReview> Reviews = new Dictionary<string, RateUsReview>();
 
         private sealed class Pin
         {
@@ -27,7 +27,7 @@ namespace GameServer
             public DateTime End;
         }
 
-        private sealed class Review
+        public sealed class RateUsReview
         {
             public string Platform { get; set; }
             public int Rating { get; set; }
@@ -42,9 +42,9 @@ namespace GameServer
         /// <summary>
         /// The review a player left on a platform, null when none.
         /// </summary>
-        public static object ReviewOf(Account account, string platform)
+        public static RateUsReview ReviewOf(Account account, string platform)
         {
-            Review review;
+            RateUsReview review;
             return Reviews.TryGetValue(account.Id + ":" + platform, out review) ? review : null;
         }
 
@@ -84,14 +84,14 @@ namespace GameServer
         private static object RateUsStatus(Request request)
         {
             var account = request.RequireAccount();
-            return new {Rated = ReviewOf(account, request.Json<Review>().Platform) != null};
+            return new {Rated = ReviewOf(account, request.Json<RateUsReview>().Platform) != null};
         }
 
         [Route("POST", "rateus/review")]
         private static object RateUs(Request request)
         {
             var account = request.RequireAccount();
-            var review = request.Json<Review>();
+            var review = request.Json<RateUsReview>();
             if (review.Rating < 1 || review.Rating > 5 || string.IsNullOrEmpty(review.Platform))
             {
                 throw new HttpError(400, 0, "A rating is 1 to 5 stars on a platform");
