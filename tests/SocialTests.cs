@@ -82,6 +82,7 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Find("AcceptButton") != null, 10));
                 Game.Click("AcceptButton");
                 Assert.True(Game.RunUntil(() => Game.Find("RemoveButton") != null, 5));
+                Assert.Contains("Status: \"InLobby\"", Game.Screen());
                 Assert.Equal("Online", (string) rival.Get("social/friend/all")["friends"].Single()["status"]);
 
                 Game.Execute("type SearchInputField Co");

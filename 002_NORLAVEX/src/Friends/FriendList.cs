@@ -18,17 +18,16 @@ namespace NORLAVEX.Friends
 
         public void InsertOrUpdate(string id, string name, int level, Friend.OnlineStatus onlineStatus)
         {
-            var friend = Friends.FirstOrDefault(f => f.Id.Value == id);
-            if (friend == null)
-            {
-                friend = new Friend();
-                friend.Id.Value = id;
-                Friends.Add(friend);
-            }
-
+            var friend = Friends.FirstOrDefault(f => f.Id.Value == id) ?? new Friend();
+            friend.Id.Value = id;
             friend.Nickname.Value = name;
             friend.Level.Value = level;
             friend.Status.Value = onlineStatus;
+            if (!Friends.Contains(friend))
+            {
+                // Added once filled, so a view that follows the list shows the friend complete.
+                Friends.Add(friend);
+            }
         }
     }
 }
