@@ -5,6 +5,7 @@ using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Friends;
 using NORLAVEX.Lobby.Profile;
+using NORLAVEX.Lobby.Rest.Api.Model;
 using NORLAVEX.Lobby.Services;
 using TMPro;
 using UniRx;
@@ -40,8 +41,7 @@ namespace NORLAVEX.Lobby.Popups.Friends
         /// Copies of the last suggestions or search hits: the service takes its pooled items back
         /// after the callback.
         /// </summary>
-        private readonly List<KeyValuePair<string, string>> _candidates = new List<KeyValuePair<string, string>>();
-        private readonly Dictionary<string, int> _candidateLevels = new Dictionary<string, int>();
+        private readonly List<CharacterInfoDto> _candidates = new List<CharacterInfoDto>();
         private readonly CompositeDisposable _disposables = new CompositeDisposable();
         private string _acceptedInviteId;
 
@@ -91,10 +91,9 @@ namespace NORLAVEX.Lobby.Popups.Friends
 
         private void ShowCandidates(List<SuggestedFriend> friends)
         {
-            foreach (var friend in friends.Where(f => _candidates.All(c => c.Key != f.Id.Value)))
+            foreach (var friend in friends.Where(f => _candidates.All(c => c.Id != f.Id.Value)))
             {
-                _candidates.Add(new KeyValuePair<string, string>(friend.Id.Value, friend.Nickname.Value));
-                _candidateLevels[friend.Id.Value] = friend.Level.Value;
+                _candidates.Add(new CharacterInfoDto {Id = friend.Id.Value, Name = friend.Nickname.Value, Level = friend.Level.Value});
             }
 
             Rebuild();
@@ -155,20 +154,18 @@ namespace NORLAVEX.Lobby.Popups.Friends
 
             foreach (var invite in _friendList.OutgoingInvites.ToList())
             {
-                var name = _candidates.FirstOrDefault(c => c.Key == invite.RecipientId).Value ?? invite.RecipientId;
+                var recipient = _candidates.FirstOrDefault(c => c.Id == invite.RecipientId) ?? new CharacterInfoDto {Name = invite.RecipientId};
                 var item = CreateItem();
                 item.CancelButton.onClick.AddListener(() => _friendService.CancelInvite(invite.Id));
-                item.ApplyModel(name, _candidateLevels.ContainsKey(invite.RecipientId) ? _candidateLevels[invite.RecipientId] : 0, "Invited",
-                    item.CancelButton);
+                item.ApplyModel(recipient.Name, recipient.Level, "Invited", item.CancelButton);
             }
 
-            foreach (var candidate in _candidates.Where(c => _friendList.Friends.All(f => f.Id.Value != c.Key)
-                                                             && _friendList.OutgoingInvites.All(i => i.RecipientId != c.Key)))
+            foreach (var candidate in _candidates.Where(c => _friendList.Friends.All(f => f.Id.Value != c.Id)
+                                                             && _friendList.OutgoingInvites.All(i => i.RecipientId != c.Id)))
             {
-                var id = candidate.Key;
                 var item = CreateItem();
-                item.InviteButton.onClick.AddListener(() => _friendService.SendInvite(id, _friendService.GetInvites, null));
-                item.ApplyModel(candidate.Value, _candidateLevels[id], string.Empty, item.InviteButton);
+                item.InviteButton.onClick.AddListener(() => _friendService.SendInvite(candidate.Id, _friendService.GetInvites, null));
+                item.ApplyModel(candidate.Name, candidate.Level, string.Empty, item.InviteButton);
             }
         }
 
