@@ -62,7 +62,7 @@ namespace NORLAVEX.Tests
                 session.WaitFor<LobbyPresenter>();
                 var account = session.Server.Accounts.All.Single();
                 RoutesTutorial.Completed(account).AddRange(new[] {FirstBattle, Quest});
-                account.TotalBattles = 3;
+                RoutesSocial.StatsOf(account).TotalBattles = 3;
                 session.Restart();
                 session.WaitFor<LobbyPresenter>();
                 Game.Wait(1);
@@ -74,7 +74,7 @@ namespace NORLAVEX.Tests
                 Assert.False(shop.SpecialOffersToggle.interactable);
                 Assert.NotEqual(TutorialStepStatics.OpenShop, session.Scene.Resolve<ITutorialEventHandler>().LastCompletedStepId);
 
-                account.TotalBattles = 4;
+                RoutesSocial.StatsOf(account).TotalBattles = 4;
                 session.Restart();
                 session.WaitFor<LobbyPresenter>();
                 Assert.True(Game.RunUntil(PointerShown, 5), "the shop pointer is not shown");

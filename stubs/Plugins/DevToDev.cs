@@ -1,6 +1,7 @@
-// Stand-in for the DevToDev analytics/push SDK: settings and callbacks are only stored (no push
-// service, so no token ever arrives). There is no analytics service: custom events are kept in the
-// order they came (as the SDK queues them to send) and, with the SDK's log on, written to the console.
+// Stand-in for the DevToDev analytics/push SDK: settings and callbacks are stored; there is no push service
+// to register with, so enabling push reports the token as failed (and why). There is no analytics service:
+// custom events are kept in the order they came (as the SDK queues them to send) and, with the SDK's log
+// on, written to the console.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -32,7 +33,20 @@ namespace DevToDev
         public static Action<string> PushTokenReceived { get; set; }
         public static DTDNotificationOptions PushNotificationsOptions { get; set; }
         public static string FirebaseSenderId { get; set; }
-        public static bool PushNotificationsEnabled { get; set; }
+        private static bool _pushNotificationsEnabled;
+
+        public static bool PushNotificationsEnabled
+        {
+            get { return _pushNotificationsEnabled; }
+            set
+            {
+                _pushNotificationsEnabled = value;
+                if (value)
+                {
+                    PushTokenFailed?.Invoke(string.IsNullOrEmpty(FirebaseSenderId) ? "no Firebase sender id" : "no push service on this device");
+                }
+            }
+        }
         public static string CustomSmallIcon { get; set; }
         public static string CustomLargeIcon { get; set; }
     }

@@ -107,8 +107,8 @@ namespace UnityEngine.UI
             isOn = !isOn;
         }
 
-        // The group a saved prefab links: a ToggleGroup on the toggle's parent object.
-        private void OnEnable()
+        // A placeholder prefab's toggle joins the ToggleGroup of its parent, where the prefabs place their groups.
+        protected virtual void OnEnable()
         {
             if (m_Group == null && transform.parent != null)
                 group = transform.parent.GetComponent<ToggleGroup>();

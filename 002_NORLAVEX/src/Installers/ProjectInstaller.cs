@@ -12,6 +12,10 @@ using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Statistics;
+using NORLAVEX.Lobby.RateUs;
+using NORLAVEX.Notifications;
+using NORLAVEX.Notifications.Commands;
+using NORLAVEX.Services;
 using NORLAVEX.Tutorial.Model;
 using NORLAVEX.Tutorial.Rest.Proxies;
 using NORLAVEX.Tutorial.Services;
@@ -85,6 +89,15 @@ namespace NORLAVEX.Installers
             // The app store lives as long as the app: it is initialized once.
             Container.Bind<IPurchaseService>().To<UnityPurchaseService>().AsSingle();
             Container.Bind<IPurchaseController>().To<PurchaseController>().AsSingle();
+
+            // Play time, local reminders and push live as long as the app, their objects under this context.
+            Container.Bind<IPlaytimeTracker>().To<PlaytimeTracker>().FromComponentInNewPrefabResource("Prefabs/PlaytimeTracker")
+                .UnderTransform(ProjectContext.Instance.transform).AsSingle();
+            Container.BindInterfacesTo<NotificationManager>().AsSingle();
+            Container.BindInterfacesTo<SendNotificationCommand>().AsSingle();
+            Container.Bind<LocalNotificationsScheduler>().FromComponentInNewPrefabResource("Prefabs/LocalNotificationsScheduler")
+                .UnderTransform(ProjectContext.Instance.transform).AsSingle().NonLazy();
+            Container.BindInterfacesTo<PushNotificationsService>().AsSingle();
         }
 
         private void DeclareSignals()
@@ -109,6 +122,7 @@ namespace NORLAVEX.Installers
             // Fired in the battle scenes, heard by the statistics and the lobby.
             Container.DeclareSignal<BattleEndSignal>();
             Container.DeclareSignal<CompleteBattleTutorialSignal>();
+            Container.DeclareSignal<SendNotificationSignal>();
         }
 
         private static Uri BootstrapHost()

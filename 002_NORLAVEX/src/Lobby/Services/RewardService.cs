@@ -14,7 +14,8 @@ namespace NORLAVEX.Lobby.Services
     /// <summary>
     /// Keeps the rewards waiting to be taken, oldest first, and the rewards taken but not yet
     /// applied to the profile. A status update fires RewardUpdatedSignal; taking a reward fires
-    /// RewardTakenSignal, then RewardUpdatedSignal for the list that remains.
+    /// RewardUpdatedSignal for the list that remains, then RewardTakenSignal, whose listeners count
+    /// the rewards left.
     /// </summary>
     public sealed class RewardService : IRewardService
     {
