@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Installers;
 using TMPro;
@@ -190,7 +191,8 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// The open windows, each with its layer, and under it the texts and buttons it shows.
+        /// The open windows, each with its layer, and under it the texts and buttons it shows; then
+        /// the HUD elements put on a view manager's canvas outside the windows.
         /// </summary>
         public static string Screen()
         {
@@ -198,24 +200,46 @@ namespace NORLAVEX.Host
             foreach (var window in Active().Select(o => o.GetComponent<WindowPresenter>()).Where(w => w != null))
             {
                 text.AppendLine((window.Layer == null ? "-" : window.Layer.name) + ": " + window.GetType().Name);
-                var children = new List<GameObject>();
-                Collect(window.transform, children);
-                foreach (var child in children.Skip(1))
+                Describe(text, window.transform);
+            }
+
+            foreach (var canvas in Active().Select(o => o.GetComponent<ViewManager>()).Where(m => m != null && m.CurrentCanvas != null).Select(m => m.CurrentCanvas.transform))
+            {
+                for (var i = 0; i < canvas.childCount; i++)
                 {
-                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
-                    var button = child.GetComponent<Button>();
-                    if (label != null)
+                    var element = canvas.GetChild(i);
+                    var lines = new StringBuilder();
+                    if (element.gameObject.activeInHierarchy && element.GetComponentInChildren<WindowPresenter>() == null
+                        && Describe(lines, element) > 0)
                     {
-                        text.AppendLine("  " + Path(child, window.transform) + ": \"" + label + "\"");
-                    }
-                    else if (button != null)
-                    {
-                        text.AppendLine("  " + Path(child, window.transform) + " [button" + (button.interactable ? "]" : ", disabled]"));
+                        text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty)).Append(lines);
                     }
                 }
             }
 
             return text.ToString();
+        }
+
+        private static int Describe(StringBuilder text, Transform top)
+        {
+            var length = text.Length;
+            var children = new List<GameObject>();
+            Collect(top, children);
+            foreach (var child in children.Skip(1))
+            {
+                var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                var button = child.GetComponent<Button>();
+                if (label != null)
+                {
+                    text.AppendLine("  " + Path(child, top) + ": \"" + label + "\"");
+                }
+                else if (button != null)
+                {
+                    text.AppendLine("  " + Path(child, top) + " [button" + (button.interactable ? "]" : ", disabled]"));
+                }
+            }
+
+            return text.Length - length;
         }
 
         private static IEnumerable<GameObject> Active()

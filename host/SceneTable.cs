@@ -25,6 +25,8 @@ namespace NORLAVEX.Host
             {"Loading", new SceneContent("NORLAVEX.Lobby.Loading.LoadingInstaller", ViewManager)},
             {"TransitionLoading", new SceneContent("NORLAVEX.Lobby.Installer.TransitionLoadingInstaller")},
             {"Lobby", new SceneContent("NORLAVEX.Lobby.LobbyMonoInstaller", ViewManager)},
+            {"FindRoom", new SceneContent("NORLAVEX.Lobby.Installer.FindRoomInstaller", ViewManager)},
+            {"Battle", new SceneContent("NORLAVEX.Battle.Installers.BattleMonoInstaller", ViewManager, "Scenes/FootstepManager")},
         };
 
         /// <summary>

@@ -39,10 +39,12 @@ namespace GameServer
                 .SelectMany(m => m.GetCustomAttributes<RouteAttribute>().Select(a => new RouteHandler(a, m)))
                 .ToList();
             _listener.Prefixes.Add(BaseUrl);
+            Battles = new Battles(this);
         }
 
         public readonly object Sync = new object();
         public readonly Accounts Accounts = new Accounts();
+        public readonly Battles Battles;
 
         public string BaseUrl { get; }
         public string RestBaseUrl => BaseUrl + "api/";
@@ -70,6 +72,7 @@ namespace GameServer
         public void Start()
         {
             _listener.Start();
+            Battles.Start();
         }
 
         /// <summary>
@@ -101,6 +104,7 @@ namespace GameServer
             // Set first: a GetContext that is waiting may fail before the listener reports it stopped.
             _stopped = true;
             _listener.Stop();
+            Battles.Stop();
         }
 
         private void Handle(HttpListenerContext context)

@@ -9,7 +9,8 @@ namespace UnityEngine
     {
         public bool enabled { get; set; } = true;
         public Material sharedMaterial { get; set; }
-        public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
+        // Like Unity's, a renderer always has a material (a blank one when none was set).
+        public Material material { get { return sharedMaterial ?? (sharedMaterial = new Material((Shader) null)); } set { sharedMaterial = value; } }
         public Material[] materials { get; set; } = new Material[0];
     }
 

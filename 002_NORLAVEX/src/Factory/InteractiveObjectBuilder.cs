@@ -1,16 +1,20 @@
 using System;
 using NORLAVEX.Battle.Destroyable;
 using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Messages;
+using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using UnityEngine;
 using Zenject;
 
 namespace NORLAVEX.Factory
 {
     /// <summary>
-    /// Spawns an explosive object and registers it with the targeting and destroyable systems.
+    /// Spawns an explosive object and registers it with the targeting and destroyable systems,
+    /// for each interactive object the server spawns.
     /// </summary>
-    public class InteractiveObjectBuilder : IInteractiveObjectBuilder, IDisposable
+    public class InteractiveObjectBuilder : IInteractiveObjectBuilder, IInitializable, IDisposable
     {
+        [Inject] private IMessageSubscriber _messageSubscriber;
         [Inject] private IExplosiveObjectFactory _explosiveObjectFactory;
         [Inject] private ITargetFactory _targetFactory;
         [Inject] private IDestroyableManager _destroyableManager;
@@ -34,8 +38,19 @@ namespace NORLAVEX.Factory
             _destroyableIdMapper.RegisterDestroyable(explosiveObjectController, runtimeId);
         }
 
+        public void Initialize()
+        {
+            _messageSubscriber.Subscribe<InteractiveSpawnSync>(OnInteractiveSpawn);
+        }
+
         public void Dispose()
         {
+            _messageSubscriber.Unsubscribe<InteractiveSpawnSync>(OnInteractiveSpawn);
+        }
+
+        private void OnInteractiveSpawn(InteractiveSpawnSync message)
+        {
+            CreateInteractiveObject(message.Position, message.Rotation, message.CurrentHealth, message.DesignId, message.RuntimeId);
         }
     }
 }

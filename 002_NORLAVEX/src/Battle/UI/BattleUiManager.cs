@@ -1,33 +1,65 @@
 using JetBrains.Annotations;
+using NORLAVEX.Battle.Messages;
+using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
 using NORLAVEX.Factory;
+using NORLAVEX.UI.Game.BattleStats;
 using Zenject;
 
 namespace NORLAVEX.Battle.UI
 {
     /// <summary>
-    /// Base battle UI lifecycle; game-mode variants add their own elements in the overrides.
+    /// Base battle UI lifecycle: the battle's own HUD (the alive count) appears when the battle
+    /// starts and goes when the player's battle finishes; game-mode variants add their own
+    /// elements in the overrides.
     /// </summary>
-    public class BattleUiManager : IUiManager
+    public class BattleUiManager : IUiManager, IInitializable
     {
         [Inject, UsedImplicitly]
         private readonly IUiFactory _uiFactory;
+
+        [Inject, UsedImplicitly]
+        private readonly IMessageSubscriber _messageSubscriber;
+
+        private BattleStatsView _battleStats;
 
         protected IUiFactory UiFactory => _uiFactory;
 
         public virtual void Initialize()
         {
+            _messageSubscriber.Subscribe<BattleStartedSync>(OnBattleStarted);
+            _messageSubscriber.Subscribe<BattleFinishedSync>(OnBattleFinished);
         }
 
         public virtual void BattleStart()
         {
+            _battleStats = _uiFactory.CreateBattleStats();
         }
 
         public virtual void BattleFinish()
         {
+            _battleStats.gameObject.SetActive(false);
         }
 
         public virtual void Dispose()
         {
+            _messageSubscriber.Unsubscribe<BattleStartedSync>(OnBattleStarted);
+            _messageSubscriber.Unsubscribe<BattleFinishedSync>(OnBattleFinished);
+        }
+
+        private void OnBattleStarted(BattleStartedSync message)
+        {
+            if (_battleStats == null)
+            {
+                BattleStart();
+            }
+        }
+
+        private void OnBattleFinished(BattleFinishedSync message)
+        {
+            if (_battleStats != null)
+            {
+                BattleFinish();
+            }
         }
     }
 }

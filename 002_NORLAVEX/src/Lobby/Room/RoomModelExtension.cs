@@ -18,6 +18,7 @@ namespace NORLAVEX.Lobby.Room
             // unchanged.
             roomModel.Status.SetValueAndForceNotify((RoomStatus) room.RoomStatus);
             roomModel.Map.Value = designSnapshot.Maps.FirstOrDefault(map => map.Id == room.MapId);
+            roomModel.PlayerCount.Value = room.PlayersNumber;
             roomModel.WaitTime.Value = (float) room.TimeLeft.TotalSeconds;
             roomModel.GameMode = room.Mode;
         }
