@@ -420,7 +420,7 @@ namespace GameServer
         /// </summary>
         private void Kill(BattlePlayer victim, ImpactType impact, BattlePlayer killer, BattleWeapon weapon)
         {
-            victim.Order = Players.Count(p => p.Alive);
+            victim.Order = Players.Count(p => p.Alive || p == victim);
             victim.Health = 0;
             if (killer != null && killer != victim)
             {
