@@ -200,7 +200,21 @@ namespace NORLAVEX.Host
             foreach (var window in Active().Select(o => o.GetComponent<WindowPresenter>()).Where(w => w != null))
             {
                 text.AppendLine((window.Layer == null ? "-" : window.Layer.name) + ": " + window.GetType().Name);
-                Describe(text, window.transform);
+                var children = new List<GameObject>();
+                Collect(window.transform, children);
+                foreach (var child in children.Skip(1))
+                {
+                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                    var button = child.GetComponent<Button>();
+                    if (label != null)
+                    {
+                        text.AppendLine("  " + Path(child, window.transform) + ": \"" + label + "\"");
+                    }
+                    else if (button != null)
+                    {
+                        text.AppendLine("  " + Path(child, window.transform) + " [button" + (button.interactable ? "]" : ", disabled]"));
+                    }
+                }
             }
 
             foreach (var canvas in Active().Select(o => o.GetComponent<ViewManager>()).Where(m => m != null && m.CurrentCanvas != null).Select(m => m.CurrentCanvas.transform))
@@ -208,38 +222,18 @@ namespace NORLAVEX.Host
                 for (var i = 0; i < canvas.childCount; i++)
                 {
                     var element = canvas.GetChild(i);
-                    var lines = new StringBuilder();
-                    if (element.gameObject.activeInHierarchy && element.GetComponentInChildren<WindowPresenter>() == null
-                        && Describe(lines, element) > 0)
+                    var labels = new List<GameObject>();
+                    Collect(element, labels);
+                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null);
+                    if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
                     {
-                        text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty)).Append(lines);
+                        text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
+                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>().text) + "\""));
                     }
                 }
             }
 
             return text.ToString();
-        }
-
-        private static int Describe(StringBuilder text, Transform top)
-        {
-            var length = text.Length;
-            var children = new List<GameObject>();
-            Collect(top, children);
-            foreach (var child in children.Skip(1))
-            {
-                var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
-                var button = child.GetComponent<Button>();
-                if (label != null)
-                {
-                    text.AppendLine("  " + Path(child, top) + ": \"" + label + "\"");
-                }
-                else if (button != null)
-                {
-                    text.AppendLine("  " + Path(child, top) + " [button" + (button.interactable ? "]" : ", disabled]"));
-                }
-            }
-
-            return text.Length - length;
         }
 
         private static IEnumerable<GameObject> Active()
