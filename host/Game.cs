@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using NORLAVEX.Core.ZenjectUi.Layers;
+using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Installers;
 using TMPro;
@@ -197,7 +198,7 @@ namespace NORLAVEX.Host
 
         /// <summary>
         /// The open windows, each with its layer, and under it the texts and buttons it shows; then the other
-        /// views on a layer.
+        /// views on a layer, and the HUD elements put on a view manager's canvas outside the windows.
         /// </summary>
         public static string Screen()
         {
@@ -234,6 +235,22 @@ namespace NORLAVEX.Host
                 {
                     var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
                     text.AppendLine("  " + Path(child, view.transform) + (label == null ? string.Empty : ": \"" + label + "\""));
+                }
+            }
+
+            foreach (var canvas in Active().Select(o => o.GetComponent<ViewManager>()).Where(m => m != null && m.CurrentCanvas != null).Select(m => m.CurrentCanvas.transform))
+            {
+                for (var i = 0; i < canvas.childCount; i++)
+                {
+                    var element = canvas.GetChild(i);
+                    var labels = new List<GameObject>();
+                    Collect(element, labels);
+                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null);
+                    if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
+                    {
+                        text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
+                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>().text) + "\""));
+                    }
                 }
             }
 
