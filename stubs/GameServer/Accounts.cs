@@ -42,6 +42,7 @@ namespace GameServer
         public int UpgradePoints { get; set; }
         public int SkinId { get; set; }
         public double Rating { get; set; }
+        public int TotalBattles { get; set; }
         public bool TutorialCompleted { get; set; }
         public Wallet Wallet { get; } = new Wallet();
 

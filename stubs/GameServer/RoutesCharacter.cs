@@ -41,6 +41,7 @@ namespace GameServer
                     account.Name,
                     account.Level,
                     account.Rating,
+                    account.TotalBattles,
                     Rank = rank
                 }
             };

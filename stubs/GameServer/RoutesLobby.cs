@@ -316,8 +316,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Puts a reward into the account: currencies, XP (and the level it reaches), points, materials,
-        /// outfits (a higher level replaces a lower one) and boosters.
+        /// Puts a reward into the account: currencies, XP (and the level it reaches, each new level queueing
+        /// its level-up reward), points, materials, outfits (a higher level replaces a lower one) and boosters.
         /// </summary>
         internal static void Credit(Server server, Account account, GrantedReward reward)
         {
@@ -327,8 +327,19 @@ namespace GameServer
             account.Wallet.Tokens += reward.Tokens;
             account.UpgradePoints += reward.UpgradePoints;
             account.Xp += reward.Xp;
-            var levelup = server.Snapshot.Levelups.Where(l => l.AccumulativeXp <= account.Xp).OrderByDescending(l => l.Level).FirstOrDefault();
-            account.Level = Math.Max(account.Level, levelup?.Level ?? 1);
+            foreach (var levelup in server.Snapshot.Levelups.Where(l => l.Level > account.Level && l.AccumulativeXp <= account.Xp).OrderBy(l => l.Level))
+            {
+                var levelReward = new PendingReward {Source = "Levelup", Level = levelup.Level};
+                levelReward.Reward.UpgradePoints = levelup.UpgradePoints;
+                var item = Pick(levelup.Loot);
+                if (item != null)
+                {
+                    Add(levelReward.Reward, item.GameItem);
+                }
+
+                state.Rewards.Add(levelReward);
+                account.Level = levelup.Level;
+            }
             foreach (var material in reward.Materials)
             {
                 int amount;

@@ -30,6 +30,9 @@ namespace GameServer
             public int SpecialOfferId { get; set; }
             public int SegmentId { get; set; }
             public DateTime ExpirationTimestamp { get; set; }
+
+            [Newtonsoft.Json.JsonIgnore]
+            public bool Bought { get; set; }
         }
 
         [Route("GET", "craft/inprogress")]
@@ -40,17 +43,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Each design offer running now is opened to the player once, with its first segment, until
-        /// the segment's time runs out or the offer ends, whichever comes first.
+        /// Each design offer running now is opened to the player once, with its first segment whose player
+        /// level filters the player's level passes, until the segment's time runs out or the offer ends,
+        /// whichever comes first.
         /// </summary>
         [Route("GET", "market/specialoffer/status")]
         private static object SpecialOfferStatus(Request request)
         {
-            var state = State(request.RequireAccount());
+            var account = request.RequireAccount();
+            var state = State(account);
             var now = DateTime.UtcNow;
             foreach (var offer in request.Server.Snapshot.SpecialOffers ?? new List<Design.Model.Entity.Market.SpecialOffer>())
             {
-                var segment = offer.Segments.FirstOrDefault();
+                var segment = offer.Segments.FirstOrDefault(s => s.Filters.OfType<Design.Model.Entity.PlayerLevelFilterItem>()
+                    .All(f => f.MinLevel <= account.Level && account.Level <= f.MaxLevel));
                 if (segment == null || state.Offers.ContainsKey(offer.Id) || offer.BeginTime.UtcDateTime > now || offer.EndTime.UtcDateTime <= now)
                 {
                     continue;
@@ -66,7 +72,23 @@ namespace GameServer
                 };
             }
 
-            return new {SpecialOffers = state.Offers.Values.Where(o => o.ExpirationTimestamp > now)};
+            return new {SpecialOffers = state.Offers.Values.Where(o => o.ExpirationTimestamp > now && !o.Bought)};
+        }
+
+        /// <summary>
+        /// Marks the player's offer (by its own id) bought and gives its segment; null when the player has no such
+        /// offer open.
+        /// </summary>
+        internal static Design.Model.Entity.Market.SpecialOfferSegment TakeOffer(Account account, string offerId, Design.Model.DesignSnapshot snapshot)
+        {
+            var offer = State(account).Offers.Values.FirstOrDefault(o => o.Id == offerId && !o.Bought && o.ExpirationTimestamp > DateTime.UtcNow);
+            if (offer == null)
+            {
+                return null;
+            }
+
+            offer.Bought = true;
+            return snapshot.SpecialOffers.Where(o => o.Id == offer.SpecialOfferId).SelectMany(o => o.Segments).FirstOrDefault(s => s.Id == offer.SegmentId);
         }
 
         private static MarketState State(Account account)

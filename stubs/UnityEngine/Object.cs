@@ -195,11 +195,13 @@ namespace UnityEngine
                 result = mapped;
                 return true;
             }
-            if (value == null || o != null || value is string || value.GetType().IsValueType)
+            // A value is kept as it is, except a [Serializable] struct of the game's, whose references are remapped.
+            Type type = value == null ? null : value.GetType();
+            if (value == null || o != null || value is string || (type.IsValueType && !(type.IsDefined(typeof(SerializableAttribute), false)
+                && !type.IsPrimitive && !type.IsEnum && type.Assembly != typeof(Object).Assembly)))
             {
                 return true;
             }
-            Type type = value.GetType();
             if (type.IsArray || (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)))
             {
                 IList source = (IList)value;
@@ -220,7 +222,7 @@ namespace UnityEngine
                 result = copy;
                 return true;
             }
-            if (!type.IsDefined(typeof(SerializableAttribute), false) || !HasDefaultConstructor(type))
+            if (!type.IsDefined(typeof(SerializableAttribute), false) || !(type.IsValueType || HasDefaultConstructor(type)))
             {
                 return false;
             }

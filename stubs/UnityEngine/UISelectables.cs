@@ -105,6 +105,13 @@ namespace UnityEngine.UI
                 return;
             isOn = !isOn;
         }
+
+        // Unset, the group is the ToggleGroup of the object above, as the prefabs link a tab to the bar holding it.
+        private void Awake()
+        {
+            if (m_Group == null && transform.parent != null && transform.parent.GetComponent<ToggleGroup>() != null)
+                group = transform.parent.GetComponent<ToggleGroup>();
+        }
     }
 
     public class ToggleGroup : UIBehaviour

@@ -14,7 +14,7 @@ namespace NORLAVEX.Lobby.Services
     /// <summary>
     /// Keeps the rewards waiting to be taken, oldest first, and the rewards taken but not yet
     /// applied to the profile. A status update fires RewardUpdatedSignal; taking a reward fires
-    /// RewardTakenSignal, then RewardUpdatedSignal for the list that remains.
+    /// RewardUpdatedSignal for the list that remains, then RewardTakenSignal.
     /// </summary>
     public sealed class RewardService : IRewardService
     {
@@ -55,8 +55,8 @@ namespace NORLAVEX.Lobby.Services
             {
                 var takenReward = actualReward == null ? rewardInfo : actualReward.ConvertReward(source, _designSnapshot, rewardInfo.Id);
                 _takenRewards.Enqueue(takenReward);
-                _signalBus.Fire(new RewardTakenSignal {RewardSource = source, RewardInfo = takenReward});
                 SetRewards(rewards);
+                _signalBus.Fire(new RewardTakenSignal {RewardSource = source, RewardInfo = takenReward});
             }, error => LogService.Warning(this, LogType.Network, "Can't take reward {0} (Error:{1})", rewardInfo.Id, error.HttpStatusCode));
         }
 

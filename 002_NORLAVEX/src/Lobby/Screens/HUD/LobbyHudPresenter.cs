@@ -117,11 +117,17 @@ namespace NORLAVEX.Lobby.Screens.HUD
         }
 
         /// <summary>
-        /// The back button is there only while another screen covers the lobby.
+        /// The back button is there only while another screen covers the lobby; back on the lobby, the
+        /// rewards taken meanwhile (a reward screen, the daily bonus) are applied.
         /// </summary>
         private void UpdateBackButton()
         {
-            _backButton.gameObject.SetActive(!(_screenLayer.CurrentWindow is LobbyPresenter));
+            var inLobby = _screenLayer.CurrentWindow is LobbyPresenter;
+            _backButton.gameObject.SetActive(!inLobby);
+            if (inLobby)
+            {
+                _rewardApplier.CheckRewards();
+            }
         }
 
         private void OnLevelClick()
