@@ -160,7 +160,7 @@ namespace GameServer
             return new {SentToMail = false, ActualReward = granted};
         }
 
-        internal static void Charge(Account account, Price price)
+        private static void Charge(Account account, Price price)
         {
             var soft = price.Currency == Currency.Soft;
             if ((soft ? account.Wallet.Soft : account.Wallet.Hard) < price.Amount)
