@@ -26,6 +26,8 @@ namespace NORLAVEX.Tests
                 session.Restart();
                 session.WaitFor<BattleRewardPresenter>();
                 Game.Click("BattleRewardPresenter/ClaimButton/Button");
+                session.WaitFor<LevelupRewardPresenter>();
+                Game.Click("LevelupRewardPresenter/ClaimButton");
                 session.WaitFor<LobbyPresenter>();
                 Game.Click("LobbyPresenter/DailyBonusContainer/Container/Button");
                 Assert.True(Game.RunUntil(() => RoutesCache.GetInt(account, "DailyPacksClaimedCount") == 1, 5));
