@@ -92,8 +92,9 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// One input line: click, type, drag, key, wait, screen, pause or resume (the app goes to the
-        /// background and comes back). Returns what the line printed.
+        /// One input line: click, type, drag, key, tap (a touch on the screen away from its buttons), wait,
+        /// screen, pause or resume (the app goes to the background and comes back). Returns what the line
+        /// printed.
         /// </summary>
         public static string Execute(string line)
         {
@@ -114,6 +115,9 @@ namespace NORLAVEX.Host
                     return Drag(argument);
                 case "key":
                     Player.PressKey((KeyCode) Enum.Parse(typeof(KeyCode), argument, true));
+                    return string.Empty;
+                case "tap":
+                    Player.Tap(Vector2.zero);
                     return string.Empty;
                 case "wait":
                     Wait(double.Parse(argument, CultureInfo.InvariantCulture));

@@ -27,6 +27,8 @@ namespace NORLAVEX.Host
             {"Lobby", new SceneContent("NORLAVEX.Lobby.LobbyMonoInstaller", ViewManager)},
             {"FindRoom", new SceneContent("NORLAVEX.Lobby.Installer.FindRoomInstaller", ViewManager)},
             {"Battle", new SceneContent("NORLAVEX.Battle.Installers.BattleMonoInstaller", ViewManager, "Scenes/FootstepManager")},
+            {"BattleTutorial", new SceneContent("NORLAVEX.Tutorial.Battle.Installer.BattleTutorialMonoInstaller", ViewManager, "Scenes/FootstepManager",
+                "Scenes/TutorialLogic", "Scenes/BasicTutorial")},
         };
 
         /// <summary>
@@ -54,6 +56,12 @@ namespace NORLAVEX.Host
                 prefab.SetActive(true);
                 instance.name = prefab.name;
                 roots.Add(instance);
+                // The level's markers (no behaviour of their own) are up when the context runs, as
+                // in a loaded scene, so the installed parts find them.
+                if (instance.GetComponentsInChildren<MonoBehaviour>(true).Length == 0)
+                {
+                    instance.SetActive(true);
+                }
             }
 
             context.Run(null, installer);

@@ -11,6 +11,7 @@ using NORLAVEX.Battle.Messages.Domain;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Popups;
 using NORLAVEX.Host;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using Torderia.Messaging;
@@ -125,6 +126,7 @@ namespace NORLAVEX.Tests
                 session.Start();
                 session.WaitFor<LobbyPresenter>();
                 Game.Wait(2);
+                session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
                 var battles = session.Server.Battles;
                 Account other;
                 BattleRoom room;
@@ -247,6 +249,8 @@ namespace NORLAVEX.Tests
             session.Start();
             session.WaitFor<LobbyPresenter>();
             Game.Wait(2);
+            // A new player's first battle is the battle tutorial; these are later battles.
+            session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
             var battles = session.Server.Battles;
             battles.JoinTime = joinTime ?? TimeSpan.FromSeconds(1);
             battles.WaitTime = waitTime;

@@ -1,5 +1,5 @@
 // Stand-in for the game's server: tutorial progress. The scenarios the client reports completed are kept per
-// account (by the number the client sends), and the battle tutorial's completion on the account.
+// account (by the number the client sends), and the battle tutorial's completion on the account, which leaves its reward.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -34,10 +34,26 @@ namespace GameServer
             return null;
         }
 
+        /// <summary>
+        /// The first completion, finished or skipped, leaves the battle tutorial's reward waiting in the lobby.
+        /// </summary>
         [Route("POST", "tutorial/battle/complete")]
         private static object CompleteBattle(Request request)
         {
-            request.RequireAccount().TutorialCompleted = true;
+            var account = request.RequireAccount();
+            if (!account.TutorialCompleted)
+            {
+                var reward = new PendingReward {Source = "FirstBattle"};
+                var item = RoutesLobby.Pick(request.Server.Snapshot.TutorialSettings?.BattleTutorialReward);
+                if (item != null)
+                {
+                    RoutesLobby.Add(reward.Reward, item.GameItem);
+                }
+
+                RoutesLobby.AddReward(account, reward);
+            }
+
+            account.TutorialCompleted = true;
             return null;
         }
 

@@ -7,6 +7,9 @@ using Zenject;
 using Design.Model.Enums;
 using NORLAVEX.Lobby.Signals.Room;
 using NORLAVEX.DesignModel;
+using NORLAVEX.Battle.Signals.Domain;
+using NORLAVEX.Lobby.Profile;
+using System.Linq;
 
 namespace NORLAVEX.Lobby.Services
 {
@@ -19,6 +22,8 @@ namespace NORLAVEX.Lobby.Services
         [Inject, UsedImplicitly] private IRoomModel _roomModel;
         [Inject, UsedImplicitly] private DesignSnapshot _designSnapshot;
         [Inject, UsedImplicitly] private SignalBus _signalBus;
+        [Inject, UsedImplicitly] private ILobbyProfileModel _lobbyProfileModel;
+        [Inject, UsedImplicitly] private IBattleInfo _battleInfo;
 
         /// <summary>
         /// True while a GetStatus poll is in flight, so repeated polls do not stack requests.
@@ -42,6 +47,17 @@ namespace NORLAVEX.Lobby.Services
             // search.
             _roomModel.Clear();
             _roomModel.GameMode = gameMode;
+
+            // A new player's first battle is the battle tutorial, played offline beside the first
+            // map.
+            if (!_lobbyProfileModel.TutorialCompleted)
+            {
+                _roomModel.Map.Value = _designSnapshot.Maps.First();
+                _battleInfo.CharacterId = _lobbyProfileModel.CharacterId.Value;
+                _signalBus.Fire<TutorialEnterSignal>();
+                return;
+            }
+
             _torderiaProxy.Enter(gameMode, OnEnterSuccess, OnEnterFail);
         }
 

@@ -254,6 +254,8 @@ namespace NORLAVEX.Tutorial.Battle
             Object.FindObjectOfType<BattleStatsView>().gameObject.SetActive(false);
             
             TutorialViewManager.Prewarm();
+            // The scenarios start once the player closes the opening popup.
+            TutorialViewManager.ViewFacade.OpenPopup<StartTutorialPopup>();
         }
 
         private void ActivateTutorialScenario()
@@ -299,6 +301,8 @@ namespace NORLAVEX.Tutorial.Battle
         
         private void OnBattleEnd(BattleEndSignal closeViewSignal)
         {
+            // Once: closing the rules ends the battle again, on the way to the lobby.
+            _signalBus.TryUnsubscribe<BattleEndSignal>(OnBattleEnd);
             TutorialViewManager.ViewFacade.SetView<TutorialRulesPopup>(ViewLayers.PopupLayer);
         }
 

@@ -362,6 +362,11 @@ namespace NORLAVEX.Battle.Network.LiteNet
                 {
                     _startGame = true;
                     Debug.Log("Start Game");
+                    // The battle starts for the local player as a server's start message would
+                    // start it.
+                    var battleStarted = _messageSyncNotifier.GetMessage<BattleStartedSync>();
+                    battleStarted.PlayerId = _serverSimulation.LocalPlayerId;
+                    _messageSyncNotifier.Send(battleStarted);
                     StartGame();
                 }
             }
