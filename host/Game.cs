@@ -92,9 +92,9 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// One input line: click, type, drag, key, tap (a touch on the screen away from its buttons), wait,
-        /// screen, pause or resume (the app goes to the background and comes back). Returns what the line
-        /// printed.
+        /// One input line: click, type, drag, key, tap (a touch on the screen away from its buttons), load (a
+        /// scene by name, as a developer opens a test scene), wait, screen, pause or resume (the app goes to
+        /// the background and comes back). Returns what the line printed.
         /// </summary>
         public static string Execute(string line)
         {
@@ -118,6 +118,9 @@ namespace NORLAVEX.Host
                     return string.Empty;
                 case "tap":
                     Player.Tap(Vector2.zero);
+                    return string.Empty;
+                case "load":
+                    SceneManager.LoadScene(argument);
                     return string.Empty;
                 case "wait":
                     Wait(double.Parse(argument, CultureInfo.InvariantCulture));

@@ -9,7 +9,7 @@ namespace NORLAVEX.Host
 {
     /// <summary>
     /// Starts the game and reads input lines from stdin (click NAME, type NAME TEXT, drag NAME DX DY,
-    /// key KEYCODE, tap, wait SECONDS, screen, quit). PlayerPrefs are kept in the file NORLAVEX_PREFS names,
+    /// key KEYCODE, tap, load SCENE, wait SECONDS, screen, quit). PlayerPrefs are kept in the file NORLAVEX_PREFS names,
     /// by default ~/.norlavex/prefs.txt, so a restart keeps the stored account; the app's files go beside it.
     /// </summary>
     public static class Program

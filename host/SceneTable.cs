@@ -29,6 +29,9 @@ namespace NORLAVEX.Host
             {"Battle", new SceneContent("NORLAVEX.Battle.Installers.BattleMonoInstaller", ViewManager, "Scenes/FootstepManager")},
             {"BattleTutorial", new SceneContent("NORLAVEX.Tutorial.Battle.Installer.BattleTutorialMonoInstaller", ViewManager, "Scenes/FootstepManager",
                 "Scenes/TutorialLogic", "Scenes/BasicTutorial")},
+            {"TestOffline", new SceneContent("NORLAVEX.Battle.Installers.TestOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager", "Scenes/SpawnPoints")},
+            {"AnimationOffline", new SceneContent("NORLAVEX.Battle.Installers.AnimationOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager",
+                "Scenes/SpawnPoints", "Scenes/SpeedConfiguration")},
         };
 
         /// <summary>
