@@ -191,6 +191,12 @@ namespace NORLAVEX.Host
             eventData.delta = delta;
             eventData.position = start + delta;
             ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.dragHandler);
+            if (parts.Length > 3)
+            {
+                // The finger stays on the screen that long before it lifts.
+                Wait(double.Parse(parts[3], CultureInfo.InvariantCulture));
+            }
+
             ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.endDragHandler);
             ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);
             return "dragged " + Path(target);
@@ -198,7 +204,8 @@ namespace NORLAVEX.Host
 
         /// <summary>
         /// The open windows, each with its layer, and under it the texts and buttons it shows; then the other
-        /// views on a layer, and the HUD elements put on a view manager's canvas outside the windows.
+        /// views on a layer, the HUD elements put on a view manager's canvas outside the windows, and the
+        /// labelled objects of the world.
         /// </summary>
         public static string Screen()
         {
@@ -245,12 +252,30 @@ namespace NORLAVEX.Host
                     var element = canvas.GetChild(i);
                     var labels = new List<GameObject>();
                     Collect(element, labels);
-                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null);
+                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null && o.GetComponent<Button>() == null);
                     if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
                     {
                         text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
-                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>().text) + "\""));
+                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null
+                            ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
+                            : ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>().text) + "\"")));
                     }
+                }
+            }
+
+            // The world the camera shows: each object in it that carries labels (a unit's name plate and
+            // health bar), at its place on the ground (x, z), with the labels that show text.
+            foreach (var root in Player.RootGameObjects.Where(o => o.activeInHierarchy && o.GetComponentInChildren<ViewManager>() == null))
+            {
+                var labels = new List<GameObject>();
+                Collect(root.transform, labels);
+                labels.RemoveAll(o => string.IsNullOrEmpty(o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text));
+                if (labels.Count > 0)
+                {
+                    var position = root.transform.position;
+                    text.AppendLine("world: " + root.name.Replace("(Clone)", string.Empty)
+                                    + string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", position.x, position.z));
+                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + ": \"" + (o.GetComponent<TMP_Text>() != null ? o.GetComponent<TMP_Text>().text : o.GetComponent<Text>().text) + "\""));
                 }
             }
 

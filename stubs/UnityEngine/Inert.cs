@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine (Unity engine): rendering, physics, particles, animation and audio components —
-// inert: they keep the values set on them and draw, simulate and play nothing.
+// inert: they keep the values set on them and draw, simulate and play nothing, except that a body that is not
+// kinematic moves by its velocity on each physics step.
 using System;
 using System.Collections.Generic;
 
@@ -167,9 +168,20 @@ namespace UnityEngine
         public float distance { get; set; }
     }
 
-    // No colliders are simulated: every query hits nothing.
+    // No colliders are simulated: every query hits nothing. A step moves each body by its velocity.
     public static class Physics
     {
+        public static void Simulate(float step)
+        {
+            foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
+            {
+                if (!body.isKinematic && body.gameObject.activeInHierarchy)
+                {
+                    body.transform.position += body.velocity * step;
+                }
+            }
+        }
+
         public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask) => 0;
         public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask) => 0;
         public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask) => 0;

@@ -56,7 +56,7 @@ namespace UnityEngine.StandIn
         // Every live root GameObject of every loaded scene (DontDestroyOnLoad ones included), in creation order.
         public static GameObject[] RootGameObjects => GameObjects.FindAll(go => !go.Destroyed && go.transform.parent == null).ToArray();
 
-        // One frame: Time, Start, FixedUpdate per whole fixed step, Update, coroutines, LateUpdate, queued destroys,
+        // One frame: Time, Start, FixedUpdate and the physics step per whole fixed step, Update, coroutines, LateUpdate, queued destroys,
         // then scene loads asked for during the frame.
         public static void Frame(float deltaTime)
         {
@@ -79,6 +79,7 @@ namespace UnityEngine.StandIn
                     _fixedAccumulator -= Time.fixedDeltaTime;
                     Time.InFixedStep = true;
                     Broadcast(Message.FixedUpdate);
+                    Physics.Simulate(Time.fixedDeltaTime);
                     Time.InFixedStep = false;
                 }
                 _fixedAccumulator = Math.Min(_fixedAccumulator, Time.fixedDeltaTime);

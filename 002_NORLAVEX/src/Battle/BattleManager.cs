@@ -24,8 +24,8 @@ namespace NORLAVEX.Battle
 {
     /// <summary>
     /// Runs the battle scene: turns each player snapshot from the server into a unit creation
-    /// request, builds the units (the local one gets the camera, the target selection and the
-    /// network listener), reports other players' shots, and at the end of the battle goes back to
+    /// request, builds the units, each with a health bar on its info view (the local one also gets
+    /// the camera, the target selection and the network listener), reports other players' shots, and at the end of the battle goes back to
     /// the lobby unless that is switched off.
     /// </summary>
     public class BattleManager : IBattleManager, IInitializable, IDisposable
@@ -36,6 +36,7 @@ namespace NORLAVEX.Battle
         [Inject, UsedImplicitly] private readonly IWeaponFactory _weaponFactory;
         [Inject, UsedImplicitly] private readonly IWeaponModelFactory _weaponModelFactory;
         [Inject, UsedImplicitly] private readonly ITargetFactory _targetFactory;
+        [Inject, UsedImplicitly] private readonly IUiFactory _uiFactory;
         [Inject, UsedImplicitly] private readonly IUpdateSubscriber _updateSubscriber;
         [Inject, UsedImplicitly] private readonly IDesignSnapshot _designSnapshot;
         [Inject, UsedImplicitly] private readonly IMessageSubscriber _messageSubscriber;
@@ -87,6 +88,14 @@ namespace NORLAVEX.Battle
             }
 
             unit.Model.Health.Value = unitProfile.Health;
+            if (isPlayer)
+            {
+                unit.ApplyInfoView(_uiFactory.CreateInfoView());
+            }
+
+            var healthSlider = _uiFactory.CreateHealthSlider();
+            healthSlider.ApplyDestroyable(unit, Network.DebugSettings.Instance.Settings.EnableHealthBar);
+            unit.InfoView.AddElement(healthSlider.Transform);
             unit.Model.Outfits = unitProfile.Outfits;
             unit.Model.Upgrades = unitProfile.Upgrades;
 

@@ -9,20 +9,35 @@ using UnityEngine;
 namespace NORLAVEX.Controls
 {
     /// <summary>
-    /// The local player's controls: passes the frame ticks on to the control handlers and turns
-    /// the input axes into throttle each frame. The on-screen control view and its buttons are not
-    /// attached here (View is null).
+    /// The local player's controls: the on-screen control view's move stick (or, while it rests,
+    /// the keyboard axes) becomes throttle each frame, its fire stick the weapon axes, and its
+    /// buttons the unit's commands; the frame ticks go on to the control handlers. The reload
+    /// button begins a reload, or cancels the one running.
     /// </summary>
     public sealed class PlayerControlStrategy : IControlAxisStrategy
     {
         private readonly IUpdateSubscriber _updateSubscriber;
+        private readonly ControlView _view;
+        private IUnitController _unit;
 
-        public PlayerControlStrategy(IUpdateSubscriber updateSubscriber)
+        public PlayerControlStrategy(IUpdateSubscriber updateSubscriber, ControlView view)
         {
             _updateSubscriber = updateSubscriber;
-            WeaponPosition = new ReactiveProperty<Vector2>(Vector2.zero);
+            _view = view;
             _updateSubscriber.UpdateEvent += OnUpdate;
             _updateSubscriber.FixedUpdateEvent += OnFixedUpdate;
+
+            _view.ShootEvent += OnShoot;
+            _view.CancelShootEvent += OnCancelShoot;
+            _view.ActivateAimEvent += OnActivateAim;
+            _view.DeactivateAimEvent += OnDeactivateAim;
+            _view.SelectSlotEvent += OnSelectSlot;
+            _view.ReloadEvent += OnReload;
+            _view.UseMedicalKitEvent += OnUseMedicalKit;
+            _view.UseSteamKitEvent += OnUseSteamKit;
+            _view.ActivateAccessoryAimEvent += OnActivateAccessoryAim;
+            _view.UseAccessoryEvent += OnUseAccessory;
+            _view.CancelAccessoryEvent += OnCancelAccessory;
         }
 
         public event Action<int> SelectWeaponSlotEvent;
@@ -46,24 +61,29 @@ namespace NORLAVEX.Controls
         public event Action<float> FixedUpdate;
         public event Action<Vector3, float, Action<bool>> RestorePositionEvent;
 
-        public ReactiveProperty<Vector2> WeaponPosition { get; }
+        public ReactiveProperty<Vector2> WeaponPosition => _view.WeaponControlPosition;
 
-        public IControlView View => null;
+        public IControlView View => _view;
 
         public void SetWeapon(int index, IWeaponController weaponController)
         {
+            _view.SetWeapon(index, weaponController);
         }
 
         public void UnsetWeapon(int index, IWeaponController weaponController)
         {
+            _view.UnsetWeapon(index);
         }
 
         public void SelectWeaponSlot(int slot)
         {
+            _view.SetSelectedSlot(slot);
         }
 
         public void ApplyUnit(IUnitController unit)
         {
+            _unit = unit;
+            _view.ApplyUnit(unit);
         }
 
         public void RestorePlayerPosition(Vector3 position, float time, Action<bool> callback)
@@ -75,18 +95,100 @@ namespace NORLAVEX.Controls
         {
             _updateSubscriber.UpdateEvent -= OnUpdate;
             _updateSubscriber.FixedUpdateEvent -= OnFixedUpdate;
-            WeaponPosition.Dispose();
+            _view.ShootEvent -= OnShoot;
+            _view.CancelShootEvent -= OnCancelShoot;
+            _view.ActivateAimEvent -= OnActivateAim;
+            _view.DeactivateAimEvent -= OnDeactivateAim;
+            _view.SelectSlotEvent -= OnSelectSlot;
+            _view.ReloadEvent -= OnReload;
+            _view.UseMedicalKitEvent -= OnUseMedicalKit;
+            _view.UseSteamKitEvent -= OnUseSteamKit;
+            _view.ActivateAccessoryAimEvent -= OnActivateAccessoryAim;
+            _view.UseAccessoryEvent -= OnUseAccessory;
+            _view.CancelAccessoryEvent -= OnCancelAccessory;
+            _view.Dispose();
         }
 
         private void OnUpdate(float deltaTime)
         {
-            ThrottleEvent?.Invoke(Input.GetAxis("Vertical"), Input.GetAxis("Horizontal"));
+            var move = _view.MoveControlPosition.Value;
+            if (move == Vector2.zero)
+            {
+                move = new Vector2(Input.GetAxis("Horizontal"), Input.GetAxis("Vertical"));
+            }
+
+            ThrottleEvent?.Invoke(move.y, move.x);
+            WeaponThrottleEvent?.Invoke(WeaponPosition.Value.y);
+            WeaponTurnAxisEvent?.Invoke(WeaponPosition.Value.x);
             Update?.Invoke(deltaTime);
         }
 
         private void OnFixedUpdate(float deltaTime)
         {
             FixedUpdate?.Invoke(deltaTime);
+        }
+
+        private void OnShoot()
+        {
+            WeaponShootEvent?.Invoke();
+        }
+
+        private void OnCancelShoot()
+        {
+            WeaponShootCancelEvent?.Invoke();
+        }
+
+        private void OnActivateAim()
+        {
+            ActivateManualAimEvent?.Invoke();
+        }
+
+        private void OnDeactivateAim(bool cancel)
+        {
+            DeactivateManualAimEvent?.Invoke(cancel);
+        }
+
+        private void OnSelectSlot(int slot)
+        {
+            SelectWeaponSlotEvent?.Invoke(slot);
+        }
+
+        private void OnReload()
+        {
+            var weapon = _unit?.GetActiveWeapon();
+            if (weapon != null && weapon.IsReloading())
+            {
+                WeaponReloadCancelEvent?.Invoke();
+            }
+            else
+            {
+                WeaponReloadBeginEvent?.Invoke();
+            }
+        }
+
+        private void OnUseMedicalKit()
+        {
+            UseMedicalKitEvent?.Invoke();
+        }
+
+        private void OnUseSteamKit()
+        {
+            UseSteamKitEvent?.Invoke();
+        }
+
+        private void OnActivateAccessoryAim()
+        {
+            ActivateAccessoryManualAimEvent?.Invoke();
+        }
+
+        private void OnUseAccessory()
+        {
+            UseAccessoryEvent?.Invoke();
+        }
+
+        private void OnCancelAccessory()
+        {
+            CancelAccessoryEvent?.Invoke();
         }
     }
 }

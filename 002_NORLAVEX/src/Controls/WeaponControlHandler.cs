@@ -1,13 +1,17 @@
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.ControlHandler;
+using NORLAVEX.Battle.Weapon;
 using UnityEngine;
 
 namespace NORLAVEX.Controls
 {
     /// <summary>
-    /// Fires and aims the local unit's active weapon from the strategy: a shot goes through the
-    /// weapon manager with the active slot's aim; manual aim activates the weapon pointer, turns it
-    /// by the weapon stick each update, and on release fires along it unless cancelled.
+    /// Fires, aims and reloads the local unit's active weapon from the strategy: a shot goes
+    /// through the weapon manager with the active slot's aim; manual aim activates the weapon
+    /// pointer, turns it by the weapon stick each update, and on release fires along it unless
+    /// cancelled. A reload the weapon can start (its magazine is not full and rounds are left) is
+    /// announced through the weapon manager as begun, and then as finished with the rounds loaded
+    /// or as cancelled.
     /// </summary>
     public sealed class WeaponControlHandler : IControlHandler
     {
@@ -47,6 +51,8 @@ namespace NORLAVEX.Controls
             _strategy.DeactivateManualAimEvent += OnDeactivateAim;
             _strategy.WeaponThrottleEvent += OnWeaponThrottle;
             _strategy.WeaponTurnAxisEvent += OnWeaponTurnAxis;
+            _strategy.WeaponReloadBeginEvent += OnReloadBegin;
+            _strategy.WeaponReloadCancelEvent += OnReloadCancel;
             _strategy.Update += OnUpdate;
         }
 
@@ -63,6 +69,8 @@ namespace NORLAVEX.Controls
             _strategy.DeactivateManualAimEvent -= OnDeactivateAim;
             _strategy.WeaponThrottleEvent -= OnWeaponThrottle;
             _strategy.WeaponTurnAxisEvent -= OnWeaponTurnAxis;
+            _strategy.WeaponReloadBeginEvent -= OnReloadBegin;
+            _strategy.WeaponReloadCancelEvent -= OnReloadCancel;
             _strategy.Update -= OnUpdate;
         }
 
@@ -123,6 +131,32 @@ namespace NORLAVEX.Controls
             var weapon = _unit.GetActiveWeapon();
             _unit.WeaponPointer.Deactivate();
             _unit.WeaponManager.InvokeAimDeactivateEvent(weapon, cancel);
+        }
+
+        private void OnReloadBegin()
+        {
+            var weapon = _unit?.GetActiveWeapon() as IRangedWeaponController;
+            if (weapon == null || !_unit.Model.IsAlive)
+            {
+                return;
+            }
+
+            var weaponManager = _unit.WeaponManager;
+            var view = _unit.View;
+            if (weapon.Reload(view.EndReloadWeapon, () =>
+                {
+                    view.EndReloadWeapon();
+                    weaponManager.InvokeWeaponReloadCancelEvent();
+                }, weaponManager.InvokeWeaponReloadFinishEvent))
+            {
+                view.BeginReloadWeapon();
+                weaponManager.InvokeWeaponReloadBeginEvent();
+            }
+        }
+
+        private void OnReloadCancel()
+        {
+            _unit?.AbortReload();
         }
 
         private void OnWeaponThrottle(float vertical)
