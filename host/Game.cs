@@ -92,8 +92,8 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// One input line: click, type, drag, key, wait, screen, pause or resume (the app goes to the
-        /// background and comes back). Returns what the line printed.
+        /// One input line: click, type, drag, tap (a touch at a screen point), key, wait, screen, pause or
+        /// resume (the app goes to the background and comes back). Returns what the line printed.
         /// </summary>
         public static string Execute(string line)
         {
@@ -112,6 +112,10 @@ namespace NORLAVEX.Host
                     return Type(argument);
                 case "drag":
                     return Drag(argument);
+                case "tap":
+                    var point = argument.Split(' ');
+                    Player.Tap(new Vector2(float.Parse(point[0], CultureInfo.InvariantCulture), float.Parse(point[1], CultureInfo.InvariantCulture)));
+                    return string.Empty;
                 case "key":
                     Player.PressKey((KeyCode) Enum.Parse(typeof(KeyCode), argument, true));
                     return string.Empty;
