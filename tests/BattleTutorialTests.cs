@@ -1,0 +1,49 @@
+using System.Linq;
+using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Popups;
+using NORLAVEX.Host;
+using NORLAVEX.Lobby.Room.RoomPresenter;
+using NORLAVEX.Lobby.Screens;
+using NORLAVEX.Lobby.Screens.Rewards;
+using NORLAVEX.Tutorial.Battle.Popups;
+using Xunit;
+
+namespace NORLAVEX.Tests
+{
+    /// <summary>
+    /// The battle tutorial, a new player's first battle, and the offline test battles, all played
+    /// against the server simulation inside the client.
+    /// </summary>
+    public class BattleTutorialTests
+    {
+        [Fact]
+        public void TheFirstBattleIsTheTutorialAndSkippingItCompletesItWithItsRewardInTheLobby()
+        {
+            using (var session = new GameSession())
+            {
+                session.Start();
+                LobbyPlayer.OpenLobby(session);
+                var account = session.Server.Accounts.All.Single();
+                Game.Click("BottomButtons/BattleButton");
+                session.WaitFor<StartTutorialPopup>(15);
+                Assert.Empty(session.Server.Battles.Rooms);
+
+                Game.Click("SkipButton");
+                session.WaitFor<BattleFinishPopup>();
+                Assert.True(account.TutorialCompleted);
+                Game.Wait(1);
+                Game.Click("BattleFinishPopup/ContinueButton");
+                session.WaitFor<TutorialRulesPopup>();
+                Game.Wait(1);
+                Game.Click("TutorialRulesPopup/_closeButton");
+                session.WaitFor<BattleRewardPresenter>(15);
+
+                // The next battle is an online one.
+                Game.Click("BattleRewardPresenter/ClaimButton/Button");
+                LobbyPlayer.OpenLobby(session);
+                Game.Click("BottomButtons/BattleButton");
+                Assert.True(Game.RunUntil(() => session.Server.Battles.Rooms.Any(), 5), "no room was entered");
+            }
+        }
+    }
+}
