@@ -39,7 +39,8 @@ namespace NORLAVEX.Tests
                 Assert.All(room.Players, p => Assert.NotNull(p.Peer));
                 var destroyables = session.Scene.Resolve<DestroyableIdMapper>().ItemById;
                 Assert.Equal(room.Players.Count + session.Server.Snapshot.InteractiveObjects.Count, destroyables.Count);
-                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count,
+                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + session.Server.Snapshot.MedicalKits.Count
+                             + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 10), "the battle did not start");
@@ -157,10 +158,8 @@ namespace NORLAVEX.Tests
                              {
                                  new P.UpdatePosition {Transform = new P.Dto.Simple.Transform(new P.Dto.Simple.Vector2(1, 2), 90)},
                                  new P.SelectWeapon {Slot = 1}, new P.ReloadWeaponBegin(), new P.ReloadWeaponEnd {AmmoCount = 5},
-                                 new P.ReloadWeaponEnd(), new P.WeaponShoot {TargetId = human.RuntimeId}, new P.UseKitBegin {RuntimeId = 7},
-                                 new P.UseKitEnd {RuntimeId = 7}, new P.UseKitEnd {RuntimeId = 7, Canceled = true},
-                                 new P.OpenBox {RuntimeId = 9}, new P.ShowEmoji {Emoji = 2}, new P.GuideTeam(), new P.BetPlayer {TargetId = human.RuntimeId},
-                                 new P.BetTeam {TeamId = 1}, new P.SpectatePlayer {TargetId = human.RuntimeId}, new P.PickupItem(),
+                                 new P.ReloadWeaponEnd(), new P.WeaponShoot {TargetId = human.RuntimeId},
+                                 new P.OpenBox {RuntimeId = 9}, new P.ShowEmoji {Emoji = 2}, new P.PickupItem(),
                                  new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 0.4f}
                              })
                     {
@@ -171,9 +170,7 @@ namespace NORLAVEX.Tests
                     {
                         typeof(Domain.UpdatePositionSync), typeof(Domain.SelectWeaponSlotSync), typeof(Domain.ReloadWeaponBeginSync),
                         typeof(Domain.ReloadWeaponFinishSync), typeof(Domain.ReloadWeaponCancelSync), typeof(Domain.WeaponShootSync),
-                        typeof(Domain.UseKitBeginSync), typeof(Domain.UseKitEndSync), typeof(Domain.UseKitCancelSync),
-                        typeof(Domain.OpenBoxSync), typeof(Domain.ShowEmojiSync), typeof(Domain.GuideTeamSync), typeof(Domain.BetPlayerSync),
-                        typeof(Domain.BetTeamSync), typeof(Domain.SpectatePlayerSync), typeof(Domain.PickupItemSync), typeof(Domain.DealDamageSync)
+                        typeof(Domain.OpenBoxSync), typeof(Domain.ShowEmojiSync), typeof(Domain.PickupItemSync), typeof(Domain.DealDamageSync)
                     };
                     Assert.True(Game.RunUntil(() => relayed.All(seen.Contains), 10), "not received: " + string.Join(", ", relayed.Except(seen).Select(t => t.Name)));
                     Assert.Equal(86, human.Health);
@@ -184,17 +181,9 @@ namespace NORLAVEX.Tests
                     Notify<ReloadWeaponBeginNotify>(session, m => { });
                     Notify<ReloadWeaponCancelNotify>(session, m => { });
                     Notify<ReloadWeaponFinishNotify>(session, m => m.AmmoCount = 3);
-                    Notify<UseKitBeginNotify>(session, m => m.RuntimeId = 4);
-                    Notify<UseKitCancelNotify>(session, m => m.RuntimeId = 4);
-                    Notify<UseKitEndNotify>(session, m => m.RuntimeId = 4);
-                    Notify<AccessoryUseEndNotify>(session, m => m.RuntimeId = 5);
                     Notify<PickupItemNotify>(session, m => m.ContainerId = 6);
                     Notify<OpenBoxNotify>(session, m => m.RuntimeId = 6);
                     Notify<ShowEmojiNotify>(session, m => m.EmojiId = 1);
-                    Notify<GuideTeamNotify>(session, m => { });
-                    Notify<BetPlayerNotify>(session, m => m.TargetId = second.RuntimeId);
-                    Notify<BetTeamNotify>(session, m => m.TeamId = 2);
-                    Notify<SpectatePlayerNotify>(session, m => m.TargetId = second.RuntimeId);
                     Notify<UpdatePositionNotify>(session, m => m.Position = new UnityEngine.Vector3(3, 0, 4));
                     Notify<WeaponShootNotify>(session, m => m.Target = target);
                     Notify<TargetPositionNotify>(session, m => m.TargetId = second.RuntimeId);
@@ -211,9 +200,8 @@ namespace NORLAVEX.Tests
                     var received = new List<NetMessage>();
                     var sent = new[]
                     {
-                        typeof(P.SelectWeaponSync), typeof(P.ReloadWeaponBeginSync), typeof(P.ReloadWeaponEndSync), typeof(P.UseKitBeginSync),
-                        typeof(P.UseKitEndSync), typeof(P.UseAccessoryEndSync), typeof(P.PickupItemSync), typeof(P.OpenBoxSync), typeof(P.ShowEmojiSync),
-                        typeof(P.GuideTeamSync), typeof(P.BetPlayerSync), typeof(P.BetTeamSync), typeof(P.SpectatePlayerSync), typeof(P.UpdatePositionSync),
+                        typeof(P.SelectWeaponSync), typeof(P.ReloadWeaponBeginSync), typeof(P.ReloadWeaponEndSync),
+                        typeof(P.PickupItemSync), typeof(P.OpenBoxSync), typeof(P.ShowEmojiSync), typeof(P.UpdatePositionSync),
                         typeof(P.WeaponShootSync), typeof(P.DealDamageSync), typeof(P.PlayerKilledSync), typeof(P.BattleFinishedSync)
                     };
                     Assert.True(Game.RunUntil(() =>

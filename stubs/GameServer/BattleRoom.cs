@@ -55,7 +55,7 @@ namespace GameServer
         public List<BattleWeapon> Weapons { get; } = new List<BattleWeapon>();
     }
 
-    public sealed class BattleRoom
+    public sealed partial class BattleRoom
     {
         public const int Waiting = 0;
         public const int Started = 1;
@@ -139,6 +139,11 @@ namespace GameServer
                     Status = Closed;
                 }
             }
+
+            if (Status == Started && Running)
+            {
+                UpdateActions(now);
+            }
         }
 
         public void Receive(NetPeer peer, NetMessage message)
@@ -191,7 +196,7 @@ namespace GameServer
                 sync.Position = target?.Position ?? Vector2.Zero;
                 Send(player, sync);
             }
-            else
+            else if (!Act(player, message))
             {
                 Relay(player, message);
             }
@@ -203,6 +208,8 @@ namespace GameServer
             {
                 player.Peer = null;
             }
+
+            BroadcastSpectators();
         }
 
         private BattlePlayer Add(Account account, string characterId, string name, int skinId)
@@ -277,6 +284,8 @@ namespace GameServer
                 Place(interactive, 20 + _interactiveObjects.Count);
                 _interactiveObjects.Add(interactive);
             }
+
+            PlaceUsables(_objects.Weapons.Length + _objects.Ammos.Length + 1);
         }
 
         private void Place(Dto.Base.GameObject gameObject, int index)
@@ -307,6 +316,7 @@ namespace GameServer
             var restore = New<BattleRestoreSync>();
             restore.Kills = player.Kills;
             Fill(restore, player, TimeLeft(now));
+            RestoreSafezone(restore.Safezone);
             Send(player, restore);
             var started = New<BattleStartedSync>();
             started.TimeLeft = TimeLeft(now);
@@ -463,7 +473,9 @@ namespace GameServer
             finished.Damage = player.Damage;
             finished.Kills = player.Kills;
             finished.Rating = player.Rating;
+            var time = finished.Time;
             Send(player, finished);
+            Finished(player, winner, time);
         }
 
         /// <summary>

@@ -79,6 +79,8 @@ namespace GameServer
 
         internal Design.Model.DesignSnapshot Snapshot => _server.Snapshot;
 
+        internal Server Server => _server;
+
         public void Start()
         {
             _manager.Start(IPAddress.Loopback, IPAddress.IPv6Loopback, ListenPort);

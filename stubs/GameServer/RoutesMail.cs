@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the mailbox and promo codes. Each design message running now is mailed once
 // to every player of its levels, with one item of its reward; a promo code that the player may use mails its
-// reward (PromoCodeExpiration); the last battle's result comes with the mails. Taking an attachment puts its
-// reward into the account. The state of each account is kept here beside it (in memory, like the accounts).
+// reward (PromoCodeExpiration), a won bet its prize; the last battle's result comes with the mails. Taking an
+// attachment puts its reward into the account. The state of each account is kept here beside it (in memory,
+// like the accounts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -57,6 +58,19 @@ namespace GameServer
         public static void SetLastBattleResult(Account account, int kills, int place, TimeSpan time)
         {
             State(account).LastBattleResult = new {Kills = kills, Place = place, Time = time, CreateTime = DateTime.UtcNow};
+        }
+
+        /// <summary>
+        /// Mails the player the prize of a won bet (battles send it), kept for the design's BetRewardExpiration.
+        /// </summary>
+        public static void MailBetPrize(Server server, Account account, GrantedReward reward)
+        {
+            State(account).Mails.Add(new Mail
+            {
+                MessageType = MessageType.BetReward.ToString(),
+                ExpirationTimestamp = DateTime.UtcNow + (server.Snapshot.MailboxSettings?.BetRewardExpiration ?? TimeSpan.FromDays(3)),
+                Reward = reward
+            });
         }
 
         [Route("GET", "mailbox/status")]

@@ -140,8 +140,9 @@ namespace NORLAVEX.Battle
 
         private void OnFixedUpdate(float deltaTime)
         {
-            // Both conditions gate the scanner update, the shot queue and position sends.
-            if (_unitController == null || _battleStart == false)
+            // These conditions gate the scanner update, the shot queue and position sends; a dead
+            // player sends nothing more.
+            if (_unitController == null || _battleStart == false || !_unitController.Model.IsAlive)
                 return;
             
             _networkRelevanceScanner.Update();

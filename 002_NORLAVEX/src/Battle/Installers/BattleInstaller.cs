@@ -1,8 +1,10 @@
 using NORLAVEX.Battle.Accessories.Factories;
 using NORLAVEX.Battle.Attributes;
+using NORLAVEX.Battle.Betting;
 using NORLAVEX.Battle.Destroyable.Impl;
 using NORLAVEX.Battle.Effects;
 using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.Signals;
@@ -10,6 +12,7 @@ using NORLAVEX.Battle.Spectator;
 using NORLAVEX.Battle.Statistics;
 using NORLAVEX.Battle.UI;
 using NORLAVEX.CharacterFootsteps;
+using NORLAVEX.Console;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.Kits;
 using NORLAVEX.Core;
@@ -75,6 +78,11 @@ namespace NORLAVEX.Battle.Installers
             Container.BindInterfacesTo<TimerFactory>().AsSingle();
             Container.BindInterfacesTo<DestroyableManager>().AsSingle();
             Container.BindInterfacesTo<PickupManager>().AsSingle();
+            Container.BindInterfacesAndSelfTo<SafezoneManager>().AsSingle();
+            Container.BindInterfacesTo<SoloBettingManager>().AsSingle();
+            Container.Bind<IRewardFactory>().To<RewardFactory>().AsSingle();
+            Container.Bind<BetPrizeFactory>().AsSingle();
+            Container.BindInterfacesTo<BattleConsoleInitializer>().AsSingle();
         }
 
         private void DeclareSignals()

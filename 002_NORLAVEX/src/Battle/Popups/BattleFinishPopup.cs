@@ -138,7 +138,7 @@ namespace NORLAVEX.Battle.Popups
                     _yourPlace.text = Data.BattleFinishedModel.Order.ToString();
                     // Shown next to the placement, e.g. place 7 with 50 players reads "7" and
                     // "/50".
-                    _totalCount.text = $"/{_roomModel.PlayerCount}";
+                    _totalCount.text = $"/{_roomModel.PlayerCount.Value}";
                     SetKillerName(_soloLoseDescriptionText);
                 }
             }
@@ -182,6 +182,9 @@ namespace NORLAVEX.Battle.Popups
             if (Data.PlayerKilledModel == null) return;
             switch (Data.PlayerKilledModel.ImpactType)
             {
+                case Torderia.Messaging.Protocol.Dto.Enums.ImpactType.SelfDestroy:
+                    descriptionText.UpdateValue(Suicide);
+                    break;
                 //по зоне
                 case Torderia.Messaging.Protocol.Dto.Enums.ImpactType.Safezone:
                     descriptionText.UpdateArgs(LanguageManager.Instance.GetTextValue(SafezoneName),
@@ -214,8 +217,8 @@ namespace NORLAVEX.Battle.Popups
                     descriptionText.UpdateArgs(impact.Killer.DestroyableModel.Name.Trim(), name);
                     break;
                 default:
-                    // Any impact type other than safezone, interactive object or player reaches
-                    // here and throws, so a new server-side impact type must get its own case
+                    // Any impact type other than suicide, safezone, interactive object or player
+                    // reaches here and throws, so a new server-side impact type must get its own case
                     // before it can reach this popup.
                     throw new ArgumentOutOfRangeException();
             }

@@ -71,6 +71,11 @@ namespace NORLAVEX.Battle.Spectator
             }
         }
 
+        public void SpectateNext()
+        {
+            SpectateNextPlayer(TargetId);
+        }
+
         protected virtual void SpectateNextPlayer(int current)
         {
             var nextId = SelectNext(current, GetAlivePlayers());

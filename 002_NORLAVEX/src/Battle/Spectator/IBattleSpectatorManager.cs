@@ -10,5 +10,10 @@ namespace NORLAVEX.Battle.Spectator
         int TargetId { get; }
 
         BattleFinishModel UserBattleResult { get; set; }
+
+        /// <summary>
+        /// Watches the living player after the watched one.
+        /// </summary>
+        void SpectateNext();
     }
 }
