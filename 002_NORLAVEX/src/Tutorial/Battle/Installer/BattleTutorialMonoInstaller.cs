@@ -3,7 +3,6 @@ using NORLAVEX.Battle.Installers;
 using NORLAVEX.Battle.Network.LiteNet;
 using NORLAVEX.Battle.Minimap;
 using NORLAVEX.Battle.Pointers;
-using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Installers;
 using NORLAVEX.Tutorial.Battle.UI;
@@ -34,7 +33,6 @@ namespace NORLAVEX.Tutorial.Battle.Installer
             // The client reads the battle's pickup manager by its class.
             Container.Bind<PickupManager>().FromMethod(context => (PickupManager) context.Container.Resolve<IPickupManager>());
             Container.Bind<ShootPointerController>().AsSingle();
-            Container.BindInterfacesAndSelfTo<SafezoneManager>().AsSingle();
             Container.Bind<IMinimapController>().FromInstance(null); // TEMP
 
             Container.Bind<ITutorialViewManager>().To<TutorialViewManager>().AsSingle();
