@@ -45,5 +45,25 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => session.Server.Battles.Rooms.Any(), 5), "no room was entered");
             }
         }
+
+        [Fact]
+        public void TheOfflineTestBattlesRunAgainstTheServerSimulation()
+        {
+            using (var session = new GameSession())
+            {
+                session.Start();
+                LobbyPlayer.OpenLobby(session);
+                Game.Execute("load TestOffline");
+                Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null && session.Scene.Resolve<DestroyableIdMapper>().ItemById.Count == 3, 10),
+                    "the player, the bot and the gas barrel did not come");
+                Assert.Equal(2, session.Scene.Resolve<UnitIdMapper>().ItemById.Count);
+
+                Game.Execute("load AnimationOffline");
+                Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null && session.Scene.Resolve<UnitIdMapper>().ItemById.Count == 3, 10),
+                    "the player and the two bots did not come");
+                Assert.Equal(session.Server.Snapshot.Weapons.Count,
+                    UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
+            }
+        }
     }
 }
