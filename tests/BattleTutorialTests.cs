@@ -5,6 +5,7 @@ using NORLAVEX.Host;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
+using NORLAVEX.Tutorial.Battle;
 using NORLAVEX.Tutorial.Battle.Popups;
 using Xunit;
 
@@ -44,6 +45,52 @@ namespace NORLAVEX.Tests
                 Game.Click("BottomButtons/BattleButton");
                 Assert.True(Game.RunUntil(() => session.Server.Battles.Rooms.Any(), 5), "no room was entered");
             }
+        }
+
+        [Fact]
+        public void TheLegacyLessonsRunOnTheirInput()
+        {
+            TutorialManager.IsBasicTutorial = false;
+            try
+            {
+                using (var session = new GameSession())
+                {
+                    StartTutorial(session);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Greeting_Key\""), 3));
+                    Game.Execute("tap 0 0");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Move_Key\""), 3));
+                    Game.Execute("drag Joystick 0 100 0.5");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_AxeAttack_Key\""), 3));
+
+                    Game.Click("FireButton");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolSelect_Key\""), 3));
+                    Game.Click("SecondWeaponSlot");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolReload_Key\""), 3));
+                    Game.Click("FireButton");
+                    Game.Wait(0.5);
+                    Game.Click("Reload");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolAttack_Key\""), 3));
+                    Game.Click("FireButton");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Kill_Key\""), 3));
+                }
+            }
+            finally
+            {
+                TutorialManager.IsBasicTutorial = true;
+            }
+        }
+
+        /// <summary>
+        /// A new player's battle button, and the tutorial's opening popup closed.
+        /// </summary>
+        private static void StartTutorial(GameSession session)
+        {
+            session.Start();
+            LobbyPlayer.OpenLobby(session);
+            Game.Click("BottomButtons/BattleButton");
+            session.WaitFor<StartTutorialPopup>(15);
+            Game.Wait(0.5);
+            Game.Click("StartTutorialPopup/_closeButton");
         }
 
         [Fact]
