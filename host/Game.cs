@@ -267,19 +267,21 @@ namespace NORLAVEX.Host
                 }
             }
 
-            // The world the camera shows: each object in it that carries labels (a unit's name plate and
-            // health bar), at its place on the ground (x, z), with the labels that show text.
+            // The world the camera shows: each thing standing in it (an item lying on the ground) and each
+            // object that carries labels (a unit's name plate and health bar), at its place on the ground
+            // (x, z), with the labels that show text and the markers that show (a target's).
             foreach (var root in Player.RootGameObjects.Where(o => o.activeInHierarchy && o.GetComponentInChildren<ViewManager>() == null))
             {
                 var labels = new List<GameObject>();
                 Collect(root.transform, labels);
-                labels.RemoveAll(o => string.IsNullOrEmpty(o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text));
-                if (labels.Count > 0)
+                labels.RemoveAll(o => string.IsNullOrEmpty(o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) && !o.name.EndsWith("Marker"));
+                if (labels.Any(o => !o.name.EndsWith("Marker")) || root.GetComponent<Collider>() != null)
                 {
                     var position = root.transform.position;
                     text.AppendLine("world: " + root.name.Replace("(Clone)", string.Empty)
                                     + string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", position.x, position.z));
-                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + ": \"" + (o.GetComponent<TMP_Text>() != null ? o.GetComponent<TMP_Text>().text : o.GetComponent<Text>().text) + "\""));
+                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + (o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null ? string.Empty
+                        : ": \"" + (o.GetComponent<TMP_Text>() != null ? o.GetComponent<TMP_Text>().text : o.GetComponent<Text>().text) + "\"")));
                 }
             }
 

@@ -39,7 +39,7 @@ namespace NORLAVEX.Tests
                 Assert.All(room.Players, p => Assert.NotNull(p.Peer));
                 var destroyables = session.Scene.Resolve<DestroyableIdMapper>().ItemById;
                 Assert.Equal(room.Players.Count + session.Server.Snapshot.InteractiveObjects.Count, destroyables.Count);
-                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count,
+                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + 1,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 10), "the battle did not start");
@@ -153,14 +153,18 @@ namespace NORLAVEX.Tests
                         typeof(BattleTests).GetMethod(nameof(Record)).MakeGenericMethod(type).Invoke(null, new object[] {subscriber, seen});
                     }
 
+                    var items = UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Select(c => c.Model).ToList();
+                    var scene = session.Scene.Resolve<NORLAVEX.Battle.SceneObjects.ISceneObjectManager>().SceneContainerId;
+                    var ammos = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.AmmoModel>().ToList();
                     foreach (var request in new NetMessage[]
                              {
                                  new P.UpdatePosition {Transform = new P.Dto.Simple.Transform(new P.Dto.Simple.Vector2(1, 2), 90)},
                                  new P.SelectWeapon {Slot = 1}, new P.ReloadWeaponBegin(), new P.ReloadWeaponEnd {AmmoCount = 5},
                                  new P.ReloadWeaponEnd(), new P.WeaponShoot {TargetId = human.RuntimeId}, new P.UseKitBegin {RuntimeId = 7},
                                  new P.UseKitEnd {RuntimeId = 7}, new P.UseKitEnd {RuntimeId = 7, Canceled = true},
-                                 new P.OpenBox {RuntimeId = 9}, new P.ShowEmoji {Emoji = 2}, new P.GuideTeam(), new P.BetPlayer {TargetId = human.RuntimeId},
-                                 new P.BetTeam {TeamId = 1}, new P.SpectatePlayer {TargetId = human.RuntimeId}, new P.PickupItem(),
+                                 new P.OpenBox {RuntimeId = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.BoxModel>().First().RuntimeId}, new P.ShowEmoji {Emoji = 2}, new P.GuideTeam(), new P.BetPlayer {TargetId = human.RuntimeId},
+                                 new P.BetTeam {TeamId = 1}, new P.SpectatePlayer {TargetId = human.RuntimeId},
+                                 new P.PickupItem {ContainerId = scene, RuntimeType = P.Dto.Enums.PickupType.Ammo, RuntimeIds = {ammos[0].RuntimeId}},
                                  new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 0.4f}
                              })
                     {
@@ -188,7 +192,12 @@ namespace NORLAVEX.Tests
                     Notify<UseKitCancelNotify>(session, m => m.RuntimeId = 4);
                     Notify<UseKitEndNotify>(session, m => m.RuntimeId = 4);
                     Notify<AccessoryUseEndNotify>(session, m => m.RuntimeId = 5);
-                    Notify<PickupItemNotify>(session, m => m.ContainerId = 6);
+                    Notify<PickupItemNotify>(session, m =>
+                    {
+                        m.ContainerId = scene;
+                        m.RuntimeType = P.Dto.Enums.PickupType.Ammo;
+                        m.RuntimeIds.Add(ammos[1].RuntimeId);
+                    });
                     Notify<OpenBoxNotify>(session, m => m.RuntimeId = 6);
                     Notify<ShowEmojiNotify>(session, m => m.EmojiId = 1);
                     Notify<GuideTeamNotify>(session, m => { });

@@ -2,7 +2,8 @@
 // position, weapons), the scene's loot and interactive objects, answers Authorize with the battle's state
 // (await before the start, restore after it), deals damage and kills, relays each player's other requests to
 // the rest as their Sync (the message numbered after the request) and finishes each player's battle with
-// its results. When BattleTime runs out the zone closes on every living player but the leader.
+// its results. When BattleTime runs out the zone closes on every living player but the leader. Its loot, what the
+// players carry and drop, and their pickups are in BattleRoomItems.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,9 +54,14 @@ namespace GameServer
         public Vector2 Position { get; set; }
         public float Rotation { get; set; }
         public List<BattleWeapon> Weapons { get; } = new List<BattleWeapon>();
+
+        /// <summary>
+        /// The rounds the player carries, by ammo design id.
+        /// </summary>
+        public Dictionary<int, int> Ammo { get; } = new Dictionary<int, int>();
     }
 
-    public sealed class BattleRoom
+    public sealed partial class BattleRoom
     {
         public const int Waiting = 0;
         public const int Started = 1;
@@ -183,6 +189,14 @@ namespace GameServer
                 sync.Position = player.Position;
                 Broadcast(sync);
             }
+            else if (message is PickupItem)
+            {
+                Pickup(player, (PickupItem) message);
+            }
+            else if (message is OpenBox)
+            {
+                OpenBox(player, (OpenBox) message);
+            }
             else if (message is TargetPosition)
             {
                 var target = Players.FirstOrDefault(p => p.RuntimeId == ((TargetPosition) message).TargetId);
@@ -224,6 +238,11 @@ namespace GameServer
             {
                 var design = snapshot.Weapons.First(w => w.Id == id.Value);
                 player.Weapons.Add(new BattleWeapon {RuntimeId = _nextRuntimeId++, Design = design, ChargedAmmo = MagazineSize(design)});
+                var ammo = snapshot.Ammos.FirstOrDefault(a => a.Id == design.AmmoId);
+                if (ammo != null)
+                {
+                    player.Ammo[ammo.Id] = ammo.InitialStack;
+                }
             }
 
             Players.Add(player);
@@ -270,6 +289,8 @@ namespace GameServer
                 ammo.Count = design.LootStack;
                 Place(ammo, _objects.Weapons.Length + _objects.Ammos.Length);
             }
+
+            AddLootBox(_objects.Weapons.Length + _objects.Ammos.Length + 1);
 
             foreach (var design in snapshot.InteractiveObjects)
             {
@@ -356,13 +377,13 @@ namespace GameServer
                     slot.Weapon.RuntimeId = player.Weapons[i].RuntimeId;
                     slot.Weapon.DesignId = player.Weapons[i].Design.Id;
                     slot.Weapon.ChargedAmmo = player.Weapons[i].ChargedAmmo;
-                    var ammo = _battles.Snapshot.Ammos.FirstOrDefault(a => a.Id == player.Weapons[i].Design.AmmoId);
-                    if (ammo != null)
-                    {
-                        var ammoSlot = Add(inventory.AmmoSlots);
-                        ammoSlot.DesignId = ammo.Id;
-                        ammoSlot.Count = ammo.InitialStack;
-                    }
+                }
+
+                foreach (var ammo in player.Ammo)
+                {
+                    var ammoSlot = Add(inventory.AmmoSlots);
+                    ammoSlot.DesignId = ammo.Key;
+                    ammoSlot.Count = ammo.Value;
                 }
             }
 
@@ -384,9 +405,14 @@ namespace GameServer
                 return;
             }
 
+            // A direct hit carries no factor; a blast's factor scales its damage. A critical hit and a scratch take
+            // the weapon's factors.
             var perShot = weapon.Design.Attributes.OfType<DamagePerShotAttribute>().FirstOrDefault()?.Value ?? 0;
+            var factor = damage.DamageFactor > 0 ? damage.DamageFactor : 1;
+            factor *= damage.CriticalHit ? (float) (weapon.Design.Attributes.OfType<CriticalHitFactorAttribute>().FirstOrDefault()?.Value ?? 1) : 1;
+            factor *= damage.ScratchHit ? (float) (weapon.Design.Attributes.OfType<ScratchHitFactorAttribute>().FirstOrDefault()?.Value ?? 1) : 1;
             var health = target?.Health ?? interactive.CurrentHealth;
-            var amount = Math.Min(health, (int) Math.Round(perShot * damage.DamageFactor * Math.Max(1, damage.EnhancedFactor)));
+            var amount = Math.Min(health, (int) Math.Round(perShot * factor * Math.Max(1, damage.EnhancedFactor)));
             health -= amount;
             player.Damage += amount;
             if (target != null)
@@ -408,6 +434,10 @@ namespace GameServer
             sync.HealthLeft = health;
             SetImpact(sync.ImpactOf, ImpactType.Player, player, weapon);
             Broadcast(sync);
+            var update = New<UpdateHealthSync>();
+            update.PlayerId = damage.TargetId;
+            update.Health = health;
+            Broadcast(update, player);
             if (target != null && !target.Alive)
             {
                 Kill(target, ImpactType.Player, player, weapon);
@@ -431,6 +461,7 @@ namespace GameServer
             killed.PlayerId = victim.RuntimeId;
             killed.Order = victim.Order;
             SetImpact(killed.ImpactOf, impact, killer, weapon);
+            Drop(victim, killed.DroppedObjects);
             Broadcast(killed);
             Finish(victim, false);
 

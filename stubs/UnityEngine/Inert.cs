@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine (Unity engine): rendering, physics, particles, animation and audio components —
 // inert: they keep the values set on them and draw, simulate and play nothing, except that a body that is not
-// kinematic moves by its velocity on each physics step.
+// kinematic moves by its velocity on each physics step, and queries find colliders, each an upright cylinder of its
+// radius round its object's position on the ground plane (x, z).
 using System;
 using System.Collections.Generic;
 
@@ -145,6 +146,7 @@ namespace UnityEngine
 
     public sealed class CapsuleCollider : Collider
     {
+        public float radius { get; set; } = 0.5f;
     }
 
     public enum RigidbodyInterpolation
@@ -168,9 +170,76 @@ namespace UnityEngine
         public float distance { get; set; }
     }
 
-    // No colliders are simulated: every query hits nothing. A step moves each body by its velocity.
+    // A step moves each body by its velocity; a query finds the active colliders of the layers in its mask whose
+    // cylinder (radius 0.5 unless a capsule says otherwise) the shape reaches on the ground plane.
     public static class Physics
     {
+        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask)
+        {
+            List<RaycastHit> hits = new List<RaycastHit>();
+            Vector2 origin = Ground(ray.origin);
+            Vector2 direction = Ground(ray.direction).normalized;
+            foreach (Collider collider in Colliders(layerMask))
+            {
+                // The nearest point of the ray to the centre, and back from it to where the ray enters the circle.
+                Vector2 toCentre = Ground(collider.transform.position) - origin;
+                float along = toCentre.x * direction.x + toCentre.y * direction.y;
+                float square = Radius(collider) * Radius(collider) - (toCentre - direction * along).sqrMagnitude;
+                float distance = square < 0f ? -1f : Math.Max(0f, along - (float)Math.Sqrt(square));
+                if (square >= 0f && along + (float)Math.Sqrt(square) >= 0f && distance <= maxDistance)
+                {
+                    hits.Add(new RaycastHit { collider = collider, distance = distance });
+                }
+            }
+            hits.Sort((a, b) => a.distance.CompareTo(b.distance));
+            return Fill(hits, results);
+        }
+
+        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask)
+        {
+            return OverlapCapsuleNonAlloc(position, position, radius, results, layerMask);
+        }
+
+        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask)
+        {
+            Vector2 start = Ground(point0);
+            Vector2 segment = Ground(point1) - start;
+            List<Collider> found = new List<Collider>();
+            foreach (Collider collider in Colliders(layerMask))
+            {
+                Vector2 centre = Ground(collider.transform.position);
+                float t = segment.sqrMagnitude < 1e-8f ? 0f
+                    : Mathf.Clamp01(((centre - start).x * segment.x + (centre - start).y * segment.y) / segment.sqrMagnitude);
+                if ((start + segment * t - centre).magnitude <= radius + Radius(collider))
+                {
+                    found.Add(collider);
+                }
+            }
+            return Fill(found, results);
+        }
+
+        private static IEnumerable<Collider> Colliders(int layerMask)
+        {
+            foreach (Collider collider in Object.FindObjectsOfType<Collider>())
+            {
+                if ((layerMask & (1 << collider.gameObject.layer)) != 0)
+                {
+                    yield return collider;
+                }
+            }
+        }
+
+        private static float Radius(Collider collider) => collider is CapsuleCollider ? ((CapsuleCollider)collider).radius : 0.5f;
+
+        private static Vector2 Ground(Vector3 v) => new Vector2(v.x, v.z);
+
+        private static int Fill<T>(List<T> found, T[] results)
+        {
+            int count = Math.Min(found.Count, results.Length);
+            found.CopyTo(0, results, 0, count);
+            return count;
+        }
+
         public static void Simulate(float step)
         {
             foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
@@ -182,15 +251,13 @@ namespace UnityEngine
             }
         }
 
-        public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance, int layerMask) => 0;
-        public static int OverlapSphereNonAlloc(Vector3 position, float radius, Collider[] results, int layerMask) => 0;
-        public static int OverlapCapsuleNonAlloc(Vector3 point0, Vector3 point1, float radius, Collider[] results, int layerMask) => 0;
     }
 
-    // Layer names get numbers in the order first asked for, after Unity's built-in ones.
+    // Layer names get numbers in the order first asked for, after Unity's built-in ones and the project's layers that
+    // its code compares by number (bullets stop at the skirting, layer 9, and hit players, layer 11).
     public struct LayerMask
     {
-        private static readonly List<string> Layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
+        private static readonly List<string> Layers = new List<string> { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "", "Skirting", "", "Player" };
 
         public int value { get; set; }
 

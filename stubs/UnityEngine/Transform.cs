@@ -166,9 +166,14 @@ namespace UnityEngine
         }
 
         // Child by name path ("a/b/c"), inactive children included.
+        // An empty name finds the transform itself.
         public Transform Find(string n)
         {
             Transform t = this;
+            if (n.Length == 0)
+            {
+                return t;
+            }
             foreach (string part in n.Split('/'))
             {
                 t = t?.Children.Find(child => child.gameObject.name == part);

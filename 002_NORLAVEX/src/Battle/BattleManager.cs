@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Messages;
@@ -16,6 +17,8 @@ using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Installer;
 using NORLAVEX.Lobby.Loading.LoadingRules;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Targets;
+using NORLAVEX.UI.Game.ToastNotification;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Zenject;
@@ -25,7 +28,8 @@ namespace NORLAVEX.Battle
     /// <summary>
     /// Runs the battle scene: turns each player snapshot from the server into a unit creation
     /// request, builds the units, each with a health bar on its info view (the local one also gets
-    /// the camera, the target selection and the network listener), reports other players' shots, and at the end of the battle goes back to
+    /// the camera, the target selection, the network listener and the toasts; every other one is
+    /// a target of the local one), reports other players' shots, and at the end of the battle goes back to
     /// the lobby unless that is switched off.
     /// </summary>
     public class BattleManager : IBattleManager, IInitializable, IDisposable
@@ -41,9 +45,11 @@ namespace NORLAVEX.Battle
         [Inject, UsedImplicitly] private readonly IDesignSnapshot _designSnapshot;
         [Inject, UsedImplicitly] private readonly IMessageSubscriber _messageSubscriber;
         [Inject, UsedImplicitly] private readonly NetworkLocalPlayerListener _localPlayerListener;
+        [Inject, UsedImplicitly] private readonly IToastNotificationListener _toastNotificationListener;
         [Inject, UsedImplicitly] private readonly ZenjectSceneLoader _sceneLoader;
         [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
 
+        private readonly List<ITargetSelectableView> _targets = new List<ITargetSelectableView>();
         private bool _battleEndSubscribed;
 
         public event Action<Vector3> WeaponShootEvent;
@@ -112,7 +118,14 @@ namespace NORLAVEX.Battle
                 PlayerUnitController = unit;
                 BattleCamera.Init(unit.View.CameraTarget, _designSnapshot.ClientCameraSettings);
                 _localPlayerListener.ApplyUnit(unit, unitProfile.PlayerId);
+                _toastNotificationListener.ApplyUnitController(unit, unitProfile.PlayerId);
             }
+            else
+            {
+                _targets.Add((ITargetSelectableView) unit.InfoView);
+            }
+
+            PlayerUnitController?.TargetManager.RefillTarget(_targets);
         }
 
         public void SetBattleEndSubscribe(bool subscribe)

@@ -8,7 +8,7 @@ namespace NORLAVEX.Controls
     /// <summary>
     /// Fires, aims and reloads the local unit's active weapon from the strategy: a shot goes
     /// through the weapon manager with the active slot's aim; manual aim activates the weapon
-    /// pointer, turns it by the weapon stick each update, and on release fires along it unless
+    /// pointer for the active weapon, turns it by the weapon stick each update, and on release fires along it unless
     /// cancelled. A reload the weapon can start (its magazine is not full and rounds are left) is
     /// announced through the weapon manager as begun, and then as finished with the rounds loaded
     /// or as cancelled.
@@ -36,6 +36,7 @@ namespace NORLAVEX.Controls
         public void ApplyMech(IUnitController unitController)
         {
             _unit = unitController as LocalUnitController;
+            _unit?.WeaponPointer?.ApplyControlStrategy(_strategy);
         }
 
         public void Enable()
@@ -111,6 +112,7 @@ namespace NORLAVEX.Controls
             }
 
             _aiming = true;
+            _unit.WeaponPointer.ApplyWeapon(weapon.WeaponModel);
             _unit.WeaponPointer.Activate(weapon.WeaponModel, _unit.TargetManager);
             _unit.WeaponManager.InvokeAimActivateEvent(weapon);
         }

@@ -17,6 +17,7 @@ using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Network.ErrorManager;
 using NORLAVEX.Network.Interpolation;
+using NORLAVEX.UI.Game.ToastNotification;
 using Zenject;
 
 namespace NORLAVEX.Battle.Installers
@@ -25,8 +26,9 @@ namespace NORLAVEX.Battle.Installers
     /// A battle, whichever client feeds it: the domain messages (MessageManager), the frame ticks,
     /// the id mappers, the battle's initializer and manager with the factories that build its
     /// units, weapons and targets, the services that follow its players and scene objects, the
-    /// finish popup's spectator manager, the HUD and the signals they fire. The scene's installer
-    /// adds the client (IClient) that connects the battle to its server.
+    /// finish popup's spectator manager, the HUD with its toasts and the signals they fire, the
+    /// health the server reports. The scene's installer adds the client (IClient) that connects the
+    /// battle to its server.
     /// </summary>
     public class BattleInstaller : Installer<BattleInstaller>
     {
@@ -75,6 +77,9 @@ namespace NORLAVEX.Battle.Installers
             Container.BindInterfacesTo<TimerFactory>().AsSingle();
             Container.BindInterfacesTo<DestroyableManager>().AsSingle();
             Container.BindInterfacesTo<PickupManager>().AsSingle();
+            Container.BindInterfacesTo<HealthInterpolation>().AsSingle();
+            Container.BindInterfacesTo<ToastNotificationManager>().AsSingle();
+            Container.BindInterfacesTo<ToastNotificationListener>().AsSingle();
         }
 
         private void DeclareSignals()

@@ -7,5 +7,10 @@ namespace NORLAVEX.Battle.SceneObjects
     public interface ISceneObjectManager
     {
         int SceneContainerId { get; }
+
+        /// <summary>
+        /// The item's name as the player reads it.
+        /// </summary>
+        string GetName(ISceneObjectModel model);
     }
 }

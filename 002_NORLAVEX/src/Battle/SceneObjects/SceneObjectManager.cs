@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Design.Model.Base;
+using Design.Model.Enums;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
@@ -6,16 +8,19 @@ using NORLAVEX.Battle.SceneObjects.Domain;
 using NORLAVEX.Battle.Signals;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Factory;
+using SmartLocalization;
+using Torderia.Messaging.Protocol.Dto.Enums;
 using UnityEngine;
 using Zenject;
 
 namespace NORLAVEX.Battle.SceneObjects
 {
     /// <summary>
-    /// Keeps a scene object for every item the server spawns, announces each with
-    /// SpawnSceneObjectSignal, and takes picked-up items away (PickupSceneObjectSignal) while
-    /// spawning the items a pickup dropped. A lying weapon shows its weapon visual; every item has
-    /// a trigger the local unit's scanner can touch.
+    /// Keeps a scene object for every item the server spawns, named after what it is, announces
+    /// each with SpawnSceneObjectSignal, and takes picked-up items away (PickupSceneObjectSignal)
+    /// while spawning the items a pickup dropped. An item in a box lies in the box's content rather
+    /// than in the scene; a box opens when the server says so. A lying weapon shows its weapon
+    /// visual; every item has a trigger the local unit's scanner can touch.
     /// </summary>
     public class SceneObjectManager : ISceneObjectManager, IInitializable, System.IDisposable
     {
@@ -40,6 +45,7 @@ namespace NORLAVEX.Battle.SceneObjects
             _messageSubscriber.Subscribe<InitSceneRuntimeIdSync>(OnInitSceneRuntimeId);
             _messageSubscriber.Subscribe<SceneObjectSpawnSync>(OnSceneObjectSpawn);
             _messageSubscriber.Subscribe<PickupItemSync>(OnPickupItem);
+            _messageSubscriber.Subscribe<OpenBoxSync>(OnOpenBox);
         }
 
         public void Dispose()
@@ -47,7 +53,47 @@ namespace NORLAVEX.Battle.SceneObjects
             _messageSubscriber.Unsubscribe<InitSceneRuntimeIdSync>(OnInitSceneRuntimeId);
             _messageSubscriber.Unsubscribe<SceneObjectSpawnSync>(OnSceneObjectSpawn);
             _messageSubscriber.Unsubscribe<PickupItemSync>(OnPickupItem);
+            _messageSubscriber.Unsubscribe<OpenBoxSync>(OnOpenBox);
             _containers.Clear();
+        }
+
+        /// <summary>
+        /// The item's design name as the player reads it; a box is named by its kind.
+        /// </summary>
+        public string GetName(ISceneObjectModel model)
+        {
+            var box = model as BoxModel;
+            LocalizedEntity entity;
+            switch (model.RuntimeType)
+            {
+                case PickupType.Weapon:
+                    entity = _designSnapshot.Weapons.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Ammo:
+                    entity = _designSnapshot.Ammos.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Backpack:
+                    entity = _designSnapshot.Backpacks.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Booster:
+                    entity = _designSnapshot.Boosters.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Accessory:
+                    entity = _designSnapshot.AccessoryObjects.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Resource:
+                    entity = _designSnapshot.Materials.Find(d => d.Id == model.DesignId);
+                    break;
+                case PickupType.Kit:
+                    entity = ((KitModel) model).Type == KitType.Medical
+                        ? (LocalizedEntity) _designSnapshot.MedicalKits.Find(d => d.Id == model.DesignId)
+                        : _designSnapshot.SteamKits.Find(d => d.Id == model.DesignId);
+                    break;
+                default:
+                    return box != null ? LanguageManager.Instance.GetTextValue("Battle.Box." + box.Type) : model.RuntimeType.ToString();
+            }
+
+            return entity == null ? model.RuntimeType.ToString() : LanguageManager.Instance.GetTextValue(entity.GetLocalizationField(LocalizationField.Name));
         }
 
         private void OnInitSceneRuntimeId(InitSceneRuntimeIdSync message)
@@ -76,9 +122,25 @@ namespace NORLAVEX.Battle.SceneObjects
             }
         }
 
+        private void OnOpenBox(OpenBoxSync message)
+        {
+            var box = _containers.Find(c => c.Model is BoxModel && c.Model.RuntimeId == message.RuntimeId);
+            if (box != null)
+            {
+                ((BoxModel) box.Model).Opened = true;
+            }
+        }
+
         private void Spawn(ISceneObjectModel model)
         {
-            var container = new GameObject("SceneObject" + model.RuntimeId).AddComponent<SceneObjectContainer>();
+            var box = _containers.Find(c => c.Model is BoxModel && c.Model.RuntimeId == model.ContainerId);
+            if (box != null)
+            {
+                ((BoxModel) box.Model).Content.Add(model);
+                return;
+            }
+
+            var container = new GameObject(GetName(model)).AddComponent<SceneObjectContainer>();
             container.Init(model);
 
             var trigger = container.gameObject.AddComponent<CapsuleCollider>();
@@ -102,6 +164,11 @@ namespace NORLAVEX.Battle.SceneObjects
         /// </summary>
         private void Remove(ISceneObjectModel model)
         {
+            foreach (var box in _containers.FindAll(c => c.Model.RuntimeId == model.ContainerId && c.Model is BoxModel))
+            {
+                ((BoxModel) box.Model).Content.RemoveAll(item => item.RuntimeId == model.RuntimeId && item.GetType() == model.GetType());
+            }
+
             var container = _containers.Find(c => c.Model.RuntimeId == model.RuntimeId && c.Model.GetType() == model.GetType());
             if (container == null)
             {

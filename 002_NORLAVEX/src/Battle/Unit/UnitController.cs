@@ -197,6 +197,7 @@ namespace NORLAVEX.Battle.Unit
             AbortReload();
             ActiveWeaponSlot = slot;
             WeaponSwitching = true;
+            ControlStrategy.SelectWeaponSlot(slot);
             View.SwitchWeapon(slot, weaponController.WeaponModel.WeaponAnimationType, weaponController.WeaponModel.SwitchTime);
         }
 
@@ -223,8 +224,12 @@ namespace NORLAVEX.Battle.Unit
             View.Dispose();
         }
 
+        /// <summary>
+        /// The unit turns to the target its target manager holds.
+        /// </summary>
         private void OnUpdate(float deltaTime)
         {
+            View.SetTarget(TargetManager?.ActiveTarget?.Target.TargetTransform);
             View.UpdateView(deltaTime);
             UnitDebugInfo.MoveSpeed = Model.MoveSpeed.Value;
             UnitDebugInfo.ActiveWeaponSlot = ActiveWeaponSlot;

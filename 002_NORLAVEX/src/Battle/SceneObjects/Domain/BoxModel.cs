@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Torderia.Messaging.Protocol.Dto.Enums;
 using UnityEngine;
 
@@ -19,5 +20,10 @@ namespace NORLAVEX.Battle.SceneObjects.Domain
         public BoxType Type { get; }
 
         public bool Opened { get; set; }
+
+        /// <summary>
+        /// The items lying in the box.
+        /// </summary>
+        public List<ISceneObjectModel> Content { get; } = new List<ISceneObjectModel>();
     }
 }

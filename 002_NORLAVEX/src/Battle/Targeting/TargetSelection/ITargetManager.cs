@@ -15,5 +15,10 @@ namespace NORLAVEX.Battle.Targeting.TargetSelection
         ITargetSelectableView ActiveTarget { get; }
 
         ITargetSelectableView GetTargetWithHelper(Vector3 direction, bool hitted);
+
+        /// <summary>
+        /// Adds the targets not known yet.
+        /// </summary>
+        void RefillTarget(List<ITargetSelectableView> targets);
     }
 }
