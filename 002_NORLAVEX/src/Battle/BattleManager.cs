@@ -110,6 +110,13 @@ namespace NORLAVEX.Battle
                 : _targetFactory.CreateEmptyTargetManager(unit.Target, _updateSubscriber);
 
             FillInventory(unit, unitProfile.Inventory);
+            var backpack = _designSnapshot.Backpacks.Find(b => b.Id == unitProfile.BackpackId);
+            if (backpack != null)
+            {
+                unit.Inventory.Backpack.Value = new Inventory.Backpack(backpack, _designSnapshot.Backpacks.Max(b => b.Slots) == backpack.Slots,
+                    backpack.Id == _designSnapshot.BattleRulesSettings.DefaultBackpackId);
+            }
+
             SetWeapons(unit, unitProfile.Weapons);
 
             if (isPlayer)
@@ -222,6 +229,7 @@ namespace NORLAVEX.Battle
                     Upgrades = message.Upgrades,
                     ActiveKit = message.ActiveKit,
                     Inventory = message.Inventory,
+                    BackpackId = message.Backpack?.DesignId ?? 0,
                     UnitAttributes = message.UnitAttributes
                 }
             });

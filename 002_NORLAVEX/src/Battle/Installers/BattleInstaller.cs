@@ -60,6 +60,7 @@ namespace NORLAVEX.Battle.Installers
             Container.Bind<UnitBuilder>().AsSingle();
             Container.BindInterfacesTo<UnitFactory>().AsSingle();
             Container.BindInterfacesTo<InventoryFactory>().AsSingle();
+            Container.BindInterfacesTo<InventoryUiFactory>().AsSingle();
             Container.BindInterfacesTo<WeaponFactory>().AsSingle();
             Container.BindInterfacesTo<WeaponModelFactory>().AsSingle();
             Container.BindInterfacesTo<TargetFactory>().AsSingle();

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using UnityEngine;
@@ -12,40 +11,27 @@ namespace NORLAVEX.Battle.SceneObjects
     /// </summary>
     public class SceneObjectScanner : MonoBehaviour
     {
-        private readonly List<SceneObjectContainer> _inRange = new List<SceneObjectContainer>();
+        /// <summary>
+        /// The reach of the unit's body round its position.
+        /// </summary>
+        private const float Reach = 0.5f;
+
+        private readonly Collider[] _touched = new Collider[16];
 
         [Inject]
         private IMessageSyncNotifier _messageSyncNotifier;
 
         private SceneObjectContainer _detected;
 
-        private void OnTriggerEnter(Collider other)
-        {
-            var container = other.GetComponent<SceneObjectContainer>();
-            if (container != null && !_inRange.Contains(container))
-            {
-                _inRange.Add(container);
-            }
-        }
-
-        private void OnTriggerExit(Collider other)
-        {
-            var container = other.GetComponent<SceneObjectContainer>();
-            if (container != null)
-            {
-                _inRange.Remove(container);
-            }
-        }
-
         private void Update()
         {
-            _inRange.RemoveAll(container => container == null || !container.gameObject.activeInHierarchy);
-
             SceneObjectContainer nearest = null;
             var nearestDistance = float.MaxValue;
-            foreach (var container in _inRange)
+            var count = Physics.OverlapSphereNonAlloc(transform.position, Reach, _touched, ~0);
+            for (var i = 0; i < count; i++)
             {
-                var distance = (container.transform.position - transform.position).sqrMagnitude;
+                var container = _touched[i].isTrigger ? _touched[i].GetComponent<SceneObjectContainer>() : null;
+                var distance = container == null ? float.MaxValue : (container.transform.position - transform.position).sqrMagnitude;
                 if (distance < nearestDistance)
                 {
                     nearest = container;

@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
+using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Factory;
 using NORLAVEX.UI.Game.BattleStats;
 using Zenject;
@@ -8,9 +9,9 @@ using Zenject;
 namespace NORLAVEX.Battle.UI
 {
     /// <summary>
-    /// Base battle UI lifecycle: the battle's own HUD (the alive count) appears when the battle
-    /// starts and goes when the player's battle finishes; game-mode variants add their own
-    /// elements in the overrides.
+    /// Base battle UI lifecycle: the battle's own HUD (the alive count, the player's inventory and
+    /// pickup window) appears when the battle starts and the alive count goes when the player's
+    /// battle finishes; game-mode variants add their own elements in the overrides.
     /// </summary>
     public class BattleUiManager : IUiManager, IInitializable
     {
@@ -19,6 +20,15 @@ namespace NORLAVEX.Battle.UI
 
         [Inject, UsedImplicitly]
         private readonly IMessageSubscriber _messageSubscriber;
+
+        [Inject, UsedImplicitly]
+        private readonly IInventoryUiFactory _inventoryUiFactory;
+
+        [Inject, UsedImplicitly]
+        private readonly IBattleManager _battleManager;
+
+        [Inject, UsedImplicitly]
+        private readonly IViewManager _viewManager;
 
         private BattleStatsView _battleStats;
 
@@ -33,6 +43,12 @@ namespace NORLAVEX.Battle.UI
         public virtual void BattleStart()
         {
             _battleStats = _uiFactory.CreateBattleStats();
+            var player = _battleManager.PlayerUnitController;
+            if (player != null)
+            {
+                _inventoryUiFactory.CreateInventoryView(_viewManager.CurrentCanvas.transform, player.Inventory);
+                _inventoryUiFactory.CreatePickupWindow(_viewManager.CurrentCanvas.transform, player);
+            }
         }
 
         public virtual void BattleFinish()

@@ -25,6 +25,11 @@ namespace NORLAVEX.Battle.Signals.Domain
         public IEnumerable<UpgradeInfo> Upgrades { get; set; }
         public ActiveKit ActiveKit { get; set; }
         public IInventoryInfo Inventory { get; set; }
+
+        /// <summary>
+        /// The design id of the backpack the player carries.
+        /// </summary>
+        public int BackpackId { get; set; }
         public UnitAttributes UnitAttributes { get; set; }
     }
 }
