@@ -41,7 +41,7 @@ namespace NORLAVEX.Tests
                 var destroyables = session.Scene.Resolve<DestroyableIdMapper>().ItemById;
                 Assert.Equal(room.Players.Count + session.Server.Snapshot.InteractiveObjects.Count, destroyables.Count);
                 Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + session.Server.Snapshot.MedicalKits.Count
-                             + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count,
+                             + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count + 1,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 10), "the battle did not start");
@@ -156,12 +156,16 @@ namespace NORLAVEX.Tests
                         typeof(BattleTests).GetMethod(nameof(Record)).MakeGenericMethod(type).Invoke(null, new object[] {subscriber, seen});
                     }
 
+                    var items = UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Select(c => c.Model).ToList();
+                    var scene = session.Scene.Resolve<NORLAVEX.Battle.SceneObjects.ISceneObjectManager>().SceneContainerId;
+                    var ammos = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.AmmoModel>().ToList();
                     foreach (var request in new NetMessage[]
                              {
                                  new P.UpdatePosition {Transform = new P.Dto.Simple.Transform(new P.Dto.Simple.Vector2(1, 2), 90)},
                                  new P.SelectWeapon {Slot = 1}, new P.ReloadWeaponBegin(), new P.ReloadWeaponEnd {AmmoCount = 5},
                                  new P.ReloadWeaponEnd(), new P.WeaponShoot {TargetId = human.RuntimeId},
-                                 new P.OpenBox {RuntimeId = 9}, new P.ShowEmoji {Emoji = 2}, new P.PickupItem(),
+                                 new P.OpenBox {RuntimeId = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.BoxModel>().First().RuntimeId}, new P.ShowEmoji {Emoji = 2},
+                                 new P.PickupItem {ContainerId = scene, RuntimeType = P.Dto.Enums.PickupType.Ammo, RuntimeIds = {ammos[0].RuntimeId}},
                                  new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 0.4f}
                              })
                     {
@@ -183,7 +187,12 @@ namespace NORLAVEX.Tests
                     Notify<ReloadWeaponBeginNotify>(session, m => { });
                     Notify<ReloadWeaponCancelNotify>(session, m => { });
                     Notify<ReloadWeaponFinishNotify>(session, m => m.AmmoCount = 3);
-                    Notify<PickupItemNotify>(session, m => m.ContainerId = 6);
+                    Notify<PickupItemNotify>(session, m =>
+                    {
+                        m.ContainerId = scene;
+                        m.RuntimeType = P.Dto.Enums.PickupType.Ammo;
+                        m.RuntimeIds.Add(ammos[1].RuntimeId);
+                    });
                     Notify<OpenBoxNotify>(session, m => m.RuntimeId = 6);
                     Notify<ShowEmojiNotify>(session, m => m.EmojiId = 1);
                     Notify<UpdatePositionNotify>(session, m => m.Position = new UnityEngine.Vector3(3, 0, 4));
