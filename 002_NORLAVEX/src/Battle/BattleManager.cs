@@ -58,6 +58,7 @@ namespace NORLAVEX.Battle
         {
             _messageSubscriber.Subscribe<CreatePlayerSync>(OnCreatePlayer);
             _messageSubscriber.Subscribe<WeaponShootSync>(OnWeaponShoot);
+            _messageSubscriber.Subscribe<UpdateHealthSync>(OnUpdateHealth);
             SetBattleEndSubscribe(true);
         }
 
@@ -65,6 +66,7 @@ namespace NORLAVEX.Battle
         {
             _messageSubscriber.Unsubscribe<CreatePlayerSync>(OnCreatePlayer);
             _messageSubscriber.Unsubscribe<WeaponShootSync>(OnWeaponShoot);
+            _messageSubscriber.Unsubscribe<UpdateHealthSync>(OnUpdateHealth);
             SetBattleEndSubscribe(false);
         }
 
@@ -212,6 +214,26 @@ namespace NORLAVEX.Battle
                     UnitAttributes = message.UnitAttributes
                 }
             });
+        }
+
+        /// <summary>
+        /// A health the server sets apart from a hit: a kit's healing, or the safe zone's damage
+        /// when it drops.
+        /// </summary>
+        private void OnUpdateHealth(UpdateHealthSync message)
+        {
+            var model = message.Target?.DestroyableModel;
+            if (model == null)
+            {
+                return;
+            }
+
+            var damage = model.Health.Value - message.Health;
+            model.ChangeHealth(message.Health);
+            if (damage > 0)
+            {
+                model.NotifyDangerZoneDamageTaken(damage);
+            }
         }
 
         private void OnWeaponShoot(WeaponShootSync message)

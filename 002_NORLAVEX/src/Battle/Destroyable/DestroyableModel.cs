@@ -59,6 +59,11 @@ namespace NORLAVEX.Battle.Destroyable
             TakingDamageEvent?.Invoke(damager, damage, enhancedFactor, hitType);
         }
 
+        public void NotifyDangerZoneDamageTaken(float damage)
+        {
+            TakingDangerZoneDamageEvent?.Invoke(damage);
+        }
+
         public void Reset()
         {
             IsAlive = true;

@@ -44,6 +44,8 @@ namespace NORLAVEX.Battle.Destroyable
 
         void NotifyDamageTaken(IDestroyableController damager, float damage, float enhancedFactor, HitType hitType);
 
+        void NotifyDangerZoneDamageTaken(float damage);
+
         /// <summary>
         /// Restores full health and makes the object alive again.
         /// </summary>
