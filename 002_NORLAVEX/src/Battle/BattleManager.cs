@@ -37,6 +37,7 @@ namespace NORLAVEX.Battle
         [Inject, UsedImplicitly] private readonly IWeaponModelFactory _weaponModelFactory;
         [Inject, UsedImplicitly] private readonly ITargetFactory _targetFactory;
         [Inject, UsedImplicitly] private readonly IUiFactory _uiFactory;
+        [Inject, UsedImplicitly] private readonly IEmojiFactory _emojiFactory;
         [Inject, UsedImplicitly] private readonly IUpdateSubscriber _updateSubscriber;
         [Inject, UsedImplicitly] private readonly IDesignSnapshot _designSnapshot;
         [Inject, UsedImplicitly] private readonly IMessageSubscriber _messageSubscriber;
@@ -98,6 +99,12 @@ namespace NORLAVEX.Battle
             var healthSlider = _uiFactory.CreateHealthSlider();
             healthSlider.ApplyDestroyable(unit, Network.DebugSettings.Instance.Settings.EnableHealthBar);
             unit.InfoView.AddElement(healthSlider.Transform);
+            if (Network.DebugSettings.Instance.EnableEmoji)
+            {
+                unit.View.EmojiIconPresenter = _emojiFactory.CreateEmojiIcon();
+                unit.InfoView.AddElement(unit.View.EmojiIconPresenter.transform);
+            }
+
             unit.Model.Outfits = unitProfile.Outfits;
             unit.Model.Upgrades = unitProfile.Upgrades;
 

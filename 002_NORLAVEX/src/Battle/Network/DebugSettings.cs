@@ -11,6 +11,6 @@ namespace NORLAVEX.Battle.Network
         public Design.Model.Entity.Settings.DebugSettings Settings { get; set; } =
             new Design.Model.Entity.Settings.DebugSettings();
 
-        public bool EnableEmoji { get; set; }
+        public bool EnableEmoji { get; set; } = true;
     }
 }
