@@ -230,7 +230,7 @@ namespace NORLAVEX.Tests
         /// Starts the game to its lobby, makes the battles of the server stand-in short, and taps
         /// the battle button; returns the room the player entered.
         /// </summary>
-        private static BattleRoom EnterBattle(GameSession session, TimeSpan waitTime, TimeSpan battleTime, TimeSpan? joinTime = null)
+        internal static BattleRoom EnterBattle(GameSession session, TimeSpan waitTime, TimeSpan battleTime, TimeSpan? joinTime = null)
         {
             session.Start();
             session.WaitFor<LobbyPresenter>();
@@ -244,7 +244,7 @@ namespace NORLAVEX.Tests
             return battles.Rooms.Single();
         }
 
-        private static void Notify<T>(GameSession session, Action<T> fill) where T : IMessageNotify
+        internal static void Notify<T>(GameSession session, Action<T> fill) where T : IMessageNotify
         {
             var notifier = session.Scene.Resolve<IMessageNotifier>();
             var message = notifier.GetMessage<T>();
@@ -255,7 +255,7 @@ namespace NORLAVEX.Tests
         /// <summary>
         /// A second player of the room, playing through the protocol as another game would.
         /// </summary>
-        private sealed class SecondPlayer : IDisposable
+        internal sealed class SecondPlayer : IDisposable
         {
             private static readonly Dictionary<MessageId, Type> Types = typeof(P.Authorize).Assembly.GetTypes()
                 .Where(t => t.IsSubclassOf(typeof(NetMessage)) && !t.IsAbstract)

@@ -1,0 +1,222 @@
+using System;
+using System.Linq;
+using GameServer;
+using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Messages.Domain.Notify;
+using NORLAVEX.Battle.Popups;
+using NORLAVEX.Host;
+using NORLAVEX.Lobby.Room.RoomPresenter;
+using NORLAVEX.Lobby.Screens;
+using NORLAVEX.Lobby.Screens.Rewards;
+using Xunit;
+using P = Torderia.Messaging.Protocol;
+
+namespace NORLAVEX.Tests
+{
+    /// <summary>
+    /// The player's actions in a battle against the battle part of the server stand-in: the safe zone,
+    /// the battle console, spectating and betting after death, emojis, and the battle's results in
+    /// the finish popup and the lobby.
+    /// </summary>
+    public class BattleEventTests
+    {
+        [Fact]
+        public void TheSafezoneIsAnnouncedShrinksAndHurtsThoseOutside()
+        {
+            using (var session = new GameSession())
+            {
+                var room = BattleTests.EnterBattle(session, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(10));
+                var human = room.Players.Single(p => !p.IsBot);
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("hud: SafezoneNotification\n  _timerText: \"0:00:0"), 15), "no zone announced");
+                Assert.Equal(100, human.Health);
+
+                // The second step's zone shrinks away from the player's place and hurts him there.
+                Assert.True(Game.RunUntil(() => human.Health < 100, 10), "the zone did not hurt");
+                var unit = session.Scene.Resolve<UnitIdMapper>().GetItem(human.RuntimeId);
+                Assert.True(Game.RunUntil(() => unit.Model.Health.Value == human.Health, 2));
+                Assert.Contains("HealthSlider/_healthValue: \"" + human.Health + "\"", Game.Screen());
+            }
+        }
+
+        [Fact]
+        public void TheBattleConsoleKillsThePlayer()
+        {
+            using (var session = new GameSession())
+            {
+                var room = BattleTests.EnterBattle(session, TimeSpan.FromSeconds(1), TimeSpan.FromSeconds(60));
+                Assert.True(Game.RunUntil(() => room.Running && GameSession.Find<RoomPresenter>() == null, 15), "the battle did not start");
+
+                Game.Execute("key K");
+                session.WaitFor<BattleFinishPopup>(5);
+                var human = room.Players.Single(p => !p.IsBot);
+                Assert.False(human.Alive);
+                var screen = Game.Screen();
+                Assert.Contains("SoloEnd/YourPlace: \"2\"", screen);
+                Assert.Contains("SoloEnd/SoloEndDescription: \"Suicide\"", screen);
+            }
+        }
+
+        [Fact]
+        public void TheFinishPopupShowsPlaceKillsDamageAndRatingAndTheLobbyGetsTheBattle()
+        {
+            using (var session = new GameSession())
+            {
+                var other = Prepare(session, 0, TimeSpan.FromSeconds(60));
+                var account = session.Server.Accounts.All.Single(a => a != other);
+                account.Xp = 90;
+                var room = session.Server.Battles.Rooms.Single();
+                using (var peer = Join(session, room, other))
+                {
+                    var human = room.Players.Single(p => p.Account == account);
+                    var second = room.Players.Single(p => p.Account == other);
+                    BattleTests.Notify<DealDamageNotify>(session, m =>
+                    {
+                        m.Target = session.Scene.Resolve<UnitIdMapper>().GetItem(second.RuntimeId);
+                        m.WeaponRuntimeId = human.Weapons[0].RuntimeId;
+                        m.DamageFactor = 1;
+                    });
+                    Assert.True(Game.RunUntil(() => second.Health < 100, 5));
+                    for (var i = 0; i < 3; i++)
+                    {
+                        peer.Send(new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 1});
+                    }
+
+                    session.WaitFor<BattleFinishPopup>(5);
+                    var screen = Game.Screen();
+                    Assert.Contains("SoloEnd/YourPlace: \"2\"", screen);
+                    Assert.Contains("SoloEnd/TotalCount: \"/2\"", screen);
+                    Assert.Contains("SoloEnd/SoloEndDescription: \"Killed by " + other.Name + " with Axe\"", screen);
+                    Assert.Contains("BattlesResultsContainer/_kills: \"0\"", screen);
+                    Assert.Contains("BattlesResultsContainer/_damage: \"35\"", screen);
+                    Assert.Contains("BattlesResultsContainer/_rating: \"" + human.Rating + "\"", screen);
+                }
+
+                // The lobby gets the battle: its reward (XP 20 + 0.2 per damage), reaching the next level.
+                Game.Click("BattleFinishPopup/ContinueButton");
+                session.WaitFor<BattleRewardPresenter>();
+                Assert.Contains("XpRewardItem/Amount: \"27\"", Game.Screen());
+                Game.Click("BattleRewardPresenter/ClaimButton/Button");
+                session.WaitFor<LevelupRewardPresenter>();
+                Assert.Equal(2, account.Level);
+                var stats = RoutesSocial.StatsOf(account);
+                Assert.Equal(new[] {1, 0, 35}, new[] {stats.TotalBattles, stats.TotalWins, stats.TotalDamage});
+                var me = LobbyPlayer.Me(session);
+                Assert.Equal(35, (int) me.Get("quests/status")["standardQuestCounters"].Single(q => (int) q["id"] == 3)["counter"]);
+                Assert.Equal(2, (int) me.Get("mailbox/mails")["lastBattleResult"]["place"]);
+            }
+        }
+
+        [Fact]
+        public void ADeadPlayerSpectatesTheNextPlayerAndBetsOnTheWinner()
+        {
+            using (var session = new GameSession())
+            {
+                var other = Prepare(session, 4, TimeSpan.FromSeconds(60));
+                var account = session.Server.Accounts.All.Single(a => a != other);
+                var room = session.Server.Battles.Rooms.Single();
+                using (var peer = Join(session, room, other))
+                {
+                    Game.Execute("key K");
+                    Game.Click(session.WaitFor<BattleFinishPopup>(5).name + "/ContinueButton");
+                    session.WaitFor<SoloBattleSpectatorPopup>(5);
+                    var names = room.Players.Where(p => p.Alive).Select(p => p.Name).ToList();
+                    Assert.True(Game.RunUntil(() => names.Any(n => Game.Screen().Contains("TargetName: \"" + n + "\"")), 5));
+                    for (var i = 0; i < names.Count && !Game.Screen().Contains("TargetName: \"" + other.Name + "\""); i++)
+                    {
+                        Game.Click("SoloBattleSpectatorPopup/NextButton");
+                        Game.Wait(0.3);
+                    }
+
+                    var second = room.Players.Single(p => p.Account == other);
+                    Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.SpectateUpdateSync>().Any(s => s.Spectators.Any(c => c.PlayerId == second.RuntimeId && c.Count == 1)), 5));
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("SpectatorCounter/_countText: \"1\""), 5));
+
+                    Game.Click("BettingWidget/_betPresenter/_placeBetButton");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betsInfo: \"Bets: 1\""), 5));
+                    Assert.Equal(9, account.Wallet.Tokens);
+
+                    // The one bet on kills the bots and wins.
+                    foreach (var bot in room.Players.Where(p => p.IsBot).ToList())
+                    {
+                        for (var i = 0; i < 3; i++)
+                        {
+                            peer.Send(new P.DealDamage {TargetId = bot.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 1});
+                        }
+                    }
+
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_winPanel/_prizeLayout/SoftRewardItem/Amount: \"100\""), 10), "no prize");
+                    Assert.Equal(1, second.Order);
+                    Assert.Contains(LobbyPlayer.Me(session).Get("mailbox/mails")["mails"], m => (string) m["messageType"] == "BetReward");
+                }
+            }
+        }
+
+        [Fact]
+        public void AnEmojiShowsOnThePlayersUnitForEveryone()
+        {
+            using (var session = new GameSession())
+            {
+                var other = Prepare(session, 0, TimeSpan.FromSeconds(60));
+                var room = session.Server.Battles.Rooms.Single();
+                using (var peer = Join(session, room, other))
+                {
+                    var human = room.Players.Single(p => p.Account != other);
+                    var second = room.Players.Single(p => p.Account == other);
+                    var units = session.Scene.Resolve<UnitIdMapper>();
+
+                    Game.Click("EmojiPanel/_emojis/em_laugh");
+                    Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.ShowEmojiSync>().Any(m => m.PlayerId == human.RuntimeId && m.Emoji == 1), 5));
+                    Assert.True(Game.RunUntil(() => Emoji(units.GetItem(human.RuntimeId)) == "em_laugh", 5));
+
+                    peer.Send(new P.ShowEmoji {Emoji = 3});
+                    Assert.True(Game.RunUntil(() => Emoji(units.GetItem(second.RuntimeId)) == "em_thumb", 5));
+                    Assert.Equal("em_laugh", Emoji(units.GetItem(human.RuntimeId)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The emoji a unit's icon shows.
+        /// </summary>
+        private static string Emoji(NORLAVEX.Battle.Unit.IUnitController unit)
+        {
+            return unit.View.EmojiIconPresenter.GetComponentInChildren<UnityEngine.UI.Image>()?.sprite?.name;
+        }
+
+        /// <summary>
+        /// Taps the battle button and connects the other player once the battle is found; returns when
+        /// the battle has started for both.
+        /// </summary>
+        private static BattleTests.SecondPlayer Join(GameSession session, BattleRoom room, Account other)
+        {
+            Game.Click("BottomButtons/BattleButton");
+            session.WaitFor<RoomPresenter>();
+            var peer = new BattleTests.SecondPlayer(session.Server.Battles.Host, session.Server.Battles.Port, room.Id, other.CharacterId);
+            Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.BattleStartedSync>().Any(), 10), "the battle did not start");
+            Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 5));
+            return peer;
+        }
+
+        /// <summary>
+        /// Starts the game to its lobby with short battles of that many bots, and puts another player,
+        /// played by the test over the protocol, in a room for them.
+        /// </summary>
+        private static Account Prepare(GameSession session, int bots, TimeSpan battleTime)
+        {
+            session.Start();
+            session.WaitFor<LobbyPresenter>();
+            Game.Wait(2);
+            var battles = session.Server.Battles;
+            lock (session.Server.Sync)
+            {
+                battles.Bots = bots;
+                battles.JoinTime = TimeSpan.FromSeconds(2);
+                battles.WaitTime = TimeSpan.FromSeconds(1);
+                battles.BattleTime = battleTime;
+                var other = session.Server.Accounts.Register(session.Server.Snapshot, null);
+                battles.Enter(other, Design.Model.Enums.GameMode.Solo);
+                return other;
+            }
+        }
+    }
+}
