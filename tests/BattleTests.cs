@@ -39,7 +39,7 @@ namespace NORLAVEX.Tests
                 Assert.All(room.Players, p => Assert.NotNull(p.Peer));
                 var destroyables = session.Scene.Resolve<DestroyableIdMapper>().ItemById;
                 Assert.Equal(room.Players.Count + session.Server.Snapshot.InteractiveObjects.Count, destroyables.Count);
-                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + session.Server.Snapshot.MedicalKits.Count
+                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + 1 + session.Server.Snapshot.MedicalKits.Count
                              + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
@@ -154,12 +154,16 @@ namespace NORLAVEX.Tests
                         typeof(BattleTests).GetMethod(nameof(Record)).MakeGenericMethod(type).Invoke(null, new object[] {subscriber, seen});
                     }
 
+                    var items = UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Select(c => c.Model).ToList();
+                    var scene = session.Scene.Resolve<NORLAVEX.Battle.SceneObjects.ISceneObjectManager>().SceneContainerId;
+                    var ammos = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.AmmoModel>().ToList();
                     foreach (var request in new NetMessage[]
                              {
                                  new P.UpdatePosition {Transform = new P.Dto.Simple.Transform(new P.Dto.Simple.Vector2(1, 2), 90)},
                                  new P.SelectWeapon {Slot = 1}, new P.ReloadWeaponBegin(), new P.ReloadWeaponEnd {AmmoCount = 5},
                                  new P.ReloadWeaponEnd(), new P.WeaponShoot {TargetId = human.RuntimeId},
-                                 new P.OpenBox {RuntimeId = 9}, new P.ShowEmoji {Emoji = 2}, new P.PickupItem(),
+                                 new P.OpenBox {RuntimeId = items.OfType<NORLAVEX.Battle.SceneObjects.Domain.BoxModel>().First().RuntimeId}, new P.ShowEmoji {Emoji = 2},
+                                 new P.PickupItem {ContainerId = scene, RuntimeType = P.Dto.Enums.PickupType.Ammo, RuntimeIds = {ammos[0].RuntimeId}},
                                  new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 0.4f}
                              })
                     {
@@ -181,7 +185,12 @@ namespace NORLAVEX.Tests
                     Notify<ReloadWeaponBeginNotify>(session, m => { });
                     Notify<ReloadWeaponCancelNotify>(session, m => { });
                     Notify<ReloadWeaponFinishNotify>(session, m => m.AmmoCount = 3);
-                    Notify<PickupItemNotify>(session, m => m.ContainerId = 6);
+                    Notify<PickupItemNotify>(session, m =>
+                    {
+                        m.ContainerId = scene;
+                        m.RuntimeType = P.Dto.Enums.PickupType.Ammo;
+                        m.RuntimeIds.Add(ammos[1].RuntimeId);
+                    });
                     Notify<OpenBoxNotify>(session, m => m.RuntimeId = 6);
                     Notify<ShowEmojiNotify>(session, m => m.EmojiId = 1);
                     Notify<UpdatePositionNotify>(session, m => m.Position = new UnityEngine.Vector3(3, 0, 4));

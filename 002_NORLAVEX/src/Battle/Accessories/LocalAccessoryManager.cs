@@ -125,6 +125,7 @@ namespace NORLAVEX.Battle.Accessories
 			// The server receives the computed landing point and flight time, so remote clients
 			// replay the same arc.
 			NotifyAccessoryUseEnd(currentAccessory.RuntimeId, config.EndPoint, config.EndTime);
+			_unitController.Inventory.Accessories.Remove(currentAccessory);
 			ShowDamageGrenadeCircle(config.EndPoint, radius, config.EndTime);
 			_unitController.View.GrenadeThrow((endPoint - _unitController.View.Transform.position).normalized);
 		}
