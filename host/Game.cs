@@ -266,7 +266,7 @@ namespace NORLAVEX.Host
                         text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
                         labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null
                             ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
-                            : ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>().text) + "\"")));
+                            : ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) + "\"")));
                     }
                 }
             }

@@ -40,8 +40,8 @@ namespace NORLAVEX.Tests
                 Assert.All(room.Players, p => Assert.NotNull(p.Peer));
                 var destroyables = session.Scene.Resolve<DestroyableIdMapper>().ItemById;
                 Assert.Equal(room.Players.Count + session.Server.Snapshot.InteractiveObjects.Count, destroyables.Count);
-                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + session.Server.Snapshot.MedicalKits.Count
-                             + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count + 1,
+                Assert.Equal(session.Server.Snapshot.Weapons.Count - 2 + session.Server.Snapshot.Ammos.Count + 1 + session.Server.Snapshot.MedicalKits.Count
+                             + session.Server.Snapshot.SteamKits.Count + session.Server.Snapshot.AccessoryObjects.Count,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 10), "the battle did not start");
@@ -241,7 +241,7 @@ namespace NORLAVEX.Tests
         /// Starts the game to its lobby, makes the battles of the server stand-in short, and taps
         /// the battle button; returns the room the player entered.
         /// </summary>
-        private static BattleRoom EnterBattle(GameSession session, TimeSpan waitTime, TimeSpan battleTime, TimeSpan? joinTime = null)
+        internal static BattleRoom EnterBattle(GameSession session, TimeSpan waitTime, TimeSpan battleTime, TimeSpan? joinTime = null)
         {
             session.Start();
             session.WaitFor<LobbyPresenter>();
@@ -257,7 +257,7 @@ namespace NORLAVEX.Tests
             return battles.Rooms.Single();
         }
 
-        private static void Notify<T>(GameSession session, Action<T> fill) where T : IMessageNotify
+        internal static void Notify<T>(GameSession session, Action<T> fill) where T : IMessageNotify
         {
             var notifier = session.Scene.Resolve<IMessageNotifier>();
             var message = notifier.GetMessage<T>();
@@ -268,7 +268,7 @@ namespace NORLAVEX.Tests
         /// <summary>
         /// A second player of the room, playing through the protocol as another game would.
         /// </summary>
-        private sealed class SecondPlayer : IDisposable
+        internal sealed class SecondPlayer : IDisposable
         {
             private static readonly Dictionary<MessageId, Type> Types = typeof(P.Authorize).Assembly.GetTypes()
                 .Where(t => t.IsSubclassOf(typeof(NetMessage)) && !t.IsAbstract)

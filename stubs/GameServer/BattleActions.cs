@@ -28,11 +28,6 @@ namespace GameServer
     {
         private readonly Dictionary<BattlePlayer, PlayerActions> _actions = new Dictionary<BattlePlayer, PlayerActions>();
 
-        /// <summary>
-        /// The kits and grenades of the scene's loot not used yet, by runtime id.
-        /// </summary>
-        private readonly Dictionary<int, Dto.Base.GameObject> _usable = new Dictionary<int, Dto.Base.GameObject>();
-
         private readonly List<KeyValuePair<DateTime, Action>> _pending = new List<KeyValuePair<DateTime, Action>>();
         private List<SafeZoneStep> _zone;
         private int _announced;
@@ -71,7 +66,6 @@ namespace GameServer
                 dto.DesignId = kit.Id;
                 dto.Type = kit.Type;
                 Place(dto, index++);
-                _usable[dto.RuntimeId] = dto;
             }
 
             foreach (var grenade in snapshot.AccessoryObjects.OfType<Grenade>())
@@ -79,7 +73,6 @@ namespace GameServer
                 var dto = Add(_objects.Accessories);
                 dto.DesignId = grenade.Id;
                 Place(dto, index++);
-                _usable[dto.RuntimeId] = dto;
             }
         }
 
@@ -142,11 +135,11 @@ namespace GameServer
             var begin = message as UseKitBegin;
             var end = message as UseKitEnd;
             var runtimeId = begin?.RuntimeId ?? end.RuntimeId;
-            Dto.Base.GameObject usable;
-            var kit = _usable.TryGetValue(runtimeId, out usable) ? usable as Dto.Kit : null;
+            Dto.SceneObjects carried;
+            var kit = _carried.TryGetValue(player.RuntimeId, out carried) ? carried.Kits.FirstOrDefault(k => k.RuntimeId == runtimeId) : null;
             if (kit == null)
             {
-                return "No kit " + runtimeId;
+                return player.Name + " carries no kit " + runtimeId;
             }
 
             if (begin != null)
@@ -170,7 +163,7 @@ namespace GameServer
                 return null;
             }
 
-            _usable.Remove(runtimeId);
+            Move(carried.Kits, k => k.RuntimeId == runtimeId, new NetCollection<Dto.Kit>());
             var snapshot = _battles.Snapshot;
             if (kit.Type == KitType.Medical)
             {
@@ -195,17 +188,42 @@ namespace GameServer
         {
             if (player.Alive && amount > 0)
             {
-                SetHealth(player, Math.Min(MaxHealth(), player.Health + (int) amount));
+                player.Health = Math.Min(MaxHealth(), player.Health + (int) amount);
+                var sync = New<UpdateHealthSync>();
+                sync.PlayerId = player.RuntimeId;
+                sync.Health = player.Health;
+                Broadcast(sync);
             }
         }
 
-        private void SetHealth(BattlePlayer player, int health)
+        /// <summary>
+        /// Damage apart from a shot (a grenade's, the zone's): everyone learns the hit and the health it left
+        /// (the one who dealt it from the hit), and a player left without health dies.
+        /// </summary>
+        private void Hurt(BattlePlayer target, int amount, ImpactType impact, BattlePlayer by, BattleWeapon weapon)
         {
-            player.Health = Math.Max(0, health);
-            var sync = New<UpdateHealthSync>();
-            sync.PlayerId = player.RuntimeId;
-            sync.Health = player.Health;
+            amount = Math.Min(target.Health, amount);
+            target.Health -= amount;
+            if (by != null && by != target)
+            {
+                by.Damage += amount;
+            }
+
+            var sync = New<DealDamageSync>();
+            sync.PlayerId = by?.RuntimeId ?? -1;
+            sync.TargetId = target.RuntimeId;
+            sync.DamageAmount = amount;
+            sync.HealthLeft = target.Health;
+            SetImpact(sync.ImpactOf, impact, by, weapon);
             Broadcast(sync);
+            var update = New<UpdateHealthSync>();
+            update.PlayerId = target.RuntimeId;
+            update.Health = target.Health;
+            Broadcast(update, by);
+            if (!target.Alive && Status == Started)
+            {
+                Kill(target, impact, by, weapon);
+            }
         }
 
         private int MaxHealth()
@@ -220,15 +238,15 @@ namespace GameServer
         /// </summary>
         private string ThrowGrenade(BattlePlayer player, UseAccessoryEnd use)
         {
-            Dto.Base.GameObject usable;
-            var accessory = _usable.TryGetValue(use.RuntimeId, out usable) ? usable as Dto.Accessory : null;
+            Dto.SceneObjects carried;
+            var accessory = _carried.TryGetValue(player.RuntimeId, out carried) ? carried.Accessories.FirstOrDefault(a => a.RuntimeId == use.RuntimeId) : null;
             var grenade = _battles.Snapshot.AccessoryObjects.OfType<Grenade>().FirstOrDefault(g => g.Id == accessory?.DesignId);
             if (grenade == null)
             {
-                return "No grenade " + use.RuntimeId;
+                return player.Name + " carries no grenade " + use.RuntimeId;
             }
 
-            _usable.Remove(use.RuntimeId);
+            Move(carried.Accessories, a => a.RuntimeId == use.RuntimeId, new NetCollection<Dto.Accessory>());
             var position = use.Position;
             // The grenade stands as the weapon of its damage and kills.
             var weapon = new BattleWeapon {RuntimeId = use.RuntimeId, Design = new Design.Model.Entity.Weapon {Id = grenade.Id, Category = WeaponCategory.Grenade}};
@@ -237,24 +255,7 @@ namespace GameServer
             {
                 foreach (var target in Players.Where(p => p.Alive && Distance(p.Position, position) <= grenade.Radius).ToList())
                 {
-                    var amount = Math.Min(target.Health, (int) grenade.Damage);
-                    target.Health -= amount;
-                    if (target != player)
-                    {
-                        player.Damage += amount;
-                    }
-
-                    var sync = New<DealDamageSync>();
-                    sync.PlayerId = player.RuntimeId;
-                    sync.TargetId = target.RuntimeId;
-                    sync.DamageAmount = amount;
-                    sync.HealthLeft = target.Health;
-                    SetImpact(sync.ImpactOf, ImpactType.Player, player, weapon);
-                    Broadcast(sync);
-                    if (!target.Alive)
-                    {
-                        Kill(target, ImpactType.Player, player, weapon);
-                    }
+                    Hurt(target, (int) grenade.Damage, ImpactType.Player, player, weapon);
                 }
             }));
             return null;
@@ -391,11 +392,7 @@ namespace GameServer
             var area = Current(zone, zone.IndexOf(step), now);
             foreach (var player in Players.Where(p => p.Alive && Distance(p.Position, area.Center) > area.Radius).ToList())
             {
-                SetHealth(player, player.Health - step.Damage);
-                if (!player.Alive && Status == Started)
-                {
-                    Kill(player, ImpactType.DangerZone, null, null);
-                }
+                Hurt(player, step.Damage, ImpactType.DangerZone, null, null);
             }
         }
 

@@ -9,7 +9,8 @@ using Zenject;
 namespace NORLAVEX.Battle.Accessories
 {
 	/// <summary>
-	/// Replays throws by remote players from sync messages.
+	/// Replays throws by remote players from sync messages; the thrown grenade leaves the
+	/// player's inventory.
 	/// </summary>
 	public class NetworkAccessoryManager : AccessoryManager
 	{
@@ -57,6 +58,8 @@ namespace NORLAVEX.Battle.Accessories
 														   .normalized);
 					ShowDamageGrenadeCircle(useConfig.EndPoint, useConfig.Radius, behaviourConfig.EndTime);
 				}
+
+				_unitController.Inventory.Accessories.Remove(message.Accessory);
 			}
 		}
 	}

@@ -16,9 +16,10 @@ namespace NORLAVEX.Battle.Unit.Kits
 {
     /// <summary>
     /// Kit use of the local player: a kit button asks the server to begin using the top kit of
-    /// that type; once begun the unit applies it for the kit's activation time, slowed by the
-    /// kit's slowdown, then asks the server to end it. The server's end takes the kit out of the
-    /// inventory, makes it the active kit for its duration and recalculates the attributes.
+    /// that type, or to cancel the kit being applied; once begun the unit applies it for the kit's
+    /// activation time, slowed by the kit's slowdown, then asks the server to end it. The server's
+    /// end takes the kit out of the inventory, makes it the active kit for its duration and
+    /// recalculates the attributes.
     /// </summary>
     public class LocalKitApplyBehaviour : KitApplyBehaviour
     {
@@ -123,12 +124,17 @@ namespace NORLAVEX.Battle.Unit.Kits
         }
 
         /// <summary>
-        /// Ignored while a kit is being applied or when the unit holds no kit of that type.
+        /// A kit button tapped while a kit is being applied asks the server to cancel it; ignored
+        /// when the unit holds no kit of that type.
         /// </summary>
         private void RequestUseKit(KitType type)
         {
             if (_applyingKit != null)
             {
+                var cancel = _messageNotifier.GetMessage<UseKitCancelNotify>();
+                cancel.RuntimeId = _applyingKit.RuntimeId;
+                cancel.Type = _applyingKit.Type;
+                _messageNotifier.Send(cancel);
                 return;
             }
 
