@@ -5,6 +5,7 @@ using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Popups;
 using NORLAVEX.Host;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
@@ -206,6 +207,7 @@ namespace NORLAVEX.Tests
             session.Start();
             session.WaitFor<LobbyPresenter>();
             Game.Wait(2);
+            session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
             var battles = session.Server.Battles;
             lock (session.Server.Sync)
             {
