@@ -28,7 +28,7 @@ namespace NORLAVEX.Host
             {"FindRoom", new SceneContent("NORLAVEX.Lobby.Installer.FindRoomInstaller", ViewManager)},
             {"Battle", new SceneContent("NORLAVEX.Battle.Installers.BattleMonoInstaller", ViewManager, "Scenes/FootstepManager")},
             {"BattleTutorial", new SceneContent("NORLAVEX.Tutorial.Battle.Installer.BattleTutorialMonoInstaller", ViewManager, "Scenes/FootstepManager",
-                "Scenes/TutorialLogic", "Scenes/BasicTutorial")},
+                "Scenes/TutorialTerrain", "Scenes/TutorialLogic", "Scenes/BasicTutorial")},
             {"TestOffline", new SceneContent("NORLAVEX.Battle.Installers.TestOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager", "Scenes/SpawnPoints")},
             {"AnimationOffline", new SceneContent("NORLAVEX.Battle.Installers.AnimationOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager",
                 "Scenes/SpawnPoints", "Scenes/SpeedConfiguration")},

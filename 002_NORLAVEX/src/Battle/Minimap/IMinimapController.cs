@@ -11,5 +11,10 @@ namespace NORLAVEX.Battle.Minimap
     public interface IMinimapController : IInitializable, IDisposable
     {
         List<MinimapMarker> KitsMarkers { get; }
+
+        /// <summary>
+        /// Shows the minimap and starts following the local player.
+        /// </summary>
+        void BattleStart();
     }
 }
