@@ -11,6 +11,7 @@ using NORLAVEX.Core.ZenjectUi.Signals;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Popups.Friends;
 using NORLAVEX.Lobby.Popups.Profile;
+using NORLAVEX.Lobby.Popups.Squad;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Screens.Leaderboard;
 using NORLAVEX.Lobby.Services;
@@ -157,6 +158,14 @@ namespace NORLAVEX.Tests
                 Game.Click("LobbySquadPresenter/LeaveButton");
                 Assert.True(Game.RunUntil(() => me.Get("team/status")["team"] == null, 5));
                 Assert.Equal(rival.CharacterId, (string) rival.Get("team/status")["team"]["leaderId"]);
+
+                // An invite received is polled for and opens its popup, whose accept joins the team.
+                rival.Post("team/invite", new {characterId = me.CharacterId});
+                session.WaitFor<SquadBattleInvitation>(8);
+                Game.Wait(0.5);
+                Game.Click("SquadBattleInvitation/Accept");
+                Assert.True(Game.RunUntil(() => me.Get("team/status")["team"] != null, 5));
+                Assert.Equal(rival.CharacterId, (string) me.Get("team/status")["team"]["leaderId"]);
             }
         }
 

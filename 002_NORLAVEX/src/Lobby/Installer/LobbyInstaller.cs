@@ -57,6 +57,7 @@ namespace NORLAVEX.Lobby.Installer
             Container.Bind<IDailyBonusService>().To<DailyBonusService>().AsSingle();
             Container.BindInterfacesAndSelfTo<LeaderboardService>().AsSingle();
             Container.BindInterfacesAndSelfTo<TeamService>().AsSingle();
+            Container.BindInterfacesTo<LobbySquadChecker>().AsSingle();
             Container.Bind<IQuestsService>().To<QuestsService>().AsSingle();
             Container.BindInterfacesTo<QuestsUpdateChecker>().AsSingle();
 
