@@ -2,7 +2,7 @@
 // position, weapons), the scene's loot and interactive objects, answers Authorize with the battle's state
 // (await before the start, restore after it), deals damage and kills, relays each player's other requests to
 // the rest as their Sync (the message numbered after the request) and finishes each player's battle with
-// its results. When BattleTime runs out the zone closes on every living player but the leader. Its loot, what the
+// its results. When BattleTime runs out the zone closes on every living player but the leader. Its loot box, what the
 // players carry and drop, and their pickups are in BattleRoomItems.cs.
 using System;
 using System.Collections.Generic;
