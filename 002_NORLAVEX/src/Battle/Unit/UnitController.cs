@@ -197,7 +197,7 @@ namespace NORLAVEX.Battle.Unit
             AbortReload();
             ActiveWeaponSlot = slot;
             WeaponSwitching = true;
-            ControlStrategy.SelectWeaponSlot(slot);
+            ControlStrategy?.SelectWeaponSlot(slot);
             View.SwitchWeapon(slot, weaponController.WeaponModel.WeaponAnimationType, weaponController.WeaponModel.SwitchTime);
         }
 
