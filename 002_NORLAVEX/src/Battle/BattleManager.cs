@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Messages;
@@ -16,6 +17,8 @@ using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Installer;
 using NORLAVEX.Lobby.Loading.LoadingRules;
 using NORLAVEX.Lobby.Signals;
+using NORLAVEX.Targets;
+using NORLAVEX.UI.Game.ToastNotification;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Zenject;
@@ -24,8 +27,9 @@ namespace NORLAVEX.Battle
 {
     /// <summary>
     /// Runs the battle scene: turns each player snapshot from the server into a unit creation
-    /// request, builds the units (the local one gets the camera, the target selection and the
-    /// network listener), reports other players' shots, and at the end of the battle goes back to
+    /// request, builds the units, each with a health bar on its info view (the local one also gets
+    /// the camera, the target selection, the network listener and the toasts; every other one is
+    /// a target of the local one), reports other players' shots, and at the end of the battle goes back to
     /// the lobby unless that is switched off.
     /// </summary>
     public class BattleManager : IBattleManager, IInitializable, IDisposable
@@ -36,13 +40,16 @@ namespace NORLAVEX.Battle
         [Inject, UsedImplicitly] private readonly IWeaponFactory _weaponFactory;
         [Inject, UsedImplicitly] private readonly IWeaponModelFactory _weaponModelFactory;
         [Inject, UsedImplicitly] private readonly ITargetFactory _targetFactory;
+        [Inject, UsedImplicitly] private readonly IUiFactory _uiFactory;
         [Inject, UsedImplicitly] private readonly IUpdateSubscriber _updateSubscriber;
         [Inject, UsedImplicitly] private readonly IDesignSnapshot _designSnapshot;
         [Inject, UsedImplicitly] private readonly IMessageSubscriber _messageSubscriber;
         [Inject, UsedImplicitly] private readonly NetworkLocalPlayerListener _localPlayerListener;
+        [Inject, UsedImplicitly] private readonly IToastNotificationListener _toastNotificationListener;
         [Inject, UsedImplicitly] private readonly ZenjectSceneLoader _sceneLoader;
         [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
 
+        private readonly List<ITargetSelectableView> _targets = new List<ITargetSelectableView>();
         private bool _battleEndSubscribed;
 
         public event Action<Vector3> WeaponShootEvent;
@@ -87,6 +94,14 @@ namespace NORLAVEX.Battle
             }
 
             unit.Model.Health.Value = unitProfile.Health;
+            if (isPlayer)
+            {
+                unit.ApplyInfoView(_uiFactory.CreateInfoView());
+            }
+
+            var healthSlider = _uiFactory.CreateHealthSlider();
+            healthSlider.ApplyDestroyable(unit, Network.DebugSettings.Instance.Settings.EnableHealthBar);
+            unit.InfoView.AddElement(healthSlider.Transform);
             unit.Model.Outfits = unitProfile.Outfits;
             unit.Model.Upgrades = unitProfile.Upgrades;
 
@@ -95,6 +110,13 @@ namespace NORLAVEX.Battle
                 : _targetFactory.CreateEmptyTargetManager(unit.Target, _updateSubscriber);
 
             FillInventory(unit, unitProfile.Inventory);
+            var backpack = _designSnapshot.Backpacks.Find(b => b.Id == unitProfile.BackpackId);
+            if (backpack != null)
+            {
+                unit.Inventory.Backpack.Value = new Inventory.Backpack(backpack, _designSnapshot.Backpacks.Max(b => b.Slots) == backpack.Slots,
+                    backpack.Id == _designSnapshot.BattleRulesSettings.DefaultBackpackId);
+            }
+
             SetWeapons(unit, unitProfile.Weapons);
 
             if (isPlayer)
@@ -103,7 +125,14 @@ namespace NORLAVEX.Battle
                 PlayerUnitController = unit;
                 BattleCamera.Init(unit.View.CameraTarget, _designSnapshot.ClientCameraSettings);
                 _localPlayerListener.ApplyUnit(unit, unitProfile.PlayerId);
+                _toastNotificationListener.ApplyUnitController(unit, unitProfile.PlayerId);
             }
+            else
+            {
+                _targets.Add((ITargetSelectableView) unit.InfoView);
+            }
+
+            PlayerUnitController?.TargetManager.RefillTarget(_targets);
         }
 
         public void SetBattleEndSubscribe(bool subscribe)
@@ -200,6 +229,7 @@ namespace NORLAVEX.Battle
                     Upgrades = message.Upgrades,
                     ActiveKit = message.ActiveKit,
                     Inventory = message.Inventory,
+                    BackpackId = message.Backpack?.DesignId ?? 0,
                     UnitAttributes = message.UnitAttributes
                 }
             });
