@@ -8,6 +8,7 @@ using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Weapon;
 using NORLAVEX.Host;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using Xunit;
@@ -150,6 +151,7 @@ namespace NORLAVEX.Tests
             session.Start();
             session.WaitFor<LobbyPresenter>();
             Game.Wait(2);
+            session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
             var battles = session.Server.Battles;
             battles.Bots = bots;
             battles.JoinTime = TimeSpan.FromSeconds(1);

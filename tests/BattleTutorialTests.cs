@@ -1,4 +1,7 @@
+using System;
+using System.Globalization;
 using System.Linq;
+using NORLAVEX.Battle;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Popups;
 using NORLAVEX.Host;
@@ -6,7 +9,10 @@ using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
 using NORLAVEX.Tutorial.Battle;
+using NORLAVEX.Statistics.Statics;
 using NORLAVEX.Tutorial.Battle.Popups;
+using NORLAVEX.Tutorial.Statistics;
+using UnityEngine;
 using Xunit;
 
 namespace NORLAVEX.Tests
@@ -48,6 +54,85 @@ namespace NORLAVEX.Tests
         }
 
         [Fact]
+        public void EachBasicLessonRunsOnItsInputAndTheFinishedTutorialIsCompletedOnTheServer()
+        {
+            using (var session = new GameSession())
+            {
+                StartTutorial(session);
+                var steps = session.Scene.Resolve<ITutorialEventHandler>();
+                Func<int, bool> reached = step => Game.RunUntil(() => steps.LastCompletedStepId >= step, 5);
+                Action<int> fireUntil = step => Assert.True(Enumerable.Range(0, 12).Any(i =>
+                {
+                    Game.Click("FireButton");
+                    return Game.RunUntil(() => steps.LastCompletedStepId >= step, 0.6);
+                }), "step " + step + " was not reached by shooting");
+
+                // Move, then into the bushes.
+                WalkTo(session, 0, 4, 2f);
+                Assert.True(reached(TutorialStepStatics.FinishMove));
+                WalkTo(session, 2, 6, 1.5f);
+                Assert.True(reached(TutorialStepStatics.ShowMessageInBushes));
+                Tap();
+                Assert.True(reached(TutorialStepStatics.HideMessageInBushes));
+
+                // Kill three bots by tapping fire, then reload.
+                WalkTo(session, 0, 9, 1.5f);
+                Assert.True(reached(TutorialStepStatics.ShowMessageBotAttack));
+                Tap();
+                fireUntil(TutorialStepStatics.ShowReloadAnimation);
+                Game.Click("Reload");
+                Assert.True(reached(TutorialStepStatics.UseReload));
+
+                // Two more with the pistol, then three with the automatic weapon of the first slot.
+                WalkTo(session, 0, 13, 1.5f);
+                Assert.True(reached(TutorialStepStatics.ShowMessageSwipeShoot));
+                Tap();
+                fireUntil(TutorialStepStatics.SecondKillBySwipe);
+                WalkTo(session, 0, 17, 1.5f);
+                Assert.True(reached(TutorialStepStatics.ShowSwitchWeaponMessage));
+                Tap();
+                Game.Click("FirstWeaponSlot");
+                Assert.True(reached(TutorialStepStatics.SwitchWeapon));
+                fireUntil(TutorialStepStatics.TotalKillByAuto);
+
+                // The steam kit from a box, then the barrels.
+                WalkTo(session, 0, 21, 0.3f);
+                Assert.True(reached(TutorialStepStatics.FinishMoveBeforePickup));
+                Game.Click("PickupWindow/_view/_openButton");
+                Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_content/Item") != null, 3));
+                Game.Click("PickupWindow/_view/_content/Item");
+                Assert.True(reached(TutorialStepStatics.ShowKitsMessage));
+                Tap();
+                Game.Wait(0.5);
+                Game.Click("ControlView/SteamKit");
+                Assert.True(reached(TutorialStepStatics.ShowInteractiveObjectMessage));
+                Tap();
+                fireUntil(TutorialStepStatics.KillAllInteractiveObject);
+
+                // The sniper rifle from a box, and the bot it reaches.
+                WalkTo(session, 0, 17, 0.3f);
+                Assert.True(reached(TutorialStepStatics.FinishMoveBeforePickupSniperWeapon));
+                Game.Click("PickupWindow/_view/_openButton");
+                Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_content/Item") != null, 3));
+                Game.Click("PickupWindow/_view/_content/Item");
+                Assert.True(reached(TutorialStepStatics.ShowSniperMessage));
+                Tap();
+                WalkTo(session, 0, 14, 0.8f);
+                Assert.True(reached(TutorialStepStatics.FinishMoveToSniperPosition));
+                fireUntil(TutorialStepStatics.KillBotBySniper);
+
+                session.WaitFor<BattleFinishPopup>();
+                Assert.True(Game.RunUntil(() => session.Server.Accounts.All.Single().TutorialCompleted, 3));
+                Game.Wait(1);
+                Game.Click("BattleFinishPopup/ContinueButton");
+                session.WaitFor<TutorialRulesPopup>();
+                Game.Wait(1);
+                Game.Click("TutorialRulesPopup/_closeButton");
+                session.WaitFor<BattleRewardPresenter>(15);
+            }
+        }
+
+        [Fact]
         public void TheLegacyLessonsRunOnTheirInput()
         {
             TutorialManager.IsBasicTutorial = false;
@@ -57,7 +142,7 @@ namespace NORLAVEX.Tests
                 {
                     StartTutorial(session);
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Greeting_Key\""), 3));
-                    Game.Execute("tap 0 0");
+                    Tap();
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Move_Key\""), 3));
                     Game.Execute("drag Joystick 0 100 0.5");
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_AxeAttack_Key\""), 3));
@@ -78,6 +163,38 @@ namespace NORLAVEX.Tests
             {
                 TutorialManager.IsBasicTutorial = true;
             }
+        }
+
+        /// <summary>
+        /// A touch on the screen, which closes a lesson's message, and the frames it takes.
+        /// </summary>
+        private static void Tap()
+        {
+            Game.Execute("tap 0 0");
+            Game.Wait(0.3);
+        }
+
+        /// <summary>
+        /// Walks the player with the joystick, a short hold at a time, until he stands within reach
+        /// of the point (x, z) on the ground.
+        /// </summary>
+        private static void WalkTo(GameSession session, float x, float z, float reach)
+        {
+            var player = session.Scene.Resolve<IBattleManager>().PlayerUnitController.View.Transform;
+            for (var i = 0; i < 40; i++)
+            {
+                var way = new Vector2(x - player.position.x, z - player.position.z);
+                if (way.magnitude <= reach)
+                {
+                    return;
+                }
+
+                Game.Execute(string.Format(CultureInfo.InvariantCulture, "drag Joystick {0} {1} {2}",
+                    way.x / way.magnitude * 100, way.y / way.magnitude * 100, Mathf.Min(0.5f, way.magnitude / 4)));
+                Game.Wait(0.1);
+            }
+
+            Assert.Fail("the player did not reach " + x + ", " + z);
         }
 
         /// <summary>

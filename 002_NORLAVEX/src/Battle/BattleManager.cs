@@ -142,6 +142,12 @@ namespace NORLAVEX.Battle
             PlayerUnitController?.TargetManager.RefillTarget(_targets);
         }
 
+        public void AddTarget(ITargetSelectableView target)
+        {
+            _targets.Add(target);
+            PlayerUnitController?.TargetManager.RefillTarget(_targets);
+        }
+
         public void SetBattleEndSubscribe(bool subscribe)
         {
             if (subscribe == _battleEndSubscribed)

@@ -2,6 +2,7 @@ using System;
 using NORLAVEX.Battle.Signals.Domain;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Core.Camera;
+using NORLAVEX.Targets;
 using UnityEngine;
 
 namespace NORLAVEX.Battle
@@ -25,6 +26,11 @@ namespace NORLAVEX.Battle
         void CreateBattleCamera();
 
         void CreateUnit(UnitProfile unitProfile, bool isPlayer);
+
+        /// <summary>
+        /// Makes a target of the local player besides the other units (an interactive object).
+        /// </summary>
+        void AddTarget(ITargetSelectableView target);
 
         /// <summary>
         /// Switches whether the end of the battle takes the player back to the lobby.

@@ -1,4 +1,5 @@
 using System;
+using NORLAVEX.Battle;
 using NORLAVEX.Battle.Destroyable;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages;
@@ -19,6 +20,7 @@ namespace NORLAVEX.Factory
         [Inject] private ITargetFactory _targetFactory;
         [Inject] private IDestroyableManager _destroyableManager;
         [Inject] private DestroyableIdMapper _destroyableIdMapper;
+        [Inject] private IBattleManager _battleManager;
 
         
         public void CreateInteractiveObject(Vector3 position,Vector3 rotation,int currentHealth, int designId, int runtimeId)
@@ -30,8 +32,9 @@ namespace NORLAVEX.Factory
             // Health comes from the caller, which may differ from the design's initial health.
             explosiveObjectController.DestroyableModel.ChangeHealth(currentHealth);
       
-            _targetFactory.CreateTargetSelectableView(explosiveObjectController.Target, explosiveObjectController.DestroyableModel.Name)
-                .ApplyTargetContainer(explosiveObjectController.DestroyableView.TargetContainer);
+            var targetView = _targetFactory.CreateTargetSelectableView(explosiveObjectController.Target, explosiveObjectController.DestroyableModel.Name);
+            targetView.ApplyTargetContainer(explosiveObjectController.DestroyableView.TargetContainer);
+            _battleManager.AddTarget(targetView);
 
             // Registered both by transform and by runtime id so it can be found either way.
             _destroyableManager.RegisterDestroyable(explosiveObjectController.DestroyableView.Transform, explosiveObjectController);
