@@ -152,6 +152,59 @@ namespace NORLAVEX.Tests
         }
 
         [Fact]
+        public void TheServerRefusesKitsGrenadesSpectatingAndBetsThatAreNotAllowed()
+        {
+            using (var session = new GameSession())
+            {
+                var other = Prepare(session, 4, TimeSpan.FromSeconds(60));
+                var account = session.Server.Accounts.All.Single(a => a != other);
+                account.Wallet.Tokens = 0;
+                var room = session.Server.Battles.Rooms.Single();
+                using (var peer = Join(session, room, other))
+                {
+                    var bots = room.Players.Where(p => p.IsBot).ToList();
+                    var second = room.Players.Single(p => p.Account == other);
+                    foreach (var request in new Torderia.Messaging.NetMessage[]
+                             {
+                                 new P.UseKitBegin {RuntimeId = 999}, new P.UseAccessoryEnd {RuntimeId = 998, Delay = 1},
+                                 new P.SpectatePlayer {TargetId = bots[0].RuntimeId}, new P.BetPlayer {TargetId = bots[0].RuntimeId},
+                                 new P.BetPlayer {TargetId = bots[0].RuntimeId}
+                             })
+                    {
+                        peer.Send(request);
+                    }
+
+                    var errors = new System.Collections.Generic.List<string>();
+                    Assert.True(Game.RunUntil(() =>
+                    {
+                        errors.AddRange(peer.Poll().OfType<P.ValidationErrorSync>().Select(e => e.Text));
+                        return errors.Count >= 4;
+                    }, 5), string.Join("; ", errors));
+                    Assert.Equal(new[]
+                    {
+                        other.Name + " carries no kit 999", other.Name + " carries no grenade 998", "Only a dead player spectates",
+                        "A bet on " + bots[0].RuntimeId + " is made already"
+                    }, errors);
+                    Assert.Equal(9, other.Wallet.Tokens);
+
+                    // Without tokens the dead player cannot bet; with fewer than five alive nobody can.
+                    Game.Execute("key K");
+                    Game.Click(session.WaitFor<BattleFinishPopup>(5).name + "/ContinueButton");
+                    session.WaitFor<SoloBattleSpectatorPopup>(5);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betPresenter/_notEnoughTokesButton [button]"), 5));
+                    for (var i = 0; i < 3; i++)
+                    {
+                        peer.Send(new P.DealDamage {TargetId = bots[1].RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 1});
+                    }
+
+                    peer.Send(new P.BetPlayer {TargetId = bots[2].RuntimeId});
+                    Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.ValidationErrorSync>().Any(e => e.Text == "Betting is closed"), 5));
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betPresenter/_bettingClosedButton [button]"), 5));
+                }
+            }
+        }
+
+        [Fact]
         public void AnEmojiShowsOnThePlayersUnitForEveryone()
         {
             using (var session = new GameSession())
