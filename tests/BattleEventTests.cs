@@ -1,9 +1,14 @@
 using System;
+using System.Collections.ObjectModel;
 using System.Linq;
 using GameServer;
+using NORLAVEX.Battle;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Popups;
+using NORLAVEX.Battle.SceneObjects;
+using NORLAVEX.Battle.SceneObjects.Domain;
+using NORLAVEX.Battle.Unit;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
@@ -35,6 +40,54 @@ namespace NORLAVEX.Tests
                 var unit = session.Scene.Resolve<UnitIdMapper>().GetItem(human.RuntimeId);
                 Assert.True(Game.RunUntil(() => unit.Model.Health.Value == human.Health, 2));
                 Assert.Contains("HealthSlider/_healthValue: \"" + human.Health + "\"", Game.Screen());
+            }
+        }
+
+        [Fact]
+        public void KitsHealOrAreCanceledAndAGrenadeHurtsWhereItLands()
+        {
+            using (var session = new GameSession())
+            {
+                var other = Prepare(session, 0, TimeSpan.FromSeconds(300));
+                var room = session.Server.Battles.Rooms.Single();
+                using (var peer = Join(session, room, other))
+                {
+                    var human = room.Players.Single(p => p.Account != other);
+                    var second = room.Players.Single(p => p.Account == other);
+                    var unit = session.Scene.Resolve<IBattleManager>().PlayerUnitController;
+                    var loot = UnityEngine.Object.FindObjectsOfType<SceneObjectContainer>().Select(c => c.Model)
+                        .Where(m => m is KitModel || m.DesignId == 1 && m is AccessoryModel);
+                    session.Scene.Resolve<IPickupManager>().Pickup(new Collection<ISceneObjectModel>(loot.ToList()));
+                    Assert.True(Game.RunUntil(() => unit.Inventory.MedicalKitsSlot.Count == 2 && unit.Inventory.SteamKitsSlot.Count == 2
+                                                    && unit.Inventory.Accessories.Count == 1, 5), "nothing picked up");
+                    peer.Send(new P.DealDamage {TargetId = human.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 1});
+                    Assert.True(Game.RunUntil(() => unit.Model.Health.Value == 65, 5));
+
+                    // A second tap cancels the medical kit being applied; the next one heals when its use ends.
+                    var medkit = session.Server.Snapshot.MedicalKits.Single(k => k.Id == unit.Inventory.MedicalKitsSlot.Peek().DesignId);
+                    Game.Click("ControlView/MedicalKit");
+                    Game.Wait(0.5);
+                    Game.Click("ControlView/MedicalKit");
+                    Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.UseKitEndSync>().Any(m => m.PlayerId == human.RuntimeId && m.Canceled), 5));
+                    Game.Wait(medkit.ActivationTime.TotalSeconds);
+                    Assert.Equal(65, human.Health);
+                    Assert.Equal(2, unit.Inventory.MedicalKitsSlot.Count);
+                    Game.Click("ControlView/MedicalKit");
+                    Assert.True(Game.RunUntil(() => human.Health == System.Math.Min(100, 65 + (int) medkit.HealthModifierAbsolute), medkit.ActivationTime.TotalSeconds + 3));
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + human.Health + "\""), 2));
+                    Assert.Equal(1, unit.Inventory.MedicalKitsSlot.Count);
+                    Game.Click("ControlView/SteamKit");
+                    Assert.True(Game.RunUntil(() => unit.Inventory.SteamKitsSlot.Count == 1 && unit.Inventory.ActiveKit != null, 4));
+
+                    // The grenade thrown at the second player, six steps away, hurts him by its damage.
+                    var grenade = (Design.Model.Entity.Accessories.Grenade) session.Server.Snapshot.AccessoryObjects.Single(a => a.Id == 1);
+                    peer.Send(new P.UpdatePosition {Transform = new P.Dto.Simple.Transform(new P.Dto.Simple.Vector2(human.Position.X + 6, human.Position.Y), 0)});
+                    Game.Wait(0.5);
+                    Game.Execute("drag ControlView/Accessory 50 0 0.3");
+                    Assert.True(Game.RunUntil(() => second.Health == 100 - (int) grenade.Damage, 5), "the grenade did not hurt");
+                    Assert.Equal(0, unit.Inventory.Accessories.Count);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + second.Health + "\""), 2));
+                }
             }
         }
 

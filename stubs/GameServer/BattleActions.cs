@@ -163,17 +163,19 @@ namespace GameServer
                 return null;
             }
 
-            Move(carried.Kits, k => k.RuntimeId == runtimeId, new NetCollection<Dto.Kit>());
+            // The kit's values are read before it leaves the collection, which reuses its objects.
             var snapshot = _battles.Snapshot;
-            if (kit.Type == KitType.Medical)
+            var medical = kit.Type == KitType.Medical ? snapshot.MedicalKits.First(k => k.Id == kit.DesignId) : null;
+            var steam = medical == null ? snapshot.SteamKits.First(k => k.Id == kit.DesignId) : null;
+            Move(carried.Kits, k => k.RuntimeId == runtimeId, new NetCollection<Dto.Kit>());
+            if (medical != null)
             {
                 Actions(player).Medkits++;
-                Heal(player, snapshot.MedicalKits.First(k => k.Id == kit.DesignId).HealthModifierAbsolute);
+                Heal(player, medical.HealthModifierAbsolute);
             }
             else
             {
                 Actions(player).Steamkits++;
-                var steam = snapshot.SteamKits.First(k => k.Id == kit.DesignId);
                 var now = DateTime.UtcNow;
                 for (var tick = steam.Tick; steam.RegenPerTickAbsolute > 0 && tick > TimeSpan.Zero && tick <= steam.DurationTime; tick += steam.Tick)
                 {

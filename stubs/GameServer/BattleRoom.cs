@@ -306,7 +306,7 @@ namespace GameServer
                 _interactiveObjects.Add(interactive);
             }
 
-            PlaceUsables(_objects.Weapons.Length + _objects.Ammos.Length + 1);
+            PlaceUsables(_objects.Weapons.Length + _objects.Ammos.Length + 2);
         }
 
         private void Place(Dto.Base.GameObject gameObject, int index)
