@@ -184,6 +184,7 @@ namespace NORLAVEX.Tests
                     Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.SpectateUpdateSync>().Any(s => s.Spectators.Any(c => c.PlayerId == second.RuntimeId && c.Count == 1)), 5));
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("SpectatorCounter/_countText: \"1\""), 5));
 
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betPresenter/_placeBetButton [button]") && Game.Screen().Contains("_betsInfo: \"Bets: 0\""), 5));
                     Game.Click("BettingWidget/_betPresenter/_placeBetButton");
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betsInfo: \"Bets: 1\""), 5));
                     Assert.Equal(9, account.Wallet.Tokens);
@@ -277,6 +278,69 @@ namespace NORLAVEX.Tests
                     peer.Send(new P.ShowEmoji {Emoji = 3});
                     Assert.True(Game.RunUntil(() => Emoji(units.GetItem(second.RuntimeId)) == "em_thumb", 5));
                     Assert.Equal("em_laugh", Emoji(units.GetItem(human.RuntimeId)));
+                }
+            }
+        }
+
+        [Fact]
+        public void ASquadIsGuidedToAPointAndItsDeadMemberBetsOnTheTeamThatWins()
+        {
+            using (var session = new GameSession())
+            {
+                session.Start();
+                session.WaitFor<LobbyPresenter>();
+                Game.Wait(2);
+                var battles = session.Server.Battles;
+                var me = LobbyPlayer.Me(session);
+                var mate = LobbyPlayer.Register(session.Server, "Mate");
+                lock (session.Server.Sync)
+                {
+                    battles.Bots = 4;
+                    battles.JoinTime = TimeSpan.FromSeconds(2);
+                    battles.WaitTime = TimeSpan.FromSeconds(1);
+                    battles.BattleTime = TimeSpan.FromSeconds(300);
+                }
+
+                me.Post("team/create", new { });
+                me.Post("team/invite", new {characterId = mate.CharacterId});
+                mate.Post("team/invite/accept", new {inviteId = (string) mate.Get("team/invites/their")["invites"].Single()["id"]});
+                mate.Post("team/ready", new { });
+                me.Post("team/ready", new { });
+                var room = battles.Rooms.Single();
+                Assert.Equal(Design.Model.Enums.GameMode.Squad, room.Mode);
+                var other = session.Server.Accounts.All.Single(a => a.CharacterId == mate.CharacterId);
+                using (var peer = Join(session, room, other))
+                {
+                    var human = room.Players.Single(p => p.Account != null && p.Account != other);
+                    var second = room.Players.Single(p => p.Account == other);
+                    Assert.Equal(human.TeamId, second.TeamId);
+                    Assert.Equal(3, room.Players.Select(p => p.TeamId).Distinct().Count());
+
+                    // A tap on the guide map guides the team there: the mate learns the point, the player sees how far it is.
+                    Game.Execute("tap 0 0");
+                    var guide = default(P.GuideTeamSync);
+                    Assert.True(Game.RunUntil(() => (guide = peer.Poll().OfType<P.GuideTeamSync>().FirstOrDefault()) != null, 5), "no guide");
+                    Assert.Equal(human.RuntimeId, guide.PlayerId);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("TeamGuidePresenter/_pointer/_pointetText: \"."), 3), "no guide pointer");
+
+                    Game.Execute("key K");
+                    Game.Click(session.WaitFor<BattleFinishPopup>(5).name + "/ContinueButton");
+                    session.WaitFor<SquadBattleSpectatorPopup>(5);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("TargetName: \"" + other.Name + "\""), 5));
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betPresenter/_placeBetOnTeamButton [button]") && Game.Screen().Contains("_betsInfo: \"Bets: 0\""), 5));
+                    Game.Click("BettingWidget/_betPresenter/_placeBetOnTeamButton");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betsInfo: \"Bets: 1\""), 5));
+
+                    foreach (var bot in room.Players.Where(p => p.IsBot).ToList())
+                    {
+                        for (var i = 0; i < 3; i++)
+                        {
+                            peer.Send(new P.DealDamage {TargetId = bot.RuntimeId, WeaponRuntimeId = second.Weapons[0].RuntimeId, DamageFactor = 1});
+                        }
+                    }
+
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("_winPanel/_prizeLayout/SoftRewardItem/Amount: \"100\""), 10), "no prize");
+                    Assert.Equal(new[] {1, 1}, new[] {second.Order, room.Players.Count(p => p.Order == 1)});
                 }
             }
         }

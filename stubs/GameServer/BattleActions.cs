@@ -5,7 +5,8 @@
 // a steam kit regenerates for its duration and a grenade hurts the players within its radius where it lands.
 // Emojis go to every player, a guide point to the player's team. A dead player spectates a living one (everyone
 // learns how many watch whom) and bets tokens on a player or a team; when the one bet on wins, the bettor gets
-// the design's bet reward, in battle and by mail. A player's finished battle hands the lobby its reward
+// the design's bet reward, in battle and by mail. In a squad battle each squad is a team, the bots make teams of
+// PlayersPerTeam, and the last team alive wins. A player's finished battle hands the lobby its reward
 // (BattleRewardsSoloSettings), quest progress, battle record and last result.
 using System;
 using System.Collections.Generic;
@@ -74,6 +75,24 @@ namespace GameServer
                 dto.DesignId = grenade.Id;
                 Place(dto, index++);
             }
+        }
+
+        /// <summary>
+        /// The team a new player joins: in solo a team of his own; in a squad battle his squad's, or for a bot the
+        /// first team of bots with room (PlayersPerTeam), else a new one.
+        /// </summary>
+        private int TeamFor(Account account)
+        {
+            if (Mode != GameMode.Squad)
+            {
+                return Players.Count + 1;
+            }
+
+            var squad = account == null ? null : RoutesSocial.SquadOf(account);
+            var size = _battles.Snapshot.CommonSquadSettings?.PlayersPerTeam ?? 1;
+            var team = Players.Where(p => account == null ? p.IsBot : squad != null && p.Account != null && RoutesSocial.SquadOf(p.Account) == squad)
+                .GroupBy(p => p.TeamId).FirstOrDefault(t => t.Count() < size);
+            return team?.Key ?? Players.Select(p => p.TeamId).DefaultIfEmpty(0).Max() + 1;
         }
 
         /// <summary>
@@ -468,8 +487,10 @@ namespace GameServer
         {
             if (winner)
             {
-                foreach (var bettor in _actions.Where(a => a.Value.BetPlayers.Contains(player.RuntimeId) || a.Value.BetTeams.Contains(player.TeamId))
-                             .Select(a => a.Key).Where(p => p.Account != null).ToList())
+                // A bet on the winning team pays once, for its first winner.
+                var bettors = _actions.Where(a => a.Value.BetPlayers.Contains(player.RuntimeId)).Select(a => a.Key).ToList();
+                bettors.AddRange(_actions.Where(a => a.Value.BetTeams.Remove(player.TeamId)).Select(a => a.Key).ToList());
+                foreach (var bettor in bettors.Where(p => p.Account != null))
                 {
                     var reward = RoutesQuests.Draw((Mode == GameMode.Solo ? _battles.Snapshot.BetSoloSettings?.Reward : _battles.Snapshot.BetSquadSettings?.Reward), bettor.Account);
                     var prize = New<BetPrizeSync>();

@@ -237,7 +237,7 @@ namespace GameServer
                 CharacterId = characterId,
                 Name = name,
                 SkinId = skinId,
-                TeamId = Players.Count + 1,
+                TeamId = TeamFor(account),
                 Health = (int) health
             };
             var rules = snapshot.BattleRulesSettings;
@@ -475,14 +475,18 @@ namespace GameServer
             Broadcast(killed);
             Finish(victim, false);
 
+            // The last team alive wins (in solo each player is a team).
             var alive = Players.Where(p => p.Alive).ToList();
-            if (alive.Count == 1)
+            if (alive.Count > 0 && alive.All(p => p.TeamId == alive[0].TeamId))
             {
-                alive[0].Order = 1;
-                Finish(alive[0], true);
+                alive.ForEach(p =>
+                {
+                    p.Order = 1;
+                    Finish(p, true);
+                });
             }
 
-            if (alive.Count <= 1)
+            if (alive.Select(p => p.TeamId).Distinct().Count() <= 1)
             {
                 Status = Closed;
             }

@@ -1,8 +1,8 @@
 // Stand-in for the game's server: the social side. Friends (search by name, invites that expire after the
 // design's FriendInviteExpiration, accept, reject, cancel, remove, suggestions: the players nearest in level who
 // are neither friends nor invited), squads (a team of up to PlayersPerTeam players, invites that expire after
-// JoinTime, ready marks), the characters' public info and each player's battle statistics, which battles add to
-// and the leaderboard shows. Relations between accounts are kept here (in memory, like the accounts).
+// JoinTime, ready marks: a squad all ready goes into a squad battle), the characters' public info and each
+// player's battle statistics, which battles add to and the leaderboard shows. Relations between accounts are kept here (in memory, like the accounts).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -367,6 +367,16 @@ namespace GameServer
 
             var index = team.Members.FindIndex(m => m.Key == id);
             team.Members[index] = new KeyValuePair<string, TeammateStatus>(id, status);
+
+            // Once all are ready the squad goes into a squad battle together.
+            if (team.Members.All(m => m.Value == TeammateStatus.Ready))
+            {
+                foreach (var member in team.Members.ToList())
+                {
+                    request.Server.Battles.Enter(Character(request.Server, member.Key), Design.Model.Enums.GameMode.Squad);
+                    team.Members[team.Members.IndexOf(member)] = new KeyValuePair<string, TeammateStatus>(member.Key, TeammateStatus.Battle);
+                }
+            }
         }
 
         /// <summary>
@@ -418,6 +428,14 @@ namespace GameServer
             }
 
             return friends;
+        }
+
+        /// <summary>
+        /// The id of the player's squad, null outside one.
+        /// </summary>
+        public static string SquadOf(Account account)
+        {
+            return TeamOf(account.CharacterId)?.Id;
         }
 
         private static Team TeamOf(string characterId)

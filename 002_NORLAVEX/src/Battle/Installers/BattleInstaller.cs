@@ -9,6 +9,10 @@ using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.Signals;
 using NORLAVEX.Battle.Spectator;
+using NORLAVEX.Battle.Squad;
+using NORLAVEX.Battle.Squad.Mapping;
+using NORLAVEX.Battle.Squad.Spectator;
+using NORLAVEX.Battle.Squad.UI;
 using NORLAVEX.Battle.Statistics;
 using NORLAVEX.Battle.UI;
 using NORLAVEX.CharacterFootsteps;
@@ -17,11 +21,13 @@ using NORLAVEX.Battle.Unit;
 using NORLAVEX.Battle.Unit.Kits;
 using NORLAVEX.Core;
 using NORLAVEX.Factory;
+using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Network.ErrorManager;
 using NORLAVEX.Network.Interpolation;
 using NORLAVEX.UI.Game.ToastNotification;
 using Zenject;
+using GameMode = Design.Model.Enums.GameMode;
 
 namespace NORLAVEX.Battle.Installers
 {
@@ -52,10 +58,9 @@ namespace NORLAVEX.Battle.Installers
             Container.BindInterfacesAndSelfTo<NetworkLocalPlayerListener>().AsSingle();
             Container.BindInterfacesAndSelfTo<AttributesUpdater>().AsSingle();
             Container.BindInterfacesAndSelfTo<GameStatisticsService>().AsSingle();
-            Container.BindInterfacesAndSelfTo<BattleSpectatorManager>().AsSingle();
+            BindGameMode();
             Container.BindInterfacesAndSelfTo<SceneObjectManager>().AsSingle();
             Container.BindInterfacesTo<InteractiveObjectBuilder>().AsSingle();
-            Container.BindInterfacesTo<BattleUiManager>().AsSingle();
             Container.BindInterfacesTo<BadInternetHandler>().AsSingle();
 
             Container.BindInterfacesTo<BattleFactory>().AsSingle();
@@ -82,13 +87,32 @@ namespace NORLAVEX.Battle.Installers
             Container.BindInterfacesTo<DestroyableManager>().AsSingle();
             Container.BindInterfacesTo<PickupManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<SafezoneManager>().AsSingle();
-            Container.BindInterfacesTo<SoloBettingManager>().AsSingle();
             Container.Bind<IRewardFactory>().To<RewardFactory>().AsSingle();
             Container.Bind<BetPrizeFactory>().AsSingle();
             Container.BindInterfacesTo<BattleConsoleInitializer>().AsSingle();
             Container.BindInterfacesTo<HealthInterpolation>().AsSingle();
             Container.BindInterfacesTo<ToastNotificationManager>().AsSingle();
             Container.BindInterfacesTo<ToastNotificationListener>().AsSingle();
+        }
+
+        /// <summary>
+        /// A squad battle goes by teams: its spectating, betting and HUD follow the player's team.
+        /// </summary>
+        private void BindGameMode()
+        {
+            if (Container.Resolve<IRoomModel>().GameMode == GameMode.Squad)
+            {
+                Container.BindInterfacesAndSelfTo<TeamMemberIdMapper>().AsSingle().NonLazy();
+                Container.BindInterfacesTo<TeamManager>().AsSingle();
+                Container.BindInterfacesAndSelfTo<SquadBattleSpectatorManager>().AsSingle();
+                Container.BindInterfacesAndSelfTo<SquadBettingManager>().AsSingle();
+                Container.BindInterfacesTo<SquadUiManager>().AsSingle();
+                return;
+            }
+
+            Container.BindInterfacesAndSelfTo<BattleSpectatorManager>().AsSingle();
+            Container.BindInterfacesTo<SoloBettingManager>().AsSingle();
+            Container.BindInterfacesTo<BattleUiManager>().AsSingle();
         }
 
         private void DeclareSignals()

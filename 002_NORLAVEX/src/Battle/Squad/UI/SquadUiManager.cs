@@ -7,8 +7,8 @@ using Zenject;
 namespace NORLAVEX.Battle.Squad.UI
 {
     /// <summary>
-    /// Creates the squad panel at battle start following the local player's team, and hides it at
-    /// finish.
+    /// Creates the squad panel at battle start following the local player's team, with the team's
+    /// guide, and hides it at finish.
     /// </summary>
     public class SquadUiManager : BattleUiManager
     {
@@ -25,6 +25,7 @@ namespace NORLAVEX.Battle.Squad.UI
 
             _squadViewPresenter = UiFactory.CreateSquadViewPresenter();
             _squadViewPresenter.SpectateTeam(_teamManager.PlayerTeam);
+            UiFactory.CreaTeamGuidePresenter(_squadViewPresenter.transform);
         }
 
         public override void BattleFinish()
