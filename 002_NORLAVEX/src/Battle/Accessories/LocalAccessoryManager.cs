@@ -76,10 +76,9 @@ namespace NORLAVEX.Battle.Accessories
 			var endPoint = _circle.transform.position;
 
 			// Quick throw: aims ahead, or at the active target if it is within range (distances
-			// compared squared, in 2D).
-			if (!_activeAccessory)
+			// compared squared, in 2D). Without a grenade CouldUse below cancels the throw.
+			if (!_activeAccessory && _unitController.Inventory.Accessories.Count > 0)
 			{
-				// Peek throws if the inventory is empty, because CouldUse has not run yet.
 				var designInfo = GetGrenadeDesign(_unitController.Inventory.Accessories.Peek().DesignId);
 				_throwDistance = designInfo.ThrowDistance;
 
