@@ -87,6 +87,19 @@ namespace NORLAVEX.Tests
                     Assert.True(Game.RunUntil(() => second.Health == 100 - (int) grenade.Damage, 5), "the grenade did not hurt");
                     Assert.Equal(0, unit.Inventory.Accessories.Count);
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + second.Health + "\""), 2));
+
+                    // The second player's throw shows on the player's game and hurts him there.
+                    var light = UnityEngine.Object.FindObjectsOfType<SceneObjectContainer>().Select(c => c.Model).OfType<AccessoryModel>().Single();
+                    var remote = session.Scene.Resolve<UnitIdMapper>().GetItem(second.RuntimeId);
+                    peer.Send(new P.PickupItem
+                    {
+                        ContainerId = session.Scene.Resolve<ISceneObjectManager>().SceneContainerId, RuntimeType = P.Dto.Enums.PickupType.Accessory,
+                        RuntimeIds = {light.RuntimeId}
+                    });
+                    Assert.True(Game.RunUntil(() => remote.Inventory.Accessories.Count == 1, 5));
+                    var health = human.Health;
+                    peer.Send(new P.UseAccessoryEnd {RuntimeId = light.RuntimeId, Position = human.Position, Delay = 0.5f});
+                    Assert.True(Game.RunUntil(() => remote.Inventory.Accessories.Count == 0 && human.Health < health, 5), "the thrown grenade did not hurt");
                 }
             }
         }

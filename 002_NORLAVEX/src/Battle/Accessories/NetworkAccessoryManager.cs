@@ -4,18 +4,23 @@ using NORLAVEX.Battle.Accessories.Factories;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Unit;
+using System.Linq;
+using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.SceneObjects.Domain;
 using Zenject;
 
 namespace NORLAVEX.Battle.Accessories
 {
 	/// <summary>
-	/// Replays throws by remote players from sync messages; the thrown grenade leaves the
-	/// player's inventory.
+	/// Replays throws by remote players from sync messages: the grenades a remote player picks up
+	/// join its inventory, and a thrown one leaves it.
 	/// </summary>
 	public class NetworkAccessoryManager : AccessoryManager
 	{
 		[Inject]
 		private IMessageSubscriber _messageSubscriber;
+		[Inject]
+		private UnitIdMapper _unitIdMapper;
 		private IUnitController _unitController;
 
 		public NetworkAccessoryManager(IUnitController unitController, IAccessoryFactory accessoryFactory)
@@ -31,11 +36,27 @@ namespace NORLAVEX.Battle.Accessories
 		public void Initialize()
 		{
 			_messageSubscriber.Subscribe<AccessoryUseEndSync>(OnAccessoryUseEndSync);
+			_messageSubscriber.Subscribe<PickupItemSync>(OnPickupItemSync);
 		}
 
 		protected override void OnDispose()
 		{
 			_messageSubscriber.Unsubscribe<AccessoryUseEndSync>(OnAccessoryUseEndSync);
+			_messageSubscriber.Unsubscribe<PickupItemSync>(OnPickupItemSync);
+		}
+
+		/// <summary>
+		/// The grenades the remote player picks up are the ones its throws name.
+		/// </summary>
+		private void OnPickupItemSync(PickupItemSync message)
+		{
+			if (_unitIdMapper.GetItem(message.PlayerId) == _unitController)
+			{
+				foreach (var accessory in message.PickupItems.OfType<AccessoryModel>())
+				{
+					_unitController.Inventory.Accessories.Put(new Grenade(accessory.DesignId, accessory.RuntimeId));
+				}
+			}
 		}
 
 		private void OnAccessoryUseEndSync(AccessoryUseEndSync message)
