@@ -304,6 +304,7 @@ namespace NORLAVEX.Tests
                 session.Start();
                 session.WaitFor<LobbyPresenter>();
                 Game.Wait(2);
+                session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
                 var battles = session.Server.Battles;
                 var me = LobbyPlayer.Me(session);
                 var mate = LobbyPlayer.Register(session.Server, "Mate");

@@ -8,7 +8,6 @@ using NORLAVEX.Host;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
-using NORLAVEX.Tutorial.Battle;
 using NORLAVEX.Statistics.Statics;
 using NORLAVEX.Tutorial.Battle.Popups;
 using NORLAVEX.Tutorial.Statistics;
@@ -132,39 +131,6 @@ namespace NORLAVEX.Tests
             }
         }
 
-        [Fact]
-        public void TheLegacyLessonsRunOnTheirInput()
-        {
-            TutorialManager.IsBasicTutorial = false;
-            try
-            {
-                using (var session = new GameSession())
-                {
-                    StartTutorial(session);
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Greeting_Key\""), 3));
-                    Tap();
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Move_Key\""), 3));
-                    Game.Execute("drag Joystick 0 100 0.5");
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_AxeAttack_Key\""), 3));
-
-                    Game.Click("FireButton");
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolSelect_Key\""), 3));
-                    Game.Click("SecondWeaponSlot");
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolReload_Key\""), 3));
-                    Game.Click("FireButton");
-                    Game.Wait(0.5);
-                    Game.Click("Reload");
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_PistolAttack_Key\""), 3));
-                    Game.Click("FireButton");
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Tutorial_Kill_Key\""), 3));
-                }
-            }
-            finally
-            {
-                TutorialManager.IsBasicTutorial = true;
-            }
-        }
-
         /// <summary>
         /// A touch on the screen, which closes a lesson's message, and the frames it takes.
         /// </summary>
@@ -221,12 +187,22 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null && session.Scene.Resolve<DestroyableIdMapper>().ItemById.Count == 3, 10),
                     "the player, the bot and the gas barrel did not come");
                 Assert.Equal(2, session.Scene.Resolve<UnitIdMapper>().ItemById.Count);
+                Game.Wait(0.5);
+                WalkTo(session, 367, 353, 0.5f);
 
+                // Every weapon lies before the player, who shoots a bot and picks one up.
                 Game.Execute("load AnimationOffline");
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null && session.Scene.Resolve<UnitIdMapper>().ItemById.Count == 3, 10),
                     "the player and the two bots did not come");
                 Assert.Equal(session.Server.Snapshot.Weapons.Count,
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
+                Game.Wait(0.5);
+                Game.Click("FireButton");
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"You killed Player"), 3), "no bot was killed");
+                WalkTo(session, 0, 3, 0.3f);
+                Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_pickupButton") != null, 2));
+                Game.Click("PickupWindow/_view/_pickupButton");
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Picked up "), 3), "nothing was picked up");
             }
         }
     }

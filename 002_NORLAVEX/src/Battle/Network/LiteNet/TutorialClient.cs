@@ -169,13 +169,13 @@ namespace NORLAVEX.Battle.Network.LiteNet
                 .FirstOrDefault(attribute => attribute.Type == CharacterAttributeType.Health).Value;
             OfflineCharacterInitialSettings offlineCharaterSettings = CreateOfflineCharaterSettings(_playerId);
             offlineCharaterSettings.Name = "LocalPlayer";
-            // The basic tutorial starts on weapon slot 1; other tutorials keep the first slot.
-            // Both give 100 spare rounds, as their lessons reload before anything is picked up.
+            // The basic tutorial starts on weapon slot 1 with 100 spare rounds for the second
+            // weapon; other tutorials keep the defaults from CreateOfflineCharaterSettings.
             if (TutorialManager.IsBasicTutorial)
             {
                 offlineCharaterSettings.ActiveWeapon = 1;
+                offlineCharaterSettings.HolderAmmoSecondWeapon = 100;
             }
-            offlineCharaterSettings.HolderAmmoSecondWeapon = 100;
             offlineCharaterSettings.FirstWeapon = ak;
             offlineCharaterSettings.SecondWeapon = colt;
             // The local player starts at three quarters of the design health, e.g. 100 becomes 75;
