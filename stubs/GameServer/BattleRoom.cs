@@ -145,6 +145,11 @@ namespace GameServer
                     Status = Closed;
                 }
             }
+
+            if (Status == Started && Running)
+            {
+                UpdateActions(now);
+            }
         }
 
         public void Receive(NetPeer peer, NetMessage message)
@@ -205,7 +210,7 @@ namespace GameServer
                 sync.Position = target?.Position ?? Vector2.Zero;
                 Send(player, sync);
             }
-            else
+            else if (!Act(player, message))
             {
                 Relay(player, message);
             }
@@ -217,6 +222,8 @@ namespace GameServer
             {
                 player.Peer = null;
             }
+
+            BroadcastSpectators();
         }
 
         private BattlePlayer Add(Account account, string characterId, string name, int skinId)
@@ -230,7 +237,7 @@ namespace GameServer
                 CharacterId = characterId,
                 Name = name,
                 SkinId = skinId,
-                TeamId = Players.Count + 1,
+                TeamId = TeamFor(account),
                 Health = (int) health
             };
             var rules = snapshot.BattleRulesSettings;
@@ -298,6 +305,8 @@ namespace GameServer
                 Place(interactive, 20 + _interactiveObjects.Count);
                 _interactiveObjects.Add(interactive);
             }
+
+            PlaceUsables(_objects.Weapons.Length + _objects.Ammos.Length + 2);
         }
 
         private void Place(Dto.Base.GameObject gameObject, int index)
@@ -328,6 +337,7 @@ namespace GameServer
             var restore = New<BattleRestoreSync>();
             restore.Kills = player.Kills;
             Fill(restore, player, TimeLeft(now));
+            RestoreSafezone(restore.Safezone);
             Send(player, restore);
             var started = New<BattleStartedSync>();
             started.TimeLeft = TimeLeft(now);
@@ -465,14 +475,18 @@ namespace GameServer
             Broadcast(killed);
             Finish(victim, false);
 
+            // The last team alive wins (in solo each player is a team).
             var alive = Players.Where(p => p.Alive).ToList();
-            if (alive.Count == 1)
+            if (alive.Count > 0 && alive.All(p => p.TeamId == alive[0].TeamId))
             {
-                alive[0].Order = 1;
-                Finish(alive[0], true);
+                alive.ForEach(p =>
+                {
+                    p.Order = 1;
+                    Finish(p, true);
+                });
             }
 
-            if (alive.Count <= 1)
+            if (alive.Select(p => p.TeamId).Distinct().Count() <= 1)
             {
                 Status = Closed;
             }
@@ -494,7 +508,9 @@ namespace GameServer
             finished.Damage = player.Damage;
             finished.Kills = player.Kills;
             finished.Rating = player.Rating;
+            var time = finished.Time;
             Send(player, finished);
+            Finished(player, winner, time);
         }
 
         /// <summary>

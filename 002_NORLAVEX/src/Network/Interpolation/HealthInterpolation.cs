@@ -3,6 +3,7 @@ using JetBrains.Annotations;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Network.Interpolation.Messages;
+using Torderia.Messaging.Protocol.Dto.Enums;
 using Zenject;
 
 namespace NORLAVEX.Network.Interpolation
@@ -10,7 +11,8 @@ namespace NORLAVEX.Network.Interpolation
     /// <summary>
     /// Shows the server's health of each destroyable: the health a hit of the local player left
     /// and the health of any other change go onto the target's model (so its health bar follows
-    /// and a target at zero dies), and every hit is told to its target for its damage numbers.
+    /// and a target at zero dies), and every hit is told to its target for its damage numbers (the
+    /// safe zone's as the zone's).
     /// </summary>
     public class HealthInterpolation : IInitializable, IDisposable
     {
@@ -42,6 +44,12 @@ namespace NORLAVEX.Network.Interpolation
 
         private void OnDealDamage(DealDamageSync message)
         {
+            if (message.ImpactType == ImpactType.DangerZone)
+            {
+                message.Target?.DestroyableModel.NotifyDangerZoneDamageTaken(message.DamageAmount);
+                return;
+            }
+
             message.Target?.DestroyableModel.NotifyDamageTaken(message.Shooter, message.DamageAmount, message.EnhancedFactor, message.HitType);
         }
     }
