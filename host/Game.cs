@@ -92,8 +92,9 @@ namespace NORLAVEX.Host
         }
 
         /// <summary>
-        /// One input line: click, type, drag, tap (a touch at a screen point), key, wait, screen, pause or
-        /// resume (the app goes to the background and comes back). Returns what the line printed.
+        /// One input line: click, type, drag, tap (a touch at a screen point), key, load (a scene by name, as
+        /// a developer opens a test scene), wait, screen, pause or resume (the app goes to the background and
+        /// comes back). Returns what the line printed.
         /// </summary>
         public static string Execute(string line)
         {
@@ -118,6 +119,9 @@ namespace NORLAVEX.Host
                     return string.Empty;
                 case "key":
                     Player.PressKey((KeyCode) Enum.Parse(typeof(KeyCode), argument, true));
+                    return string.Empty;
+                case "load":
+                    SceneManager.LoadScene(argument);
                     return string.Empty;
                 case "wait":
                     Wait(double.Parse(argument, CultureInfo.InvariantCulture));

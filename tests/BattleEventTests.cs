@@ -10,6 +10,7 @@ using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.SceneObjects.Domain;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Host;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
@@ -303,6 +304,7 @@ namespace NORLAVEX.Tests
                 session.Start();
                 session.WaitFor<LobbyPresenter>();
                 Game.Wait(2);
+                session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
                 var battles = session.Server.Battles;
                 var me = LobbyPlayer.Me(session);
                 var mate = LobbyPlayer.Register(session.Server, "Mate");
@@ -389,6 +391,7 @@ namespace NORLAVEX.Tests
             session.Start();
             session.WaitFor<LobbyPresenter>();
             Game.Wait(2);
+            session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
             var battles = session.Server.Battles;
             lock (session.Server.Sync)
             {
