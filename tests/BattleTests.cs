@@ -59,6 +59,10 @@ namespace NORLAVEX.Tests
                 Game.Click("BattleFinishPopup/ContinueButton");
                 session.WaitFor<LobbyPresenter>();
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("BottomButtons/BattleButton/Text: \"Battle\""), 5));
+
+                // The battle's end reaches the statistics of the project, which outlive the battle scene.
+                var sessionId = "SessionId=" + session.Project.Resolve<IToken>().AccessToken.Value;
+                Assert.Contains(DevToDev.Analytics.Events, e => e.StartsWith("BattleFinished ") && e.Contains("Count=1") && e.Contains(sessionId));
             }
         }
 

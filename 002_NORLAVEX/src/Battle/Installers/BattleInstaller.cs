@@ -123,7 +123,6 @@ namespace NORLAVEX.Battle.Installers
             Container.DeclareSignal<SpawnSceneObjectSignal>();
             Container.DeclareSignal<PickupSceneObjectSignal>();
             Container.DeclareSignal<SpectateDisconnectSignal>();
-            Container.DeclareSignal<BattleEndSignal>();
         }
     }
 }
