@@ -156,11 +156,11 @@ namespace NORLAVEX.Host
         public static string Click(string name)
         {
             var target = Find(name);
-            if (target == null)
-            {
-                return "not found: " + name;
-            }
+            return target == null ? "not found: " + name : Click(target);
+        }
 
+        public static string Click(GameObject target)
+        {
             var eventData = new PointerEventData(EventSystem.current) {position = target.transform.position};
             ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
             ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);

@@ -6,8 +6,6 @@ using Newtonsoft.Json.Linq;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Screens;
-using UnityEngine;
-using UnityEngine.EventSystems;
 using Xunit;
 
 namespace NORLAVEX.Tests
@@ -61,17 +59,6 @@ namespace NORLAVEX.Tests
             var player = new LobbyPlayer(server.RestBaseUrl, (string) signedIn["accessToken"], (string) registered["characterId"]);
             player.Post("character/name", new {name});
             return player;
-        }
-
-        /// <summary>
-        /// Taps one object, as the click input line taps the object it names.
-        /// </summary>
-        public static void Tap(GameObject target)
-        {
-            var eventData = new PointerEventData(EventSystem.current) {position = target.transform.position};
-            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.ExecuteHierarchy(target, eventData, ExecuteEvents.pointerClickHandler);
         }
 
         public JObject Get(string path)

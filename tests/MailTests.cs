@@ -32,7 +32,7 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Level five\"") && Game.Screen().Contains("\"Welcome!\""), 5));
                 Assert.Equal(2, (int) me.Get("mailbox/status")["newMailsCount"]);
 
-                LobbyPlayer.Tap(Row("Message.level_five.Header"));
+                Game.Click(Row("Message.level_five.Header"));
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"You reached level five. Here is a gift.\""), 3));
                 Assert.True(Game.RunUntil(() => (int) me.Get("mailbox/status")["newMailsCount"] == 1, 3));
                 Game.Click("ReadAllButton");
@@ -75,7 +75,7 @@ namespace NORLAVEX.Tests
                 Game.Click("MailboxButton");
                 session.WaitFor<MailboxPresenter>();
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Promo reward\""), 5));
-                LobbyPlayer.Tap(Row("Lobby.Mailbox.PromoReward.Header"));
+                Game.Click(Row("Lobby.Mailbox.PromoReward.Header"));
                 var hard = account.Wallet.Hard;
                 Assert.True(Game.RunUntil(() => Game.Find("TakeButton") != null, 3));
                 Game.Click("TakeButton");

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Net.Http;
 using System.Text.RegularExpressions;
 using GameServer;
 using NORLAVEX.Host;
@@ -8,7 +7,6 @@ using NORLAVEX.Lobby.Popups.Boosters;
 using NORLAVEX.Lobby.Popups.ShopRedirect;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Shop;
-using Newtonsoft.Json.Linq;
 using UnityEngine.UI;
 using Xunit;
 
@@ -139,14 +137,14 @@ namespace NORLAVEX.Tests
 
                 Game.Click("BoosterList/BoosterListItem");
                 Game.Click("_buttonMappings/Use");
-                Assert.True(Game.RunUntil(() => LobbySession.Get(session, "booster/slots").ToString().Contains("\"boosterId\": 2"), 5));
+                Assert.True(Game.RunUntil(() => LobbyPlayer.Me(session).Get("booster/slots").ToString().Contains("\"boosterId\": 2"), 5));
                 Game.Wait(0.3);
                 Game.Click("FilterTabGroup/_buttons/Equiped");
                 Assert.Single(Regex.Matches(Game.Screen(), "BoosterListItem/_countText"));
 
                 Game.Click("BoosterList/BoosterListItem");
                 Game.Click("_buttonMappings/TakeOff");
-                Assert.True(Game.RunUntil(() => !LobbySession.Get(session, "booster/slots").ToString().Contains("boosterId"), 5));
+                Assert.True(Game.RunUntil(() => !LobbyPlayer.Me(session).Get("booster/slots").ToString().Contains("boosterId"), 5));
                 Game.Wait(0.3);
                 Game.Click("BoosterList/BoosterListItem");
                 Assert.NotNull(Game.Find("_buttonMappings/Use"));
@@ -170,11 +168,9 @@ namespace NORLAVEX.Tests
             {
                 setup(account);
                 session.Restart();
-                session.WaitFor<LobbyPresenter>();
             }
 
-            // The lobby's buttons answer once its windows have started.
-            Game.Wait(1);
+            LobbyPlayer.OpenLobby(session);
             return account;
         }
 
@@ -197,18 +193,6 @@ namespace NORLAVEX.Tests
         public static void WaitForScreen(string text)
         {
             Assert.True(Game.RunUntil(() => Game.Screen().Contains(text), 5), "The screen does not show " + text + ":\n" + Game.Screen());
-        }
-
-        /// <summary>
-        /// The server's answer to a GET the signed-in player makes.
-        /// </summary>
-        public static JObject Get(GameSession session, string path)
-        {
-            using (var client = new HttpClient())
-            {
-                client.DefaultRequestHeaders.Add("Authorization", "Bearer " + session.Server.Accounts.All.Single().Token);
-                return JObject.Parse(client.GetStringAsync(session.Server.RestBaseUrl + path).Result);
-            }
         }
     }
 }

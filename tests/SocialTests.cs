@@ -54,7 +54,7 @@ namespace NORLAVEX.Tests
                 Assert.Contains("Leaderboard/LeaderboardItem/_position: \"2\"", screen);
                 Assert.Contains("Leaderboard/LeaderboardItem/_winAverage: \"0%\"", screen);
 
-                LobbyPlayer.Tap(Object.FindObjectsOfType<LeaderboardItem>().First(row => row.Data?.Name == "Rival").gameObject);
+                Game.Click(Object.FindObjectsOfType<LeaderboardItem>().First(row => row.Data?.Name == "Rival").gameObject);
                 session.WaitFor<LeaderboardProfilePresenter>();
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("LeaderboardProfilePresenter\n  _name: \"Rival\""), 3));
                 screen = Game.Screen();
