@@ -26,6 +26,7 @@ namespace NORLAVEX.Tests
                 session.WaitFor<QuestsPresenter>();
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("Complete 3 daily quests"), 5));
                 Assert.Contains("\"Kill 3 enemies\"", Game.Screen());
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("RefreshText: \"New quests in "), 2));
                 Assert.Null(Game.Find("ClaimButton"));
 
                 lock (session.Server.Sync)

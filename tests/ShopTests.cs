@@ -97,6 +97,8 @@ namespace NORLAVEX.Tests
                 var screen = Game.Screen();
                 Assert.Contains("_name: \"Cloth\"", screen);
                 Assert.Contains("_name: \"Leather\"", screen);
+                Assert.Contains("_remainingCountText: \"", screen);
+                Assert.Contains("UpdateCountdown: \"New deals in ", screen);
 
                 // The buy button taken is the last item's: cloth for 15 soft or leather for 2 hard.
                 var cloth = Game.Find("DailyDealMaterialItem/_name").GetComponent<Text>().text == "Cloth";

@@ -163,6 +163,7 @@ namespace NORLAVEX.Tests
                 rival.Post("team/invite", new {characterId = me.CharacterId});
                 session.WaitFor<SquadBattleInvitation>(8);
                 Game.Wait(0.5);
+                Assert.Contains("Description: \"Rival invites you to a squad\"", Game.Screen());
                 Game.Click("SquadBattleInvitation/Accept");
                 Assert.True(Game.RunUntil(() => me.Get("team/status")["team"] != null, 5));
                 Assert.Equal(rival.CharacterId, (string) me.Get("team/status")["team"]["leaderId"]);
