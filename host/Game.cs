@@ -212,8 +212,8 @@ namespace NORLAVEX.Host
 
         /// <summary>
         /// The open windows, each with its layer, and under it the texts and buttons it shows; then the other
-        /// views on a layer, the HUD elements put on a view manager's canvas outside the windows, and the
-        /// labelled objects of the world.
+        /// views on a layer, the HUD elements put on a view manager's canvas outside the windows (with the
+        /// markers a map shows, at the places (x, z) they mark), and the labelled objects of the world.
         /// </summary>
         public static string Screen()
         {
@@ -260,13 +260,15 @@ namespace NORLAVEX.Host
                     var element = canvas.GetChild(i);
                     var labels = new List<GameObject>();
                     Collect(element, labels);
-                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null && o.GetComponent<Button>() == null);
+                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null && o.GetComponent<Button>() == null
+                                          && !o.name.Replace("(Clone)", string.Empty).EndsWith("Marker"));
                     if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
                     {
                         text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
-                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null
-                            ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
-                            : ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) + "\"")));
+                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (o.GetComponent<TMP_Text>() != null || o.GetComponent<Text>() != null
+                            ? ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) + "\""
+                            : o.GetComponent<Button>() != null ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
+                            : string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", o.transform.localPosition.x, o.transform.localPosition.y))));
                     }
                 }
             }

@@ -11,8 +11,8 @@ namespace NORLAVEX.Host
 {
     /// <summary>
     /// What each scene holds, as the Unity scenes did: the installers of its SceneContext and the
-    /// prefabs of its scene objects. A scene not in the table (a map scene) loads empty. Installers
-    /// are named as the scene files name their components.
+    /// prefabs of its scene objects. A map scene holds its objects alone; a scene not in the table
+    /// loads empty. Installers are named as the scene files name their components.
     /// </summary>
     public static class SceneTable
     {
@@ -29,9 +29,12 @@ namespace NORLAVEX.Host
             {"Battle", new SceneContent("NORLAVEX.Battle.Installers.BattleMonoInstaller", ViewManager, "Scenes/FootstepManager")},
             {"BattleTutorial", new SceneContent("NORLAVEX.Tutorial.Battle.Installer.BattleTutorialMonoInstaller", ViewManager, "Scenes/FootstepManager",
                 "Scenes/TutorialTerrain", "Scenes/TutorialLogic", "Scenes/BasicTutorial")},
-            {"TestOffline", new SceneContent("NORLAVEX.Battle.Installers.TestOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager", "Scenes/SpawnPoints")},
+            {"TestOffline", new SceneContent("NORLAVEX.Battle.Installers.TestOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager", "Scenes/SpawnPoints",
+                "Scenes/TestTerrain")},
             {"AnimationOffline", new SceneContent("NORLAVEX.Battle.Installers.AnimationOfflineMonoInstaller", ViewManager, "Scenes/FootstepManager",
-                "Scenes/SpawnPoints", "Scenes/SpeedConfiguration")},
+                "Scenes/SpawnPoints", "Scenes/SpeedConfiguration", "Scenes/TestTerrain")},
+            {"Map_Island", new SceneContent(null, "Scenes/MapTerrain")},
+            {"Map_Desert", new SceneContent(null, "Scenes/MapTerrain")},
         };
 
         /// <summary>
@@ -48,8 +51,6 @@ namespace NORLAVEX.Host
 
             var contextObject = new GameObject("SceneContext");
             contextObject.SetActive(false);
-            var installer = (MonoInstaller) contextObject.AddComponent(typeof(ProjectInstaller).Assembly.GetType(content.Installer, true));
-            var context = contextObject.AddComponent<SceneContext>();
             var roots = new List<GameObject> {contextObject};
             foreach (var path in content.Prefabs)
             {
@@ -67,7 +68,12 @@ namespace NORLAVEX.Host
                 }
             }
 
-            context.Run(null, installer);
+            if (content.Installer != null)
+            {
+                var installer = (MonoInstaller) contextObject.AddComponent(typeof(ProjectInstaller).Assembly.GetType(content.Installer, true));
+                contextObject.AddComponent<SceneContext>().Run(null, installer);
+            }
+
             roots.ForEach(root => root.SetActive(true));
         }
 

@@ -1,13 +1,18 @@
 using System;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 using NORLAVEX.Battle;
 using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Minimap;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Popups;
+using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.SceneObjects.Domain;
+using NORLAVEX.Battle.Squad.UI.Minimap;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Profile;
@@ -36,8 +41,21 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("hud: SafezoneNotification\n  _timerText: \"0:00:0"), 15), "no zone announced");
                 Assert.Equal(100, human.Health);
 
+                // The minimap marks each thing lying round the player at its place and draws the zone and the next one.
+                var loot = UnityEngine.Object.FindObjectsOfType<SceneObjectContainer>().Select(c => c.transform.position)
+                    .Select(p => string.Format(CultureInfo.InvariantCulture, "\n  _mapTransform/MinimapMarker ({0:F1}, {1:F1})", p.x, p.z)).ToList();
+                Assert.True(Game.RunUntil(() => Regex.Matches(Game.Screen(), "MinimapMarker").Count == loot.Count && loot.All(Game.Screen().Contains), 2),
+                    "the minimap does not mark the loot");
+                var zone = session.Scene.Resolve<SafezoneManager>();
+                var minimapZone = GameSession.Find<MinimapSafezone>().transform;
+                var current = (UnityEngine.RectTransform) minimapZone.Find("_currentCircle");
+                var diameter = zone.Src.Radius * 2;
+                Assert.Equal(diameter, current.sizeDelta.x);
+                Assert.Equal(zone.Dst.Radius * 2, ((UnityEngine.RectTransform) minimapZone.Find("_nextCircle")).sizeDelta.x);
+
                 // The second step's zone shrinks away from the player's place and hurts him there.
                 Assert.True(Game.RunUntil(() => human.Health < 100, 10), "the zone did not hurt");
+                Assert.True(current.sizeDelta.x < diameter, "the minimap's zone did not shrink");
                 var unit = session.Scene.Resolve<UnitIdMapper>().GetItem(human.RuntimeId);
                 Assert.True(Game.RunUntil(() => unit.Model.Health.Value == human.Health, 2));
                 Assert.Contains("HealthSlider/_healthValue: \"" + human.Health + "\"", Game.Screen());
@@ -198,6 +216,14 @@ namespace NORLAVEX.Tests
                     Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.SpectateUpdateSync>().Any(s => s.Spectators.Any(c => c.PlayerId == second.RuntimeId && c.Count == 1)), 5));
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("SpectatorCounter/_countText: \"1\""), 5));
 
+                    // The minimap follows the spectated player and marks his shot at his place.
+                    var minimap = GameSession.Find<MinimapView>();
+                    var followed = new UnityEngine.Vector3(second.Position.X, second.Position.Y) * -minimap.Scale;
+                    Assert.True(UnityEngine.Vector3.Distance(followed, minimap.MapTransform.localPosition) < 0.01f, "the minimap does not follow " + other.Name);
+                    peer.Send(new P.WeaponShoot {TargetId = room.Players.First(p => p.IsBot).RuntimeId});
+                    var shot = string.Format(CultureInfo.InvariantCulture, "_mapTransform/ShootMarker ({0:F1}, {1:F1})", second.Position.X, second.Position.Y);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains(shot), 2), "no shot on the minimap");
+
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betPresenter/_placeBetButton [button]") && Game.Screen().Contains("_betsInfo: \"Bets: 0\""), 5));
                     Game.Click("BettingWidget/_betPresenter/_placeBetButton");
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("_betsInfo: \"Bets: 1\""), 5));
@@ -336,7 +362,8 @@ namespace NORLAVEX.Tests
                     var guide = default(P.GuideTeamSync);
                     Assert.True(Game.RunUntil(() => (guide = peer.Poll().OfType<P.GuideTeamSync>().FirstOrDefault()) != null, 5), "no guide");
                     Assert.Equal(human.RuntimeId, guide.PlayerId);
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("TeamGuidePresenter/_pointer/_pointetText: \"."), 3), "no guide pointer");
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("\n  GuideTeamMinimapPointer/_pointetText: \"."), 3), "no guide pointer");
+                    Assert.Equal(new UnityEngine.Vector3(guide.Endpoint.X, guide.Endpoint.Y), GameSession.Find<GuideTeamFlagMinimapPointer>().transform.localPosition);
 
                     Game.Execute("key K");
                     Game.Click(session.WaitFor<BattleFinishPopup>(5).name + "/ContinueButton");

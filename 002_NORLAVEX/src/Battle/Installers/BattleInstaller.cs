@@ -4,6 +4,9 @@ using NORLAVEX.Battle.Betting;
 using NORLAVEX.Battle.Destroyable.Impl;
 using NORLAVEX.Battle.Effects;
 using NORLAVEX.Battle.Mapping;
+using NORLAVEX.Battle.Minimap;
+using NORLAVEX.Battle.Minimap.Marker;
+using NORLAVEX.Battle.Minimap.Pointer;
 using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.SceneObjects;
@@ -11,6 +14,8 @@ using NORLAVEX.Battle.Signals;
 using NORLAVEX.Battle.Spectator;
 using NORLAVEX.Battle.Squad;
 using NORLAVEX.Battle.Squad.Mapping;
+using NORLAVEX.Battle.Squad.Minimap;
+using NORLAVEX.Battle.Squad.UI.Minimap;
 using NORLAVEX.Battle.Squad.Spectator;
 using NORLAVEX.Battle.Squad.UI;
 using NORLAVEX.Battle.Statistics;
@@ -25,6 +30,7 @@ using NORLAVEX.Lobby.Room;
 using NORLAVEX.Lobby.Signals;
 using NORLAVEX.Network.ErrorManager;
 using NORLAVEX.Network.Interpolation;
+using NORLAVEX.Pool;
 using NORLAVEX.UI.Game.ToastNotification;
 using Zenject;
 using GameMode = Design.Model.Enums.GameMode;
@@ -35,9 +41,9 @@ namespace NORLAVEX.Battle.Installers
     /// A battle, whichever client feeds it: the domain messages (MessageManager), the frame ticks,
     /// the id mappers, the battle's initializer and manager with the factories that build its
     /// units, weapons and targets, the services that follow its players and scene objects, the
-    /// finish popup's spectator manager, the HUD with its toasts and the signals they fire, the
-    /// health the server reports. The scene's installer adds the client (IClient) that connects the
-    /// battle to its server.
+    /// finish popup's spectator manager, the HUD with its toasts and minimap and the signals they
+    /// fire, the health the server reports. The scene's installer adds the client (IClient) that
+    /// connects the battle to its server.
     /// </summary>
     public class BattleInstaller : Installer<BattleInstaller>
     {
@@ -93,10 +99,14 @@ namespace NORLAVEX.Battle.Installers
             Container.BindInterfacesTo<HealthInterpolation>().AsSingle();
             Container.BindInterfacesTo<ToastNotificationManager>().AsSingle();
             Container.BindInterfacesTo<ToastNotificationListener>().AsSingle();
+            Container.BindMemoryPool<MinimapMarker, MinimapMarkerPool>().FromComponentInNewPrefabResource("Prefabs/Battle/MinimapMarker");
+            Container.BindMemoryPool<ShootMarker, ShootMarkersPool>().FromComponentInNewPrefabResource("Prefabs/Battle/ShootMarker");
+            Container.BindMemoryPool<MinimapShootPointer, MinimapShootPointersPool>().FromComponentInNewPrefabResource("Prefabs/Battle/MinimapShootPointer");
         }
 
         /// <summary>
-        /// A squad battle goes by teams: its spectating, betting and HUD follow the player's team.
+        /// A squad battle goes by teams: its spectating, betting, HUD and minimap follow the player's
+        /// team.
         /// </summary>
         private void BindGameMode()
         {
@@ -107,12 +117,20 @@ namespace NORLAVEX.Battle.Installers
                 Container.BindInterfacesAndSelfTo<SquadBattleSpectatorManager>().AsSingle();
                 Container.BindInterfacesAndSelfTo<SquadBettingManager>().AsSingle();
                 Container.BindInterfacesTo<SquadUiManager>().AsSingle();
+                Container.BindInterfacesTo<SquadMinimapController>().AsSingle();
+                Container.BindMemoryPool<MinimapSquadMemberPointer, MinimapSquadMemberPointersPool>()
+                    .FromComponentInNewPrefabResource("Prefabs/Battle/MinimapSquadMemberPointer");
+                Container.BindMemoryPool<GuideTeamMinimapPointer, GuideTeamMinimapPointersPool>()
+                    .FromComponentInNewPrefabResource("Prefabs/Battle/GuideTeamMinimapPointer");
+                Container.BindMemoryPool<GuideTeamFlagMinimapPointer, GuideTeamFlagMinimapPointersPool>()
+                    .FromComponentInNewPrefabResource("Prefabs/Battle/GuideTeamFlagMinimapPointer");
                 return;
             }
 
             Container.BindInterfacesAndSelfTo<BattleSpectatorManager>().AsSingle();
             Container.BindInterfacesTo<SoloBettingManager>().AsSingle();
             Container.BindInterfacesTo<BattleUiManager>().AsSingle();
+            Container.BindInterfacesTo<MinimapController>().AsSingle();
         }
 
         private void DeclareSignals()

@@ -12,9 +12,22 @@ namespace NORLAVEX.Battle.Minimap
     {
         List<MinimapMarker> KitsMarkers { get; }
 
+        MinimapView MinimapView { get; }
+
         /// <summary>
         /// Shows the minimap and starts following the local player.
         /// </summary>
         void BattleStart();
+
+        /// <summary>
+        /// The player's battle is over: the minimap no longer opens the world map.
+        /// </summary>
+        void BattleEnd();
+
+        /// <summary>
+        /// Shows the map as the world map (true) or as the minimap again, moving it over animTime
+        /// seconds.
+        /// </summary>
+        void SetWorldMapMode(bool status, float animTime);
     }
 }

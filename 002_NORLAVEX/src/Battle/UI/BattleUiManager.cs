@@ -1,6 +1,7 @@
 using JetBrains.Annotations;
 using NORLAVEX.Battle.Messages;
 using NORLAVEX.Battle.Messages.Domain.Sync.Prewarm;
+using NORLAVEX.Battle.Minimap;
 using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Factory;
 using NORLAVEX.UI.Game.BattleStats;
@@ -10,8 +11,9 @@ namespace NORLAVEX.Battle.UI
 {
     /// <summary>
     /// Base battle UI lifecycle: the battle's own HUD (the alive count, the player's inventory and
-    /// pickup window) appears when the battle starts and the alive count goes when the player's
-    /// battle finishes; game-mode variants add their own elements in the overrides.
+    /// pickup window, the minimap) appears when the battle starts and the alive count goes when
+    /// the player's battle finishes, when the minimap no longer opens the world map; game-mode
+    /// variants add their own elements in the overrides.
     /// </summary>
     public class BattleUiManager : IUiManager, IInitializable
     {
@@ -29,6 +31,9 @@ namespace NORLAVEX.Battle.UI
 
         [Inject, UsedImplicitly]
         private readonly IViewManager _viewManager;
+
+        [Inject, UsedImplicitly]
+        private readonly IMinimapController _minimapController;
 
         private BattleStatsView _battleStats;
 
@@ -49,11 +54,14 @@ namespace NORLAVEX.Battle.UI
                 _inventoryUiFactory.CreateInventoryView(_viewManager.CurrentCanvas.transform, player.Inventory);
                 _inventoryUiFactory.CreatePickupWindow(_viewManager.CurrentCanvas.transform, player);
             }
+
+            _minimapController.BattleStart();
         }
 
         public virtual void BattleFinish()
         {
             _battleStats.gameObject.SetActive(false);
+            _minimapController.BattleEnd();
         }
 
         public virtual void Dispose()

@@ -147,12 +147,8 @@ namespace NORLAVEX.Battle.Network.LiteNet
             ServerSimulation.FinishBattle(model);
         }
 
-        /// <summary>
-        /// The minimap, on which the lessons mark their places, shows as the battle starts.
-        /// </summary>
         protected override void StartGame()
         {
-            _minimapController.BattleStart();
             BattleStartAction?.Invoke();
         }
 

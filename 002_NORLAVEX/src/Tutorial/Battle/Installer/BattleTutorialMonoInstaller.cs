@@ -1,13 +1,9 @@
 using NORLAVEX.Battle.Developer;
 using NORLAVEX.Battle.Installers;
 using NORLAVEX.Battle.Network.LiteNet;
-using NORLAVEX.Battle.Minimap;
-using NORLAVEX.Battle.Minimap.Marker;
-using NORLAVEX.Battle.Minimap.Pointer;
 using NORLAVEX.Battle.Pointers;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Installers;
-using NORLAVEX.Pool;
 using NORLAVEX.Tutorial.Battle.UI;
 using NORLAVEX.Tutorial.Signals;
 using Zenject;
@@ -36,11 +32,6 @@ namespace NORLAVEX.Tutorial.Battle.Installer
             // The client reads the battle's pickup manager by its class.
             Container.Bind<PickupManager>().FromMethod(context => (PickupManager) context.Container.Resolve<IPickupManager>());
             Container.Bind<ShootPointerController>().AsSingle();
-            // The tutorial's lessons mark their places on the minimap.
-            Container.BindInterfacesTo<MinimapController>().AsSingle();
-            Container.BindMemoryPool<MinimapMarker, MinimapMarkerPool>().FromComponentInNewPrefabResource("Prefabs/Battle/MinimapMarker");
-            Container.BindMemoryPool<ShootMarker, ShootMarkersPool>().FromComponentInNewPrefabResource("Prefabs/Battle/ShootMarker");
-            Container.BindMemoryPool<MinimapShootPointer, MinimapShootPointersPool>().FromComponentInNewPrefabResource("Prefabs/Battle/MinimapShootPointer");
 
             Container.Bind<ITutorialViewManager>().To<TutorialViewManager>().AsSingle();
             Container.BindInterfacesAndSelfTo<BattleTutorialEventsHandler>().AsSingle();
