@@ -2,8 +2,8 @@
 // position, weapons), the scene's loot and interactive objects, answers Authorize with the battle's state
 // (await before the start, restore after it), deals damage and kills, relays each player's other requests to
 // the rest as their Sync (the message numbered after the request) and finishes each player's battle with
-// its results. When BattleTime runs out the zone closes on every living player but the leader. Its loot box, what the
-// players carry and drop, and their pickups are in BattleRoomItems.cs.
+// its results. When BattleTime runs out the zone closes on every living player but the leader's team. Its
+// loot box, what the players carry and drop, and their pickups are in BattleRoomItems.cs.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -126,17 +126,20 @@ namespace GameServer
             }
             else if (Status == Started && Running && now >= _finishAt)
             {
-                // The zone closes: the living die, the weakest first, until the leader is left.
+                // The zone closes: the living die, the weakest first, until the leader's team is left.
                 var ranked = Players.Where(p => p.Alive).OrderByDescending(p => p.Kills).ThenByDescending(p => p.Damage)
                     .ThenByDescending(p => p.Health).ThenBy(p => Players.IndexOf(p)).ToList();
                 for (var i = ranked.Count - 1; i > 0; i--)
                 {
-                    Kill(ranked[i], ImpactType.DangerZone, null, null);
+                    if (ranked[i].TeamId != ranked[0].TeamId)
+                    {
+                        Kill(ranked[i], ImpactType.DangerZone, null, null);
+                    }
                 }
 
                 if (Status == Started)
                 {
-                    // A player alone (or nobody) is left when the zone closes.
+                    // A team alone (or nobody) is left when the zone closes.
                     ranked.ForEach(p =>
                     {
                         p.Order = 1;

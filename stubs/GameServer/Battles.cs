@@ -62,7 +62,7 @@ namespace GameServer
         public TimeSpan WaitTime { get; set; }
 
         /// <summary>
-        /// How long a battle runs before the zone closes on all but its leader.
+        /// How long a battle runs before the zone closes on all but its leader's team.
         /// </summary>
         public TimeSpan BattleTime { get; set; }
 
