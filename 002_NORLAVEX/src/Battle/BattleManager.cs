@@ -117,11 +117,10 @@ namespace NORLAVEX.Battle
                 : _targetFactory.CreateEmptyTargetManager(unit.Target, _updateSubscriber);
 
             FillInventory(unit, unitProfile.Inventory);
-            var backpack = _designSnapshot.Backpacks.Find(b => b.Id == unitProfile.BackpackId);
+            var backpack = Inventory.Backpack.FromDesign(_designSnapshot, unitProfile.BackpackId);
             if (backpack != null)
             {
-                unit.Inventory.Backpack.Value = new Inventory.Backpack(backpack, _designSnapshot.Backpacks.Max(b => b.Slots) == backpack.Slots,
-                    backpack.Id == _designSnapshot.BattleRulesSettings.DefaultBackpackId);
+                unit.Inventory.Backpack.Value = backpack;
             }
 
             SetWeapons(unit, unitProfile.Weapons);

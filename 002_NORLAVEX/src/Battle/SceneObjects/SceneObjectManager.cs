@@ -124,19 +124,27 @@ namespace NORLAVEX.Battle.SceneObjects
 
         private void OnOpenBox(OpenBoxSync message)
         {
-            var box = _containers.Find(c => c.Model is BoxModel && c.Model.RuntimeId == message.RuntimeId);
+            var box = FindBox(message.RuntimeId);
             if (box != null)
             {
-                ((BoxModel) box.Model).Opened = true;
+                box.Opened = true;
             }
+        }
+
+        /// <summary>
+        /// The box lying in the scene with that runtime id, or null.
+        /// </summary>
+        private BoxModel FindBox(int runtimeId)
+        {
+            return _containers.Find(c => c.Model is BoxModel && c.Model.RuntimeId == runtimeId)?.Model as BoxModel;
         }
 
         private void Spawn(ISceneObjectModel model)
         {
-            var box = _containers.Find(c => c.Model is BoxModel && c.Model.RuntimeId == model.ContainerId);
+            var box = FindBox(model.ContainerId);
             if (box != null)
             {
-                ((BoxModel) box.Model).Content.Add(model);
+                box.Content.Add(model);
                 return;
             }
 
@@ -164,10 +172,7 @@ namespace NORLAVEX.Battle.SceneObjects
         /// </summary>
         private void Remove(ISceneObjectModel model)
         {
-            foreach (var box in _containers.FindAll(c => c.Model.RuntimeId == model.ContainerId && c.Model is BoxModel))
-            {
-                ((BoxModel) box.Model).Content.RemoveAll(item => item.RuntimeId == model.RuntimeId && item.GetType() == model.GetType());
-            }
+            FindBox(model.ContainerId)?.Content.RemoveAll(item => item.RuntimeId == model.RuntimeId && item.GetType() == model.GetType());
 
             var container = _containers.Find(c => c.Model.RuntimeId == model.RuntimeId && c.Model.GetType() == model.GetType());
             if (container == null)

@@ -4,6 +4,7 @@ using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.Minimap;
 using NORLAVEX.Battle.Squad.UI.Minimap;
+using NORLAVEX.Core.Extensions;
 using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Room;
@@ -69,8 +70,7 @@ namespace NORLAVEX.Battle.Screens
             }
 
             // The pointer turns from the player toward the point, counter-clockwise from world +x.
-            var position = player.View.Transform.position;
-            var toPoint = _guidePoint.Value - new Vector2(position.x, position.z);
+            var toPoint = _guidePoint.Value - player.View.Transform.position.VectorXZ();
             _pointer.Show(toPoint.magnitude, new Vector3(0f, 0f, Mathf.Atan2(toPoint.y, toPoint.x) * Mathf.Rad2Deg));
         }
 

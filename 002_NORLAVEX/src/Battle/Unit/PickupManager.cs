@@ -185,8 +185,7 @@ namespace NORLAVEX.Battle.Unit
                         inventory.Resources.Add(new Resource(((MaterialModel) item).Type, item.RuntimeId, item.DesignId, material?.AssetName, material?.Rarity ?? 0));
                         break;
                     case PickupType.Backpack:
-                        var backpack = _designSnapshot.Backpacks.Find(b => b.Id == item.DesignId);
-                        inventory.Backpack.Value = new Inventory.Backpack(backpack, _designSnapshot.Backpacks.Max(b => b.Slots) == backpack.Slots, false);
+                        inventory.Backpack.Value = Inventory.Backpack.FromDesign(_designSnapshot, item.DesignId);
                         break;
                 }
             }

@@ -6,8 +6,8 @@ using UnityEngine.UI;
 namespace NORLAVEX.Core.Extensions
 {
     /// <summary>
-    /// Size helpers for UI rectangles, read and written through sizeDelta, and time helpers for
-    /// countdowns.
+    /// Size helpers for UI rectangles, read and written through sizeDelta, emptying a transform,
+    /// and time helpers for countdowns.
     /// </summary>
     public static class CoreExtensions
     {
@@ -44,6 +44,20 @@ namespace NORLAVEX.Core.Extensions
         public static void SetWidth(this Graphic graphic, float width)
         {
             graphic.rectTransform.SetWidth(width);
+        }
+
+        /// <summary>
+        /// Detaches and destroys every child, so a rebuilt list does not count the old ones while
+        /// they wait to be destroyed at the end of the frame.
+        /// </summary>
+        public static void DestroyChildren(this Transform transform)
+        {
+            for (var i = transform.childCount - 1; i >= 0; i--)
+            {
+                var child = transform.GetChild(i);
+                child.SetParent(null);
+                UnityEngine.Object.Destroy(child.gameObject);
+            }
         }
 
         /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using JetBrains.Annotations;
+using NORLAVEX.Core.Extensions;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Mailbox.Domain;
@@ -8,7 +9,6 @@ using SmartLocalization.Scripts.uGUI;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Object = UnityEngine.Object;
 
 namespace NORLAVEX.Lobby.Mailbox
 {
@@ -53,12 +53,7 @@ namespace NORLAVEX.Lobby.Mailbox
                 _content.UpdateValue((model as RewardMail)?.ContentLocalizationKey);
             }
 
-            for (var i = _rewardContainer.childCount - 1; i >= 0; i--)
-            {
-                var child = _rewardContainer.GetChild(i);
-                child.SetParent(null);
-                Object.Destroy(child.gameObject);
-            }
+            _rewardContainer.DestroyChildren();
 
             foreach (var rewardItem in rewardInfo != null ? rewardInfo.RewardItems : new System.Collections.Generic.List<RewardItem>())
             {

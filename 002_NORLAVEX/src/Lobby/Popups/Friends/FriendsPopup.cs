@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JetBrains.Annotations;
+using NORLAVEX.Core.Extensions;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.DesignModel;
 using NORLAVEX.Friends;
@@ -12,7 +13,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
-using Object = UnityEngine.Object;
 
 namespace NORLAVEX.Lobby.Popups.Friends
 {
@@ -121,12 +121,7 @@ namespace NORLAVEX.Lobby.Popups.Friends
                 return;
             }
 
-            for (var i = _content.childCount - 1; i >= 0; i--)
-            {
-                var child = _content.GetChild(i);
-                child.SetParent(null);
-                Object.Destroy(child.gameObject);
-            }
+            _content.DestroyChildren();
 
             foreach (var invite in _friendList.IncomingInvites.ToList())
             {

@@ -6,6 +6,7 @@ using NORLAVEX.Battle.Messages.Domain.Sync;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.SceneObjects.Domain;
 using NORLAVEX.Battle.Unit;
+using NORLAVEX.Core.Extensions;
 using NORLAVEX.UI.Game.ToastNotification;
 using NORLAVEX.UI.Game.ToastNotification.Domain;
 using TMPro;
@@ -101,11 +102,7 @@ namespace NORLAVEX.UI.Game.Inventory.Pickup
             _name.text = selected == null ? string.Empty : _sceneObjectManager.GetName(selected);
             _pickupButton.gameObject.SetActive(selected != null && box == null);
             _openButton.gameObject.SetActive(box != null && !box.Opened);
-            for (var i = _content.childCount - 1; i >= 0; i--)
-            {
-                Destroy(_content.GetChild(i).gameObject);
-                _content.GetChild(i).SetParent(null);
-            }
+            _content.DestroyChildren();
 
             if (box == null || !box.Opened)
             {
