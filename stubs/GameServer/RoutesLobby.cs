@@ -275,11 +275,19 @@ namespace GameServer
         /// </summary>
         internal static LootItem Pick(Loot loot)
         {
-            var items = loot?.Items ?? new List<LootItem>();
-            var roll = Random.Next(Math.Max(1, items.Sum(i => Math.Max(0, i.Weight))));
+            return PickByWeight(loot?.Items ?? new List<LootItem>(), item => item.Weight);
+        }
+
+        /// <summary>
+        /// One of the items, each as likely as its weight (a negative weight counts as none); the
+        /// first when no item weighs anything, the default of T when there are none.
+        /// </summary>
+        internal static T PickByWeight<T>(List<T> items, Func<T, int> weight)
+        {
+            var roll = Random.Next(Math.Max(1, items.Sum(i => Math.Max(0, weight(i)))));
             foreach (var item in items)
             {
-                roll -= Math.Max(0, item.Weight);
+                roll -= Math.Max(0, weight(item));
                 if (roll < 0)
                 {
                     return item;

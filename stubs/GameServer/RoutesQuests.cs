@@ -15,7 +15,6 @@ namespace GameServer
     public static class RoutesQuests
     {
         private static readonly Dictionary<string, QuestState> States = new Dictionary<string, QuestState>();
-        private static readonly Random Random = new Random();
 
         private sealed class QuestCounter
         {
@@ -182,28 +181,13 @@ namespace GameServer
             var pool = server.Snapshot.StandardQuests.Where(q => q.Duration == duration && q.Levels.Count > 0).ToList();
             while (period.Quests.Count < amount && pool.Count > 0)
             {
-                var quest = Pick(pool);
+                var quest = RoutesLobby.PickByWeight(pool, q => q.Weight);
                 pool.Remove(quest);
                 var level = quest.Levels.OrderBy(l => l.Level).First();
                 period.Quests.Add(new QuestCounter {Id = quest.Id, Level = level.Level, Reward = Draw(level.Reward, account)});
             }
 
             return period;
-        }
-
-        private static StandardQuest Pick(List<StandardQuest> quests)
-        {
-            var roll = Random.Next(Math.Max(1, quests.Sum(q => Math.Max(0, q.Weight))));
-            foreach (var quest in quests)
-            {
-                roll -= Math.Max(0, quest.Weight);
-                if (roll < 0)
-                {
-                    return quest;
-                }
-            }
-
-            return quests[0];
         }
 
         /// <summary>
