@@ -225,7 +225,7 @@ namespace NORLAVEX.Host
                 Collect(window.transform, children);
                 foreach (var child in children.Skip(1))
                 {
-                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                    var label = Label(child);
                     var button = child.GetComponent<Button>();
                     if (label != null)
                     {
@@ -248,7 +248,7 @@ namespace NORLAVEX.Host
                 Collect(view.transform, children);
                 foreach (var child in children.Skip(1))
                 {
-                    var label = child.GetComponent<TMP_Text>()?.text ?? child.GetComponent<Text>()?.text;
+                    var label = Label(child);
                     text.AppendLine("  " + Path(child, view.transform) + (label == null ? string.Empty : ": \"" + label + "\""));
                 }
             }
@@ -260,13 +260,12 @@ namespace NORLAVEX.Host
                     var element = canvas.GetChild(i);
                     var labels = new List<GameObject>();
                     Collect(element, labels);
-                    labels.RemoveAll(o => o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null && o.GetComponent<Button>() == null
-                                          && !o.name.Replace("(Clone)", string.Empty).EndsWith("Marker"));
+                    labels.RemoveAll(o => !HasText(o) && o.GetComponent<Button>() == null && !o.name.Replace("(Clone)", string.Empty).EndsWith("Marker"));
                     if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
                     {
                         text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
-                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (o.GetComponent<TMP_Text>() != null || o.GetComponent<Text>() != null
-                            ? ": \"" + (o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) + "\""
+                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (HasText(o)
+                            ? ": \"" + Label(o) + "\""
                             : o.GetComponent<Button>() != null ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
                             : string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", o.transform.localPosition.x, o.transform.localPosition.y))));
                     }
@@ -280,18 +279,30 @@ namespace NORLAVEX.Host
             {
                 var labels = new List<GameObject>();
                 Collect(root.transform, labels);
-                labels.RemoveAll(o => string.IsNullOrEmpty(o.GetComponent<TMP_Text>()?.text ?? o.GetComponent<Text>()?.text) && !o.name.EndsWith("Marker"));
+                labels.RemoveAll(o => string.IsNullOrEmpty(Label(o)) && !o.name.EndsWith("Marker"));
                 if (labels.Any(o => !o.name.EndsWith("Marker")) || root.GetComponent<Collider>() != null)
                 {
                     var position = root.transform.position;
                     text.AppendLine("world: " + root.name.Replace("(Clone)", string.Empty)
                                     + string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", position.x, position.z));
-                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + (o.GetComponent<TMP_Text>() == null && o.GetComponent<Text>() == null ? string.Empty
-                        : ": \"" + (o.GetComponent<TMP_Text>() != null ? o.GetComponent<TMP_Text>().text : o.GetComponent<Text>().text) + "\"")));
+                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + (HasText(o) ? ": \"" + Label(o) + "\"" : string.Empty)));
                 }
             }
 
             return text.ToString();
+        }
+
+        /// <summary>
+        /// The text an object shows, null when it has none.
+        /// </summary>
+        private static string Label(GameObject gameObject)
+        {
+            return gameObject.GetComponent<TMP_Text>()?.text ?? gameObject.GetComponent<Text>()?.text;
+        }
+
+        private static bool HasText(GameObject gameObject)
+        {
+            return gameObject.GetComponent<TMP_Text>() != null || gameObject.GetComponent<Text>() != null;
         }
 
         private static IEnumerable<GameObject> Active()

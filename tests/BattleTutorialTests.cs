@@ -65,6 +65,12 @@ namespace NORLAVEX.Tests
                     Game.Click("FireButton");
                     return Game.RunUntil(() => steps.LastCompletedStepId >= step, 0.6);
                 }), "step " + step + " was not reached by shooting");
+                Action takeFromBox = () =>
+                {
+                    Game.Click("PickupWindow/_view/_openButton");
+                    Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_content/Item") != null, 3));
+                    Game.Click("PickupWindow/_view/_content/Item");
+                };
 
                 // Move, then into the bushes.
                 WalkTo(session, 0, 4, 2f);
@@ -97,9 +103,7 @@ namespace NORLAVEX.Tests
                 // The steam kit from a box, then the barrels.
                 WalkTo(session, 0, 21, 0.3f);
                 Assert.True(reached(TutorialStepStatics.FinishMoveBeforePickup));
-                Game.Click("PickupWindow/_view/_openButton");
-                Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_content/Item") != null, 3));
-                Game.Click("PickupWindow/_view/_content/Item");
+                takeFromBox();
                 Assert.True(reached(TutorialStepStatics.ShowKitsMessage));
                 Tap();
                 Game.Wait(0.5);
@@ -111,9 +115,7 @@ namespace NORLAVEX.Tests
                 // The sniper rifle from a box, and the bot it reaches.
                 WalkTo(session, 0, 17, 0.3f);
                 Assert.True(reached(TutorialStepStatics.FinishMoveBeforePickupSniperWeapon));
-                Game.Click("PickupWindow/_view/_openButton");
-                Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_content/Item") != null, 3));
-                Game.Click("PickupWindow/_view/_content/Item");
+                takeFromBox();
                 Assert.True(reached(TutorialStepStatics.ShowSniperMessage));
                 Tap();
                 WalkTo(session, 0, 14, 0.8f);
