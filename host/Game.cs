@@ -9,6 +9,7 @@ using NORLAVEX.Core.ZenjectUi.Layers;
 using NORLAVEX.Core.ZenjectUi;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Installers;
+using NORLAVEX.UI;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -140,17 +141,24 @@ namespace NORLAVEX.Host
         /// <summary>
         /// Finds an active object by name or by the end of its path; a window's full type name may be
         /// given by its short name, and a clone's "(Clone)" is ignored. When several match, the newest
-        /// wins, as it is drawn on top.
+        /// wins, as it is drawn on top; NAME#N takes the N-th of them, as screen numbers them.
         /// </summary>
         public static GameObject Find(string name)
         {
+            var index = name.LastIndexOf('#');
+            var found = Matches(index < 0 ? name : name.Substring(0, index), Active());
+            return index < 0 ? found.LastOrDefault() : found.ElementAtOrDefault(int.Parse(name.Substring(index + 1)) - 1);
+        }
+
+        private static List<GameObject> Matches(string name, IEnumerable<GameObject> among)
+        {
             var wanted = name.Trim('/').Split('/');
-            return Active().LastOrDefault(o =>
+            return among.Where(o =>
             {
                 var path = Path(o).Split('/');
                 return path.Length >= wanted.Length && wanted.Select((part, i) => path[path.Length - wanted.Length + i])
                     .Zip(wanted, (have, want) => have == want || have.EndsWith("." + want)).All(match => match);
-            });
+            }).ToList();
         }
 
         public static string Click(string name)
@@ -213,11 +221,13 @@ namespace NORLAVEX.Host
         /// <summary>
         /// The open windows, each with its layer, and under it the texts and buttons it shows; then the other
         /// views on a layer, the HUD elements put on a view manager's canvas outside the windows (with the
-        /// markers a map shows, at the places (x, z) they mark), and the labelled objects of the world.
+        /// markers a map shows, at the places (x, z) they mark), the labelled objects of the world, and the
+        /// character a character view shows.
         /// </summary>
         public static string Screen()
         {
             var text = new StringBuilder();
+            var active = Active().ToList();
             foreach (var window in Active().Select(o => o.GetComponent<WindowPresenter>()).Where(w => w != null))
             {
                 text.AppendLine((window.Layer == null ? "-" : window.Layer.name) + ": " + window.GetType().Name);
@@ -229,11 +239,11 @@ namespace NORLAVEX.Host
                     var button = child.GetComponent<Button>();
                     if (label != null)
                     {
-                        text.AppendLine("  " + Path(child, window.transform) + ": \"" + label + "\"");
+                        text.AppendLine(Line(child, window.transform, ": \"" + label + "\"", active));
                     }
                     else if (button != null)
                     {
-                        text.AppendLine("  " + Path(child, window.transform) + " [button" + (button.interactable ? "]" : ", disabled]"));
+                        text.AppendLine(Line(child, window.transform, " [button" + (button.interactable ? "]" : ", disabled]"), active));
                     }
                 }
             }
@@ -249,7 +259,7 @@ namespace NORLAVEX.Host
                 foreach (var child in children.Skip(1))
                 {
                     var label = Label(child);
-                    text.AppendLine("  " + Path(child, view.transform) + (label == null ? string.Empty : ": \"" + label + "\""));
+                    text.AppendLine(Line(child, view.transform, label == null ? string.Empty : ": \"" + label + "\"", active));
                 }
             }
 
@@ -264,32 +274,56 @@ namespace NORLAVEX.Host
                     if (labels.Count > 0 && element.GetComponentInChildren<WindowPresenter>() == null)
                     {
                         text.AppendLine("hud: " + element.name.Replace("(Clone)", string.Empty));
-                        labels.ForEach(o => text.AppendLine("  " + Path(o, element) + (HasText(o)
+                        labels.ForEach(o => text.AppendLine(Line(o, element, HasText(o)
                             ? ": \"" + Label(o) + "\""
                             : o.GetComponent<Button>() != null ? " [button" + (o.GetComponent<Button>().interactable ? "]" : ", disabled]")
-                            : string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", o.transform.localPosition.x, o.transform.localPosition.y))));
+                            : string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", o.transform.localPosition.x, o.transform.localPosition.y), active)));
                     }
                 }
             }
 
             // The world the camera shows: each thing standing in it (an item lying on the ground) and each
             // object that carries labels (a unit's name plate and health bar), at its place on the ground
-            // (x, z), with the labels that show text and the markers that show (a target's).
+            // (x, z), with the labels that show text, the markers that show (a target's) and the pictures shown
+            // (a unit's emoji, by its sprite's name).
             foreach (var root in Player.RootGameObjects.Where(o => o.activeInHierarchy && o.GetComponentInChildren<ViewManager>() == null))
             {
                 var labels = new List<GameObject>();
                 Collect(root.transform, labels);
-                labels.RemoveAll(o => string.IsNullOrEmpty(Label(o)) && !o.name.EndsWith("Marker"));
+                labels.RemoveAll(o => string.IsNullOrEmpty(Label(o)) && !o.name.EndsWith("Marker") && Picture(o) == null);
                 if (labels.Any(o => !o.name.EndsWith("Marker")) || root.GetComponent<Collider>() != null)
                 {
                     var position = root.transform.position;
                     text.AppendLine("world: " + root.name.Replace("(Clone)", string.Empty)
                                     + string.Format(CultureInfo.InvariantCulture, " ({0:F1}, {1:F1})", position.x, position.z));
-                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + (HasText(o) ? ": \"" + Label(o) + "\"" : string.Empty)));
+                    labels.ForEach(o => text.AppendLine("  " + Path(o, root.transform) + (HasText(o) ? ": \"" + Label(o) + "\""
+                        : Picture(o) != null ? ": " + Picture(o) : string.Empty)));
+                }
+            }
+
+            // The character a character view shows (the lobby's), with the outfit each of its slots wears.
+            foreach (var character in active.Select(o => o.GetComponent<CharacterPresenter>()).Where(c => c != null &&
+                c.CharacterConstructorController.Constructor != null && c.CharacterConstructorController.Constructor.gameObject.activeInHierarchy))
+            {
+                text.AppendLine("character: " + character.GetType().Name);
+                foreach (var slot in character.CharacterConstructorController.Constructor.OutfitSlots.Values)
+                {
+                    text.AppendLine("  " + slot.Name + ": " + (slot.WearedOutfit ? slot.WearedOutfit.assetName : "-"));
                 }
             }
 
             return text.ToString();
+        }
+
+        /// <summary>
+        /// A line of the screen: the object's path below top and what it shows, ending in " #N" when the
+        /// path finds several objects, this being the N-th.
+        /// </summary>
+        private static string Line(GameObject gameObject, Transform top, string shows, List<GameObject> active)
+        {
+            var path = Path(gameObject, top);
+            var found = Matches(path, active);
+            return "  " + path + shows + (found.Count > 1 ? " #" + (found.IndexOf(gameObject) + 1) : string.Empty);
         }
 
         /// <summary>
@@ -298,6 +332,11 @@ namespace NORLAVEX.Host
         private static string Label(GameObject gameObject)
         {
             return gameObject.GetComponent<TMP_Text>()?.text ?? gameObject.GetComponent<Text>()?.text;
+        }
+
+        private static string Picture(GameObject gameObject)
+        {
+            return gameObject.GetComponent<Image>()?.sprite?.name;
         }
 
         private static bool HasText(GameObject gameObject)

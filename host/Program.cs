@@ -46,26 +46,34 @@ namespace NORLAVEX.Host
             Game.Start(args.Length > 0 ? args[0] : "Preloader");
             while (!Player.QuitRequested && !interrupted)
             {
-                string line;
-                if (lines.TryTake(out line))
+                // A command or a frame that throws is logged and the game goes on, as in Unity.
+                try
                 {
-                    if (line.Trim() == "quit")
+                    string line;
+                    if (lines.TryTake(out line))
+                    {
+                        if (line.Trim() == "quit")
+                        {
+                            break;
+                        }
+
+                        var output = Game.Execute(line);
+                        if (output.Length > 0)
+                        {
+                            System.Console.WriteLine(output.TrimEnd());
+                        }
+                    }
+                    else if (lines.IsCompleted)
                     {
                         break;
                     }
 
-                    var output = Game.Execute(line);
-                    if (output.Length > 0)
-                    {
-                        System.Console.WriteLine(output.TrimEnd());
-                    }
+                    Game.Frame();
                 }
-                else if (lines.IsCompleted)
+                catch (Exception e)
                 {
-                    break;
+                    Debug.LogException(e);
                 }
-
-                Game.Frame();
             }
 
             Player.ApplicationQuit();
