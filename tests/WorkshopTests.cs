@@ -58,6 +58,7 @@ namespace NORLAVEX.Tests
             using (var session = new GameSession())
             {
                 var account = OpenWorkshop(session);
+                ShowsMaterial("First/_materialsItems/Material2", "1 / 99");
                 Select("Feet");
                 Click("_firstButton");
                 Click("BuyOutfitPopup/BuyButton");
@@ -67,6 +68,7 @@ namespace NORLAVEX.Tests
                 Click("_firstButton");
                 Click("CraftPopup/InstantCraftButton");
                 Complete(session, "Cargo pants");
+                ShowsMaterial("First/_materialsItems/Material2", "0 / 99");
 
                 Select("Head");
                 Click("_firstButton");
@@ -74,6 +76,7 @@ namespace NORLAVEX.Tests
                 session.WaitFor<FinishPreviousCraftingPopup>();
                 Assert.Single(session.Project.Resolve<ILobbyProfileModel>().OutfitsInProgress);
                 Complete(session, "Ranger cap", 15);
+                ShowsMaterial("First/_materialsItems/Material1", "3 / 99");
 
                 Select("Torso");
                 Click("_firstButton");
@@ -238,6 +241,16 @@ namespace NORLAVEX.Tests
         {
             Click("Outfits/FilterTabGroup/_buttons/" + filter);
             Click("Outfits/WorkshopList/WorkshopListItem");
+        }
+
+        /// <summary>
+        /// Shows the materials tab, waits for a material's amount there and goes back to the outfits.
+        /// </summary>
+        private static void ShowsMaterial(string item, string amount)
+        {
+            Click("_materialsToggleButton");
+            Assert.True(Game.RunUntil(() => Game.Screen().Contains(item + "/_amount: \"" + amount + "\""), 5), item + " is not " + amount);
+            Click("_outfitsToggleButton");
         }
 
         private static void Click(string name)

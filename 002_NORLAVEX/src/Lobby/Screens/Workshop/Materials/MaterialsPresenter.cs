@@ -12,7 +12,7 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Materials
 {
     /// <summary>
     /// The materials tab: one tree per material type (in design order), each with every material of
-    /// its type and the amount held. Refreshed when materials are made or bought.
+    /// its type and the amount held. Refreshed when materials are made or bought, and when a craft takes them (it begins or ends).
     /// </summary>
     public class MaterialsPresenter : ViewPresenter
     {
@@ -44,6 +44,8 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Materials
             base.OnStart();
             _signalBus.Subscribe<MaterialCombinedSignal>(UpdateTrees);
             _signalBus.Subscribe<DailyDealBoughtSignal>(UpdateTrees);
+            _signalBus.Subscribe<OutfitCraftBeginSignal>(UpdateTrees);
+            _signalBus.Subscribe<OutfitCraftFinishSignal>(UpdateTrees);
             _materialService.GetMaterials(UpdateTrees);
         }
 
@@ -51,6 +53,8 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Materials
         {
             _signalBus.TryUnsubscribe<MaterialCombinedSignal>(UpdateTrees);
             _signalBus.TryUnsubscribe<DailyDealBoughtSignal>(UpdateTrees);
+            _signalBus.TryUnsubscribe<OutfitCraftBeginSignal>(UpdateTrees);
+            _signalBus.TryUnsubscribe<OutfitCraftFinishSignal>(UpdateTrees);
             base.OnDestroy();
         }
 
