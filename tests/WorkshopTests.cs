@@ -170,6 +170,7 @@ namespace NORLAVEX.Tests
                 var account = session.Server.Accounts.All.Single();
                 account.Outfits.Add(new OwnedOutfit {Id = 1, Level = 1});
                 account.Outfits.Add(new OwnedOutfit {Id = 4, Level = 1});
+                account.Outfits.Add(new OwnedOutfit {Id = 2, Level = 1});
                 Click("LobbyPresenter/BottomButtons/CraftButton");
                 session.WaitFor<WorkshopPresenter>();
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("WorkshopListItem/_levelText: \"1\""), 10));
@@ -180,6 +181,9 @@ namespace NORLAVEX.Tests
                 Select("Feet");
                 Click("_secondButton");
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("OutfitStatItem/_value: \"3%\""), 10));
+                Select("Torso");
+                Click("_secondButton");
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Plating\"\n  Characteristics/Stats/OutfitStatItem/_value: \"5%\""), 10));
                 Assert.True(account.Outfits.All(o => o.Dressed));
                 var slots = session.Scene.Resolve<LobbyCharacterPresenter>().CharacterConstructorController.Constructor.OutfitSlots;
                 Assert.Equal("of_H01", slots["Head"].WearedOutfit.assetName);
