@@ -141,7 +141,11 @@ namespace NORLAVEX.Tests
                 Game.Click("_buttonMappings/Use");
                 Assert.True(Game.RunUntil(() => LobbyPlayer.Me(session).Get("booster/slots").ToString().Contains("\"boosterId\": 2"), 5));
                 Game.Wait(0.3);
-                Game.Click("FilterTabGroup/_buttons/Equiped");
+                foreach (var tab in new[] {"Head", "Equiped", "All", "Equiped"})
+                {
+                    Game.Click("Boosters/FilterTabGroup/_buttons/" + tab);
+                }
+
                 Assert.Single(Regex.Matches(Game.Screen(), "BoosterListItem/_countText"));
 
                 Game.Click("BoosterList/BoosterListItem");
