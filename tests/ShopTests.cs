@@ -30,7 +30,7 @@ namespace NORLAVEX.Tests
                 LobbySession.Show("SoftCurrencyBundleItem/_buyButton");
                 Game.Click("SoftCurrencyBundleItem/_buyButton");
                 LobbySession.Open<PurchaseSuccessfulPopup>(session);
-                Assert.Equal(3500, account.Wallet.Soft);
+                Assert.Equal(3750, account.Wallet.Soft);
                 Assert.Equal(5, account.Wallet.Hard);
                 LobbySession.WaitForScreen("_softCurrencyTotalValueText: \"3500\"");
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the shop. Soft currency bought with hard, boosters bought with either, the day's
+// Stand-in for the game's server: the shop. Soft currency bought with hard (its bonus with it), boosters bought with either, the day's
 // daily deals (drawn per account from the design deals, each unit sold up to its limit), and the store purchases of
 // hard currency and special offers, taken only with a store receipt not used before. Every price is taken off the
 // wallet the account keeps; the state of each account is kept here beside it (in memory, like the accounts).
@@ -46,7 +46,7 @@ namespace GameServer
             }
 
             Charge(account, new Price {Currency = Currency.Hard, Amount = bundle.PriceInHardCurrency});
-            account.Wallet.Soft += bundle.Amount;
+            account.Wallet.Soft += bundle.Amount + bundle.Bonus;
             return null;
         }
 
