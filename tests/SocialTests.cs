@@ -33,7 +33,10 @@ namespace NORLAVEX.Tests
             {
                 session.Start();
                 LobbyPlayer.OpenLobby(session);
+                var me = session.Server.Accounts.All.Single();
                 var rival = Account(session.Server, LobbyPlayer.Register(session.Server, "Rival"));
+                var viper = Account(session.Server, LobbyPlayer.Register(session.Server, "Viper"));
+                var cobra = Account(session.Server, LobbyPlayer.Register(session.Server, "Cobra"));
                 lock (session.Server.Sync)
                 {
                     rival.Rating = 1500;
@@ -43,12 +46,19 @@ namespace NORLAVEX.Tests
                     stats.TotalWins = 3;
                     stats.TotalKills = 30;
                     stats.MaxKills = 6;
+                    RoutesSocial.StatsOf(me).TotalBattles = 1;
+                    viper.Rating = 900;
+                    RoutesSocial.StatsOf(viper).TotalBattles = 2;
+                    // Rated above the player but with no battle: left out.
+                    cobra.Rating = 1200;
                 }
 
                 Game.Click("LeaderboardButton");
                 session.WaitFor<LeaderboardPresenter>();
-                Assert.True(Game.RunUntil(() => Game.Screen().Contains("Count: \"2\""), 5));
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("Count: \"3\""), 5));
                 var screen = Game.Screen();
+                Assert.Contains("LeaderboardList/LeaderboardItem/_name: \"Viper\"", screen);
+                Assert.DoesNotContain("\"Cobra\"", screen);
                 Assert.Contains("LeaderboardList/LeaderboardItem/_killsAverage: \"2.5\"", screen);
                 Assert.Contains("LeaderboardList/LeaderboardItem/_winAverage: \"25%\"", screen);
                 Assert.Contains("Leaderboard/LeaderboardItem/_position: \"2\"", screen);

@@ -145,15 +145,27 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Every player by rating (rank 1 first), the first hundred, then the player's own entry.
+        /// The players with the design's TotalBattlesToAppearIn battles by rating (rank 1 first), the first hundred,
+        /// then the player's own entry where they leave it out (rank 0 when unranked), and last a copy of it ranked after
+        /// everyone: the client sorts by rank and drops the last item as the surplus own entry (and its own entry too
+        /// when it is unranked or ranked past the hundred), so each ranked player is listed once.
         /// </summary>
         [Route("GET", "leaderboard/global")]
         private static object Leaderboard(Request request)
         {
             var account = request.RequireAccount();
-            var ranked = request.Server.Accounts.All.OrderByDescending(a => a.Rating).ThenBy(a => a.RegistrationDate).ToList();
-            Func<Account, object> entry = a => RoutesSocial.LeaderboardEntry(a, ranked.IndexOf(a) + 1);
-            return new {Items = ranked.Take(LeaderboardSize).Select(entry).Concat(new[] {entry(account)})};
+            var battles = request.Server.Snapshot.LeaderboardSoloSettings.TotalBattlesToAppearIn;
+            var ranked = request.Server.Accounts.All.Where(a => RoutesSocial.StatsOf(a).TotalBattles >= battles)
+                .OrderByDescending(a => a.Rating).ThenBy(a => a.RegistrationDate).ToList();
+            var rank = ranked.IndexOf(account) + 1;
+            var items = ranked.Take(LeaderboardSize).Select((a, i) => RoutesSocial.LeaderboardEntry(a, i + 1)).ToList();
+            if (rank == 0 || rank > LeaderboardSize)
+            {
+                items.Add(RoutesSocial.LeaderboardEntry(account, rank));
+            }
+
+            items.Add(RoutesSocial.LeaderboardEntry(account, int.MaxValue));
+            return new {Items = items};
         }
 
         private sealed class ChangeNameRequest
