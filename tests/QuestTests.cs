@@ -61,6 +61,10 @@ namespace NORLAVEX.Tests
                 Assert.Equal(3, ClaimAll());
                 Assert.True(Game.RunUntil(() => account.Wallet.Soft == soft + 400, 5));
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"" + account.Wallet.Soft + "\""), 3));
+
+                // The claimed daily master counts towards the weekly one at once.
+                Game.Click("WeeklyQuests");
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"1/5\""), 5));
             }
         }
 

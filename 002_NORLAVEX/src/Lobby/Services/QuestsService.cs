@@ -21,7 +21,7 @@ namespace NORLAVEX.Lobby.Services
     /// design data, each list ending with its master quest (daily: the standard daily quests
     /// completed; weekly: the daily masters completed). A status load fires QuestStatusUpdatedSignal,
     /// a reward load or a claim QuestRewardUpdatedSignal; a claim also fires QuestRewardTakenSignal
-    /// with the reward granted.
+    /// with the reward granted and loads the status again (a claimed daily master counts towards the weekly one).
     /// </summary>
     public sealed class QuestsService : IQuestsService
     {
@@ -70,6 +70,7 @@ namespace NORLAVEX.Lobby.Services
                 var rewardInfo = (reward ?? new PlainReward()).ConvertReward(RewardSource.Battle, _designSnapshot);
                 _signalBus.Fire(new QuestRewardTakenSignal {RewardInfo = rewardInfo});
                 _signalBus.Fire<QuestRewardUpdatedSignal>();
+                GetStatus();
             };
             Action<IErrorInfo> fail = error =>
                 LogService.Warning(this, LogType.Network, "Can't claim quest {0} reward (Error:{1})", questInfo.HeaderKey, error.HttpStatusCode);
