@@ -32,7 +32,7 @@ namespace NORLAVEX.Tests
                 LobbySession.Open<PurchaseSuccessfulPopup>(session);
                 Assert.Equal(3750, account.Wallet.Soft);
                 Assert.Equal(5, account.Wallet.Hard);
-                LobbySession.WaitForScreen("_softCurrencyTotalValueText: \"3500\"");
+                LobbySession.WaitForScreen("_softCurrencyTotalValueText: \"3750\"");
 
                 Game.Click("PurchaseSuccessfulPopup/ContinueButton");
                 Game.Click("SoftCurrencyBundleItem/_buyButton");

@@ -41,13 +41,13 @@ namespace NORLAVEX.Lobby.Services.Stores
         #endregion
 
         /// <summary>
-        /// The wallet is credited on the client with the design-snapshot amount for this id, after
+        /// The wallet is credited on the client with the design-snapshot amount and bonus for this id, after
         /// the server has confirmed the purchase.
         /// </summary>
         private void OnPurchaseSuccess(int marketItemId, Action<Design.Model.Entity.Market.SoftCurrencyBundle> success)
         {
             Design.Model.Entity.Market.SoftCurrencyBundle softCurrencyBundle = _designSnapshot.SoftCurrencyBundles.Find(b => b.Id == marketItemId);
-            _wallet.Soft.Value += softCurrencyBundle.Amount;
+            _wallet.Soft.Value += softCurrencyBundle.Amount + softCurrencyBundle.Bonus;
             success?.Invoke(softCurrencyBundle);
         }
 
