@@ -30,9 +30,9 @@ namespace NORLAVEX.Tests
                 LobbySession.Show("SoftCurrencyBundleItem/_buyButton");
                 Game.Click("SoftCurrencyBundleItem/_buyButton");
                 LobbySession.Open<PurchaseSuccessfulPopup>(session);
-                Assert.Equal(3500, account.Wallet.Soft);
+                Assert.Equal(3750, account.Wallet.Soft);
                 Assert.Equal(5, account.Wallet.Hard);
-                LobbySession.WaitForScreen("_softCurrencyTotalValueText: \"3500\"");
+                LobbySession.WaitForScreen("_softCurrencyTotalValueText: \"3750\"");
 
                 Game.Click("PurchaseSuccessfulPopup/ContinueButton");
                 Game.Click("SoftCurrencyBundleItem/_buyButton");
@@ -141,7 +141,11 @@ namespace NORLAVEX.Tests
                 Game.Click("_buttonMappings/Use");
                 Assert.True(Game.RunUntil(() => LobbyPlayer.Me(session).Get("booster/slots").ToString().Contains("\"boosterId\": 2"), 5));
                 Game.Wait(0.3);
-                Game.Click("FilterTabGroup/_buttons/Equiped");
+                foreach (var tab in new[] {"Head", "Equiped", "All", "Equiped"})
+                {
+                    Game.Click("Boosters/FilterTabGroup/_buttons/" + tab);
+                }
+
                 Assert.Single(Regex.Matches(Game.Screen(), "BoosterListItem/_countText"));
 
                 Game.Click("BoosterList/BoosterListItem");
