@@ -42,9 +42,9 @@ namespace NORLAVEX.Tests
         /// <summary>
         /// The player of the running game, signed in with its token.
         /// </summary>
-        public static LobbyPlayer Me(GameSession session, Server server = null)
+        public static LobbyPlayer Me(GameSession session)
         {
-            return new LobbyPlayer((server ?? session.Server).RestBaseUrl, session.Project.Resolve<IToken>().AccessToken.Value,
+            return new LobbyPlayer(session.Server.RestBaseUrl, session.Project.Resolve<IToken>().AccessToken.Value,
                 session.Project.Resolve<ILobbyProfileModel>().CharacterId.Value);
         }
 

@@ -1,13 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
-using System.Threading;
 using Facebook.Unity;
 using GameServer;
 using Newtonsoft.Json.Linq;
 using NORLAVEX.Core.ZenjectUi.Signals;
+using NORLAVEX.Friends;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Popups.Friends;
 using NORLAVEX.Lobby.Popups.Profile;
@@ -85,6 +82,14 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Find("RemoveButton") != null, 5));
                 Assert.Contains("Status: \"InLobby\"", Game.Screen());
                 Assert.Equal("Online", (string) rival.Get("social/friend/all")["friends"].Single()["status"]);
+                lock (session.Server.Sync)
+                {
+                    Account(session.Server, rival).LastCallTime = DateTime.UtcNow.AddMinutes(-1);
+                }
+
+                session.Scene.Resolve<IFriendService>().GetFriendList();
+                Assert.True(Game.RunUntil(() => session.Scene.Resolve<IFriendList>().Friends.Single().Status.Value == Friend.OnlineStatus.Offline, 5),
+                    "a friend who stopped calling still shows online");
 
                 Game.Execute("type SearchInputField Co");
                 Game.Click("SearchButton");
@@ -117,28 +122,27 @@ namespace NORLAVEX.Tests
         public void ASquadOpensAfterItsBattlesAndIsCreatedJoinedReadiedAndLeft()
         {
             using (var session = new GameSession())
-            using (var server = new SquadServer(session.Server.ResourcesRoot))
             {
                 session.Start();
                 LobbyPlayer.OpenLobby(session);
-                var me = LobbyPlayer.Me(session, server.Server);
+                var me = LobbyPlayer.Me(session);
                 Assert.NotNull(Game.Find("GameModeSwitcher/SquadButton/Lock"));
                 Game.Click("GameModeSwitcher/SquadButton");
                 Game.Wait(0.5);
                 Assert.Null(Game.Find("LobbySquadPresenter"));
                 Assert.Equal(JTokenType.Null, (me.Get("team/status")["team"] ?? JValue.CreateNull()).Type);
 
-                lock (server.Server.Sync)
+                lock (session.Server.Sync)
                 {
-                    RoutesSocial.StatsOf(server.Server.Accounts.All.Single()).TotalBattles = 3;
+                    RoutesSocial.StatsOf(session.Server.Accounts.All.Single()).TotalBattles = 3;
                 }
 
-                var rival = LobbyPlayer.Register(server.Server, "Rival");
+                var rival = LobbyPlayer.Register(session.Server, "Rival");
                 rival.Post("social/friend/invite", new {characterId = me.CharacterId});
                 me.Post("social/friend/invite/accept", new {inviteId = (string) me.Get("social/friend/invites/status")["invites"].Single()["id"]});
                 session.Restart();
                 LobbyPlayer.OpenLobby(session);
-                me = LobbyPlayer.Me(session, server.Server);
+                me = LobbyPlayer.Me(session);
                 Assert.Null(Game.Find("GameModeSwitcher/SquadButton/Lock"));
                 Game.Click("GameModeSwitcher/SquadButton");
                 Assert.True(Game.RunUntil(() => Game.Find("LobbySquadPresenter") != null, 3));
@@ -191,41 +195,6 @@ namespace NORLAVEX.Tests
         private static GameServer.Account Account(Server server, LobbyPlayer player)
         {
             return server.Accounts.All.Single(a => a.CharacterId == player.CharacterId);
-        }
-
-        /// <summary>
-        /// A server stand-in whose design enables squad mode (opening after the design's battles), which
-        /// the game started after it uses.
-        /// </summary>
-        private sealed class SquadServer : IDisposable
-        {
-            public SquadServer(string resourcesRoot)
-            {
-                var root = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "norlavex-squad-" + Guid.NewGuid())).FullName;
-                var cdn = Directory.CreateDirectory(Path.Combine(root, "Cdn")).FullName;
-                foreach (var file in Directory.GetFiles(Path.Combine(resourcesRoot, "Cdn")))
-                {
-                    File.Copy(file, Path.Combine(cdn, Path.GetFileName(file)));
-                }
-
-                var design = Path.Combine(cdn, "design_snapshot.json");
-                File.WriteAllText(design, File.ReadAllText(design).Replace("\"EnableSquadMode\": false", "\"EnableSquadMode\": true"));
-                var listener = new TcpListener(IPAddress.Loopback, 0);
-                listener.Start();
-                var port = ((IPEndPoint) listener.LocalEndpoint).Port;
-                listener.Stop();
-                Server = new Server(port, "1.0.0", root);
-                Server.Start();
-                new Thread(Server.Run) {IsBackground = true}.Start();
-                Environment.SetEnvironmentVariable("NORLAVEX_REST_HOST", Server.RestBaseUrl);
-            }
-
-            public Server Server { get; }
-
-            public void Dispose()
-            {
-                Server.Stop();
-            }
         }
     }
 }

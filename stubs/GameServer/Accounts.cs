@@ -37,6 +37,11 @@ namespace GameServer
         public DateTime RegistrationDate { get; set; }
         public DateTime LastLoginTime { get; set; }
         public DateTime PrevLoginTime { get; set; }
+
+        /// <summary>
+        /// When the player's client last called the server signed in.
+        /// </summary>
+        public DateTime LastCallTime { get; set; }
         public int Level { get; set; } = 1;
         public int Xp { get; set; }
         public int UpgradePoints { get; set; }

@@ -1,7 +1,8 @@
 // Stand-in for the game's server: the social side. Friends (search by name, invites that expire after the
 // design's FriendInviteExpiration, accept, reject, cancel, remove, suggestions: the players nearest in level who
 // are neither friends nor invited), squads (a team of up to PlayersPerTeam players, invites that expire after
-// JoinTime, ready marks: a squad all ready goes into a squad battle), the characters' public info and each
+// JoinTime, ready marks: a squad all ready goes into a squad battle), the
+// friends' status (in a battle, else online while the client keeps calling), the characters' public info and each
 // player's battle statistics, which battles add to and the leaderboard shows. Relations between accounts are kept here (in memory, like the accounts).
 using System;
 using System.Collections.Generic;
@@ -36,6 +37,11 @@ namespace GameServer
         private static readonly List<Invite> FriendInvites = new List<Invite>();
         private static readonly List<Team> Teams = new List<Team>();
         private static readonly List<Invite> TeamInvites = new List<Invite>();
+
+        /// <summary>
+        /// How long a player shows online after his client's last call: the lobby asks for friend invites every 7 s.
+        /// </summary>
+        private static readonly TimeSpan PresenceTimeout = TimeSpan.FromSeconds(30);
 
         private enum TeammateStatus
         {
@@ -202,7 +208,8 @@ namespace GameServer
                     Id = a.CharacterId,
                     a.Name,
                     a.Level,
-                    Status = TeamOf(a.CharacterId) != null ? "InTeam" : a.Token != null ? "Online" : "Offline"
+                    Status = request.Server.Battles.RoomOf(a) != null ? "InBattle" : DateTime.UtcNow - a.LastCallTime > PresenceTimeout ? "Offline"
+                        : TeamOf(a.CharacterId) != null ? "InTeam" : "Online"
                 })
             };
         }

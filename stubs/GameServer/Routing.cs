@@ -50,6 +50,10 @@ namespace GameServer
             Query = request.QueryString.AllKeys.Where(k => k != null).ToDictionary(k => k, k => request.QueryString[k]);
             Token = ReadToken(request.Headers);
             Account = Token == null ? null : server.Accounts.ByToken(Token);
+            if (Account != null)
+            {
+                Account.LastCallTime = DateTime.UtcNow;
+            }
         }
 
         public Server Server { get; }
