@@ -330,7 +330,9 @@ namespace NORLAVEX.Tests
                 session.Start();
                 session.WaitFor<LobbyPresenter>();
                 Game.Wait(2);
-                session.Project.Resolve<ILobbyProfileModel>().TutorialCompleted = true;
+                var profile = session.Project.Resolve<ILobbyProfileModel>();
+                profile.TutorialCompleted = true;
+                profile.LeaderboardItemModel.TotalBattles = 3;
                 var battles = session.Server.Battles;
                 var me = LobbyPlayer.Me(session);
                 var mate = LobbyPlayer.Register(session.Server, "Mate");
@@ -342,11 +344,14 @@ namespace NORLAVEX.Tests
                     battles.BattleTime = TimeSpan.FromSeconds(300);
                 }
 
-                me.Post("team/create", new { });
+                // The squad block's team, readied by both: after the design's ready time the game finds the squad's room by itself.
+                Game.Click("GameModeSwitcher/SquadButton");
+                Assert.True(Game.RunUntil(() => me.Get("team/status")["team"] != null, 5));
                 me.Post("team/invite", new {characterId = mate.CharacterId});
                 mate.Post("team/invite/accept", new {inviteId = (string) mate.Get("team/invites/their")["invites"].Single()["id"]});
                 mate.Post("team/ready", new { });
-                me.Post("team/ready", new { });
+                Game.Click("LobbySquadPresenter/ReadyButton");
+                session.WaitFor<RoomPresenter>(30);
                 var room = battles.Rooms.Single();
                 Assert.Equal(Design.Model.Enums.GameMode.Squad, room.Mode);
                 var other = session.Server.Accounts.All.Single(a => a.CharacterId == mate.CharacterId);
@@ -396,12 +401,16 @@ namespace NORLAVEX.Tests
         }
 
         /// <summary>
-        /// Taps the battle button and connects the other player once the battle is found; returns when
-        /// the battle has started for both.
+        /// Taps the battle button (a ready squad's room screen is open already) and connects the other player once
+        /// the battle is found; returns when the battle has started for both.
         /// </summary>
         private static BattleTests.SecondPlayer Join(GameSession session, BattleRoom room, Account other)
         {
-            Game.Click("BottomButtons/BattleButton");
+            if (room.Mode == Design.Model.Enums.GameMode.Solo)
+            {
+                Game.Click("BottomButtons/BattleButton");
+            }
+
             session.WaitFor<RoomPresenter>();
             var peer = new BattleTests.SecondPlayer(session.Server.Battles.Host, session.Server.Battles.Port, room.Id, other.CharacterId);
             Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.BattleStartedSync>().Any(), 10), "the battle did not start");

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: matchmaking (the lobby's Torderia calls). Entering puts the player in a
 // room of the battle stand-in (Battles); the status is the room the player plays in, none when its battle is
-// over for the player.
+// over for the player; a squad all ready enters its squad room when a member asks (RoutesSocial.SquadRoom).
 using System;
 using Design.Model.Enums;
 
@@ -25,7 +25,8 @@ namespace GameServer
         private static object Status(Request request)
         {
             var battles = request.Server.Battles;
-            var room = battles.RoomOf(request.RequireAccount());
+            var account = request.RequireAccount();
+            var room = battles.RoomOf(account) ?? RoutesSocial.SquadRoom(request.Server, account);
             return new {Room = room == null ? null : Room(battles, room)};
         }
 

@@ -1,7 +1,7 @@
 // Stand-in for the game's server: the social side. Friends (search by name, invites that expire after the
 // design's FriendInviteExpiration, accept, reject, cancel, remove, suggestions: the players nearest in level who
 // are neither friends nor invited), squads (a team of up to PlayersPerTeam players, invites that expire after
-// JoinTime, ready marks: a squad all ready goes into a squad battle), the
+// JoinTime, ready marks: a squad all ready enters one squad room when a member's client asks for its battle), the
 // friends' status (in a battle, else online while the client keeps calling), the characters' public info and each
 // player's battle statistics, which battles add to and the leaderboard shows. Relations between accounts are kept here (in memory, like the accounts).
 using System;
@@ -68,6 +68,11 @@ namespace GameServer
             /// Members by character id, in joining order, with their ready marks.
             /// </summary>
             public readonly List<KeyValuePair<string, TeammateStatus>> Members = new List<KeyValuePair<string, TeammateStatus>>();
+
+            /// <summary>
+            /// The squad room the ready team entered, until its battle begins.
+            /// </summary>
+            internal BattleRoom Room;
         }
 
         private sealed class CharacterRequest
@@ -374,16 +379,23 @@ namespace GameServer
 
             var index = team.Members.FindIndex(m => m.Key == id);
             team.Members[index] = new KeyValuePair<string, TeammateStatus>(id, status);
+        }
 
-            // Once all are ready the squad goes into a squad battle together.
-            if (team.Members.All(m => m.Value == TeammateStatus.Ready))
+        /// <summary>
+        /// The room of the player's squad once all its members are ready: the first member's client to ask puts the
+        /// whole squad in one squad room. Null for a player outside a squad all ready.
+        /// </summary>
+        public static BattleRoom SquadRoom(Server server, Account account)
+        {
+            var team = TeamOf(account.CharacterId);
+            if (team == null || team.Members.Count < 2 || team.Members.Any(m => m.Value != TeammateStatus.Ready))
             {
-                foreach (var member in team.Members.ToList())
-                {
-                    request.Server.Battles.Enter(Character(request.Server, member.Key), Design.Model.Enums.GameMode.Squad);
-                    team.Members[team.Members.IndexOf(member)] = new KeyValuePair<string, TeammateStatus>(member.Key, TeammateStatus.Battle);
-                }
+                return null;
             }
+
+            var room = team.Room = server.Battles.Enter(account, Design.Model.Enums.GameMode.Squad);
+            team.Members.ForEach(m => room.Join(Character(server, m.Key)));
+            return room;
         }
 
         /// <summary>
@@ -445,9 +457,22 @@ namespace GameServer
             return TeamOf(account.CharacterId)?.Id;
         }
 
+        /// <summary>
+        /// The player's team; once its squad room has begun the battle, the members' ready marks are gone.
+        /// </summary>
         private static Team TeamOf(string characterId)
         {
-            return Teams.FirstOrDefault(t => t.Members.Any(m => m.Key == characterId));
+            var team = Teams.FirstOrDefault(t => t.Members.Any(m => m.Key == characterId));
+            if (team?.Room != null && team.Room.Status != BattleRoom.Waiting)
+            {
+                team.Room = null;
+                for (var i = 0; i < team.Members.Count; i++)
+                {
+                    team.Members[i] = new KeyValuePair<string, TeammateStatus>(team.Members[i].Key, TeammateStatus.None);
+                }
+            }
+
+            return team;
         }
 
         private static Account Character(Server server, string characterId)
@@ -463,7 +488,8 @@ namespace GameServer
         private static object Teammate(Server server, string characterId, TeammateStatus status)
         {
             var account = Character(server, characterId);
-            return new {Id = characterId, account.Name, account.Level, account.SkinId, Status = status};
+            var battle = server.Battles.RoomOf(account)?.Status == BattleRoom.Started;
+            return new {Id = characterId, account.Name, account.Level, account.SkinId, Status = battle ? TeammateStatus.Battle : status};
         }
 
         private static object TeamView(Server server, Team team)
