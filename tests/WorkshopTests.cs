@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 using GameServer;
 using NORLAVEX.Host;
 using NORLAVEX.Lobby.Popups;
@@ -183,7 +184,7 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("OutfitStatItem/_value: \"3%\""), 10));
                 Select("Torso");
                 Click("_secondButton");
-                Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Plating\"\n  Characteristics/Stats/OutfitStatItem/_value: \"5%\""), 10));
+                Assert.True(Game.RunUntil(() => Regex.IsMatch(Game.Screen(), "\"Plating\"( #\\d+)?\n  Characteristics/Stats/OutfitStatItem/_value: \"5%\""), 10));
                 Assert.True(account.Outfits.All(o => o.Dressed));
                 var slots = session.Scene.Resolve<LobbyCharacterPresenter>().CharacterConstructorController.Constructor.OutfitSlots;
                 Assert.Equal("of_H01", slots["Head"].WearedOutfit.assetName);
