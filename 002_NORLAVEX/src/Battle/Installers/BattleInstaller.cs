@@ -141,6 +141,8 @@ namespace NORLAVEX.Battle.Installers
             Container.DeclareSignal<SpawnSceneObjectSignal>();
             Container.DeclareSignal<PickupSceneObjectSignal>();
             Container.DeclareSignal<SpectateDisconnectSignal>();
+            Container.DeclareSignal<BadInternetOpenSignal>();
+            Container.DeclareSignal<BadInternetCloseSignal>();
         }
     }
 }
