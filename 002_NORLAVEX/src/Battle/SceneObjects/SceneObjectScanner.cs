@@ -39,7 +39,8 @@ namespace NORLAVEX.Battle.SceneObjects
                 }
             }
 
-            if (nearest == _detected)
+            // By reference: a destroyed item compares equal to null, and its going is reported.
+            if (ReferenceEquals(nearest, _detected))
             {
                 return;
             }
