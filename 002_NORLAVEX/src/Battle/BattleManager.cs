@@ -157,11 +157,11 @@ namespace NORLAVEX.Battle
             _battleEndSubscribed = subscribe;
             if (subscribe)
             {
-                _signalBus.Subscribe<BattleEndSignal>(OnBattleEnd);
+                _signalBus.Subscribe<BattleEndSignal>(LoadLobby);
             }
             else
             {
-                _signalBus.TryUnsubscribe<BattleEndSignal>(OnBattleEnd);
+                _signalBus.TryUnsubscribe<BattleEndSignal>(LoadLobby);
             }
         }
 
@@ -255,7 +255,7 @@ namespace NORLAVEX.Battle
             }
         }
 
-        private void OnBattleEnd()
+        public void LoadLobby()
         {
             SetBattleEndSubscribe(false);
             _sceneLoader.LoadScene("TransitionLoading", LoadSceneMode.Single, container =>

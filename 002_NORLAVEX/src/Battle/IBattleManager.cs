@@ -36,5 +36,10 @@ namespace NORLAVEX.Battle
         /// Switches whether the end of the battle takes the player back to the lobby.
         /// </summary>
         void SetBattleEndSubscribe(bool subscribe);
+
+        /// <summary>
+        /// Leaves the battle for the lobby.
+        /// </summary>
+        void LoadLobby();
     }
 }

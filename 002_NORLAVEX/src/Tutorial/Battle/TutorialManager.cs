@@ -301,7 +301,7 @@ namespace NORLAVEX.Tutorial.Battle
         
         private void OnBattleEnd(BattleEndSignal closeViewSignal)
         {
-            // Once: closing the rules ends the battle again, on the way to the lobby.
+            // Once: the rules popup takes the player to the lobby itself.
             _signalBus.TryUnsubscribe<BattleEndSignal>(OnBattleEnd);
             TutorialViewManager.ViewFacade.SetView<TutorialRulesPopup>(ViewLayers.PopupLayer);
         }
