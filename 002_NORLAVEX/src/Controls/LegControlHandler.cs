@@ -7,8 +7,8 @@ namespace NORLAVEX.Controls
 {
     /// <summary>
     /// Walks the unit by the move stick: on each fixed step the rigidbody gets the stick direction
-    /// (up is world +z) times Speed, and the move transform turns to face it. A restore request
-    /// puts the unit straight onto the given position.
+    /// (up is world +z) times Speed, the unit's move speed as it is at that step, and the move
+    /// transform turns to face it. A restore request puts the unit straight onto the given position.
     /// </summary>
     public sealed class LegControlHandler : IControlHandler
     {
@@ -23,7 +23,11 @@ namespace NORLAVEX.Controls
             _strategy = strategy;
         }
 
-        public float Speed { get; set; }
+        public float Speed
+        {
+            get { return _unit.Model.MoveSpeed.Value; }
+            set { _unit.Model.MoveSpeed.SetBaseValue(value); }
+        }
 
         public void ApplyRigidbody(Rigidbody rigidbody)
         {
@@ -33,7 +37,6 @@ namespace NORLAVEX.Controls
         public void ApplyMech(IUnitController unitController)
         {
             _unit = unitController;
-            Speed = unitController.Model.MoveSpeed.Value;
         }
 
         public void Enable()
