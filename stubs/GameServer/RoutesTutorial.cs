@@ -1,5 +1,6 @@
 // Stand-in for the game's server: tutorial progress. The scenarios the client reports completed are kept per
-// account (by the number the client sends), and the battle tutorial's completion on the account, which leaves its reward.
+// account (by the number the client sends), and the battle tutorial's completion on the account, which leaves its reward;
+// the tutorial's keep-alive ping is answered for a signed-in player.
 using System.Collections.Generic;
 
 namespace GameServer
@@ -54,6 +55,13 @@ namespace GameServer
             }
 
             account.TutorialCompleted = true;
+            return null;
+        }
+
+        [Route("GET", "ping/authorized")]
+        private static object Ping(Request request)
+        {
+            request.RequireAccount();
             return null;
         }
 
