@@ -5,6 +5,7 @@ using NORLAVEX.Battle;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Popups;
 using NORLAVEX.Host;
+using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
@@ -36,13 +37,15 @@ namespace NORLAVEX.Tests
 
                 Game.Click("SkipButton");
                 session.WaitFor<BattleFinishPopup>();
-                Assert.True(account.TutorialCompleted);
+                Assert.True(Game.RunUntil(() => account.TutorialCompleted, 3), "the server did not count the tutorial done");
                 Game.Wait(1);
                 Game.Click("BattleFinishPopup/ContinueButton");
                 session.WaitFor<TutorialRulesPopup>();
                 Game.Wait(1);
                 Game.Click("TutorialRulesPopup/_closeButton");
                 session.WaitFor<BattleRewardPresenter>(15);
+                var sessionId = "SessionId=" + session.Project.Resolve<IToken>().AccessToken.Value;
+                Assert.Single(DevToDev.Analytics.Events, e => e.StartsWith("BattleFinished ") && e.Contains(sessionId));
 
                 // The next battle is an online one.
                 Game.Click("BattleRewardPresenter/ClaimButton/Button");
@@ -205,6 +208,7 @@ namespace NORLAVEX.Tests
                 Assert.True(Game.RunUntil(() => Game.Find("PickupWindow/_view/_pickupButton") != null, 2));
                 Game.Click("PickupWindow/_view/_pickupButton");
                 Assert.True(Game.RunUntil(() => Game.Screen().Contains("\"Picked up "), 3), "nothing was picked up");
+                Assert.True(Game.RunUntil(() => !Game.Screen().Contains("hud: PickupWindow"), 2), "the pickup window stayed open");
             }
         }
     }
