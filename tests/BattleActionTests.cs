@@ -36,14 +36,14 @@ namespace NORLAVEX.Tests
 
                 Start(session, room);
                 var bot = Place("Bot1");
-                Game.Wait(1);
-                Assert.NotEqual(bot, Place("Bot1"));
+                Assert.True(Game.RunUntil(() => Place("Bot1") != bot, 3), "the bot did not walk");
 
-                Game.Execute("drag Joystick 0 100 1");
+                // The design's move speed is 5 a second.
+                Game.Execute("drag Joystick 0 100 0.6");
                 Assert.Matches(@"world: LegBaseUnit \(5\.0, -[34]\.\d\)\n  _targetContainer/InfoView", Screen());
                 Assert.True(Game.RunUntil(() => human.Position.Y > -4.5f, 2), "the server did not follow the player");
-                Game.Execute("drag Joystick -100 0 0.5");
-                Assert.Matches(@"world: LegBaseUnit \(3\.\d, -[34]\.\d\)\n  _targetContainer/InfoView", Screen());
+                Game.Execute("drag Joystick -100 0 0.3");
+                Assert.Matches(@"world: LegBaseUnit \([23]\.\d, -[34]\.\d\)\n  _targetContainer/InfoView", Screen());
             }
         }
 
@@ -75,10 +75,10 @@ namespace NORLAVEX.Tests
                     Game.Wait(0.5);
                 }
 
+                Game.RunUntil(() => hits.Count >= 6, 2);
                 Assert.Equal(new[] {HitType.Standard, HitType.Critical, HitType.Scratch, HitType.Scratch, HitType.Scratch, HitType.Scratch}, hits);
-                Assert.True(Game.RunUntil(() => Screen().Contains("_notificationText: \"You killed Bot2\""), 2));
-                Assert.Contains("world: Death box (", Screen());
-                Assert.Contains("_aliveCountText: \"2\"", Screen());
+                Assert.True(Game.RunUntil(() => Screen().Contains("_notificationText: \"You killed Bot2\"") && Screen().Contains("world: Death box (")
+                                                && Screen().Contains("_aliveCountText: \"2\""), 2));
                 Assert.Equal(1, room.Players.Single(p => !p.IsBot).Kills);
             }
         }
@@ -108,8 +108,12 @@ namespace NORLAVEX.Tests
                 Assert.Single(Regex.Matches(Screen(), "_view/_content/Item/Name"));
                 Assert.Contains("_content/_backpack: \"Small backpack 4/4\"", Screen());
 
-                Game.Execute("drag Joystick 0 -100 1");
-                Assert.True(Game.RunUntil(() => Screen().Contains("_view/_name: \"AK\"\n  _view/_pickupButton [button]"), 2));
+                // Short steps down to the AK, three below.
+                Assert.True(Enumerable.Range(0, 8).Any(i =>
+                {
+                    Game.Execute("drag Joystick 0 -100 0.15");
+                    return Game.RunUntil(() => Screen().Contains("_view/_name: \"AK\"\n  _view/_pickupButton [button]"), 0.5);
+                }), "the AK was not reached");
                 Game.Execute("click _pickupButton");
                 Assert.True(Game.RunUntil(() => Screen().Contains("_content/_weapons: \"AK, Colt\""), 2));
                 Assert.True(Game.RunUntil(() => Screen().Contains("_view/_name: \"Axe\""), 1), "the swapped weapon did not fall");

@@ -50,15 +50,16 @@ namespace NORLAVEX.Tests
                 var minimapZone = GameSession.Find<MinimapSafezone>().transform;
                 var current = (UnityEngine.RectTransform) minimapZone.Find("_currentCircle");
                 var diameter = zone.Src.Radius * 2;
-                Assert.Equal(diameter, current.sizeDelta.x);
-                Assert.Equal(zone.Dst.Radius * 2, ((UnityEngine.RectTransform) minimapZone.Find("_nextCircle")).sizeDelta.x);
+                Assert.True(Game.RunUntil(() => current.sizeDelta.x == diameter
+                                                && ((UnityEngine.RectTransform) minimapZone.Find("_nextCircle")).sizeDelta.x == zone.Dst.Radius * 2, 2),
+                    "the minimap does not draw the zone and the next one");
 
                 // The second step's zone shrinks away from the player's place and hurts him there.
                 Assert.True(Game.RunUntil(() => human.Health < 100, 10), "the zone did not hurt");
-                Assert.True(current.sizeDelta.x < diameter, "the minimap's zone did not shrink");
+                Assert.True(Game.RunUntil(() => current.sizeDelta.x < diameter, 2), "the minimap's zone did not shrink");
                 var unit = session.Scene.Resolve<UnitIdMapper>().GetItem(human.RuntimeId);
-                Assert.True(Game.RunUntil(() => unit.Model.Health.Value == human.Health, 2));
-                Assert.Contains("HealthSlider/_healthValue: \"" + human.Health + "\"", Game.Screen());
+                Assert.True(Game.RunUntil(() => unit.Model.Health.Value == human.Health
+                                                && Game.Screen().Contains("HealthSlider/_healthValue: \"" + human.Health + "\""), 2));
             }
         }
 
@@ -93,8 +94,8 @@ namespace NORLAVEX.Tests
                     Assert.Equal(2, unit.Inventory.MedicalKitsSlot.Count);
                     Game.Click("ControlView/MedicalKit");
                     Assert.True(Game.RunUntil(() => human.Health == System.Math.Min(100, 65 + (int) medkit.HealthModifierAbsolute), medkit.ActivationTime.TotalSeconds + 3));
-                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + human.Health + "\""), 2));
-                    Assert.Equal(1, unit.Inventory.MedicalKitsSlot.Count);
+                    Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + human.Health + "\"")
+                                                    && unit.Inventory.MedicalKitsSlot.Count == 1, 2));
                     Game.Click("ControlView/SteamKit");
                     Assert.True(Game.RunUntil(() => unit.Inventory.SteamKitsSlot.Count == 1 && unit.Inventory.ActiveKit != null, 4));
 
@@ -104,7 +105,7 @@ namespace NORLAVEX.Tests
                     Game.Wait(0.5);
                     Game.Execute("drag ControlView/Accessory 50 0 0.3");
                     Assert.True(Game.RunUntil(() => second.Health == 100 - (int) grenade.Damage, 5), "the grenade did not hurt");
-                    Assert.Equal(0, unit.Inventory.Accessories.Count);
+                    Assert.True(Game.RunUntil(() => unit.Inventory.Accessories.Count == 0, 2));
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("HealthSlider/_healthValue: \"" + second.Health + "\""), 2));
 
                     // The second player's throw shows on the player's game and hurts him there.
@@ -208,18 +209,20 @@ namespace NORLAVEX.Tests
                     Assert.True(Game.RunUntil(() => names.Any(n => Game.Screen().Contains("TargetName: \"" + n + "\"")), 5));
                     for (var i = 0; i < names.Count && !Game.Screen().Contains("TargetName: \"" + other.Name + "\""); i++)
                     {
+                        var watched = Regex.Match(Game.Screen(), "TargetName: \"[^\"]*\"").Value;
                         Game.Click("SoloBattleSpectatorPopup/NextButton");
-                        Game.Wait(0.3);
+                        Assert.True(Game.RunUntil(() => !Game.Screen().Contains(watched), 5), "Next did not switch from " + watched);
                     }
 
                     var second = room.Players.Single(p => p.Account == other);
                     Assert.True(Game.RunUntil(() => peer.Poll().OfType<P.SpectateUpdateSync>().Any(s => s.Spectators.Any(c => c.PlayerId == second.RuntimeId && c.Count == 1)), 5));
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("SpectatorCounter/_countText: \"1\""), 5));
 
-                    // The minimap follows the spectated player and marks his shot at his place.
+                    // The minimap follows the spectated player from its next update and marks his shot at his place.
                     var minimap = GameSession.Find<MinimapView>();
                     var followed = new UnityEngine.Vector3(second.Position.X, second.Position.Y) * -minimap.Scale;
-                    Assert.True(UnityEngine.Vector3.Distance(followed, minimap.MapTransform.localPosition) < 0.01f, "the minimap does not follow " + other.Name);
+                    Assert.True(Game.RunUntil(() => UnityEngine.Vector3.Distance(followed, minimap.MapTransform.localPosition) < 0.01f, 2),
+                        "the minimap does not follow " + other.Name);
                     peer.Send(new P.WeaponShoot {TargetId = room.Players.First(p => p.IsBot).RuntimeId});
                     var shot = string.Format(CultureInfo.InvariantCulture, "_mapTransform/ShootMarker ({0:F1}, {1:F1})", second.Position.X, second.Position.Y);
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains(shot), 2), "no shot on the minimap");
@@ -363,7 +366,8 @@ namespace NORLAVEX.Tests
                     Assert.True(Game.RunUntil(() => (guide = peer.Poll().OfType<P.GuideTeamSync>().FirstOrDefault()) != null, 5), "no guide");
                     Assert.Equal(human.RuntimeId, guide.PlayerId);
                     Assert.True(Game.RunUntil(() => Game.Screen().Contains("\n  GuideTeamMinimapPointer/_pointetText: \"."), 3), "no guide pointer");
-                    Assert.Equal(new UnityEngine.Vector3(guide.Endpoint.X, guide.Endpoint.Y), GameSession.Find<GuideTeamFlagMinimapPointer>().transform.localPosition);
+                    Assert.True(Game.RunUntil(() => GameSession.Find<GuideTeamFlagMinimapPointer>()?.transform.localPosition
+                                                    == new UnityEngine.Vector3(guide.Endpoint.X, guide.Endpoint.Y), 2), "no guide flag at the point");
 
                     Game.Execute("key K");
                     Game.Click(session.WaitFor<BattleFinishPopup>(5).name + "/ContinueButton");

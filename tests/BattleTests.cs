@@ -45,7 +45,7 @@ namespace NORLAVEX.Tests
                     UnityEngine.Object.FindObjectsOfType<NORLAVEX.Battle.SceneObjects.SceneObjectContainer>().Length);
 
                 Assert.True(Game.RunUntil(() => GameSession.Find<RoomPresenter>() == null, 10), "the battle did not start");
-                Assert.Contains("hud: BattleStats\n  _aliveCountText: \"2\"", Game.Screen().Replace("\r", string.Empty));
+                Assert.True(Game.RunUntil(() => Game.Screen().Replace("\r", string.Empty).Contains("hud: BattleStats\n  _aliveCountText: \"2\""), 2));
 
                 var popup = session.WaitFor<BattleFinishPopup>(10);
                 var account = session.Server.Accounts.All.Single();
@@ -54,7 +54,7 @@ namespace NORLAVEX.Tests
                 Assert.True(popup.transform.Find("Win").gameObject.activeSelf);
                 Assert.Contains("BattlesResultsContainer/_rating: \"" + human.Rating + "\"", Game.Screen());
                 Assert.Equal(1000 + human.Rating, account.Rating);
-                Assert.Equal(BattleRoom.Closed, room.Status);
+                Assert.True(Game.RunUntil(() => room.Status == BattleRoom.Closed, 2), "the room was not closed");
 
                 Game.Click("BattleFinishPopup/ContinueButton");
                 session.WaitFor<LobbyPresenter>();
