@@ -146,19 +146,45 @@ namespace NORLAVEX.Host
         public static GameObject Find(string name)
         {
             var index = name.LastIndexOf('#');
-            var found = Matches(index < 0 ? name : name.Substring(0, index), Active());
+            var found = Matches(index < 0 ? name : name.Substring(0, index), ActivePaths());
             return index < 0 ? found.LastOrDefault() : found.ElementAtOrDefault(int.Parse(name.Substring(index + 1)) - 1);
         }
 
-        private static List<GameObject> Matches(string name, IEnumerable<GameObject> among)
+        private static List<GameObject> Matches(string name, List<KeyValuePair<GameObject, string[]>> among)
         {
             var wanted = name.Trim('/').Split('/');
-            return among.Where(o =>
+            return among.Where(o => EndsWith(o.Value, wanted)).Select(o => o.Key).ToList();
+        }
+
+        /// <summary>
+        /// Whether a path ends in the wanted names, the last compared first; a full type name stands for its short one.
+        /// </summary>
+        private static bool EndsWith(string[] path, string[] wanted)
+        {
+            if (path.Length < wanted.Length)
             {
-                var path = Path(o).Split('/');
-                return path.Length >= wanted.Length && wanted.Select((part, i) => path[path.Length - wanted.Length + i])
-                    .Zip(wanted, (have, want) => have == want || have.EndsWith("." + want)).All(match => match);
-            }).ToList();
+                return false;
+            }
+
+            for (var i = 1; i <= wanted.Length; i++)
+            {
+                var have = path[path.Length - i];
+                var want = wanted[wanted.Length - i];
+                if (have != want && !(have.Length > want.Length && have[have.Length - want.Length - 1] == '.' && have.EndsWith(want, StringComparison.Ordinal)))
+                {
+                    return false;
+                }
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// The active objects, each with the names of its path, read once for all the lookups of a screen.
+        /// </summary>
+        private static List<KeyValuePair<GameObject, string[]>> ActivePaths()
+        {
+            return Active().Select(o => new KeyValuePair<GameObject, string[]>(o, Path(o).Split('/'))).ToList();
         }
 
         public static string Click(string name)
@@ -227,8 +253,8 @@ namespace NORLAVEX.Host
         public static string Screen()
         {
             var text = new StringBuilder();
-            var active = Active().ToList();
-            foreach (var window in Active().Select(o => o.GetComponent<WindowPresenter>()).Where(w => w != null))
+            var active = ActivePaths();
+            foreach (var window in active.Select(o => o.Key.GetComponent<WindowPresenter>()).Where(w => w != null))
             {
                 text.AppendLine((window.Layer == null ? "-" : window.Layer.name) + ": " + window.GetType().Name);
                 var children = new List<GameObject>();
@@ -250,7 +276,7 @@ namespace NORLAVEX.Host
 
             // Views put on a layer beside the windows (the tutorial's pointer, dialogs and info panel),
             // with the parts of them that show.
-            foreach (var view in Active().Select(o => o.GetComponent<ViewPresenter>()).Where(v => v != null && !(v is WindowPresenter) &&
+            foreach (var view in active.Select(o => o.Key.GetComponent<ViewPresenter>()).Where(v => v != null && !(v is WindowPresenter) &&
                 v.transform.parent != null && v.transform.parent.GetComponent<ViewLayer>() != null))
             {
                 text.AppendLine(view.transform.parent.name + ": " + view.GetType().Name);
@@ -263,7 +289,7 @@ namespace NORLAVEX.Host
                 }
             }
 
-            foreach (var canvas in Active().Select(o => o.GetComponent<ViewManager>()).Where(m => m != null && m.CurrentCanvas != null).Select(m => m.CurrentCanvas.transform))
+            foreach (var canvas in active.Select(o => o.Key.GetComponent<ViewManager>()).Where(m => m != null && m.CurrentCanvas != null).Select(m => m.CurrentCanvas.transform))
             {
                 for (var i = 0; i < canvas.childCount; i++)
                 {
@@ -302,7 +328,7 @@ namespace NORLAVEX.Host
             }
 
             // The character a character view shows (the lobby's), with the outfit each of its slots wears.
-            foreach (var character in active.Select(o => o.GetComponent<CharacterPresenter>()).Where(c => c != null &&
+            foreach (var character in active.Select(o => o.Key.GetComponent<CharacterPresenter>()).Where(c => c != null &&
                 c.CharacterConstructorController.Constructor != null && c.CharacterConstructorController.Constructor.gameObject.activeInHierarchy))
             {
                 text.AppendLine("character: " + character.GetType().Name);
@@ -319,7 +345,7 @@ namespace NORLAVEX.Host
         /// A line of the screen: the object's path below top and what it shows, ending in " #N" when the
         /// path finds several objects, this being the N-th.
         /// </summary>
-        private static string Line(GameObject gameObject, Transform top, string shows, List<GameObject> active)
+        private static string Line(GameObject gameObject, Transform top, string shows, List<KeyValuePair<GameObject, string[]>> active)
         {
             var path = Path(gameObject, top);
             var found = Matches(path, active);
