@@ -195,7 +195,7 @@ namespace NORLAVEX.Aim {
 
         private void ChangeAngle() {
             UpdateTime();
-            Angle = _totalElapsedTime / _duration;
+            Angle = _endAngleValue * Mathf.Min(_totalElapsedTime / _duration, 1f);
             if (Angle >= _endAngleValue) {
                 _startChangeAngle = false;
                 OnChangeCompleteAction?.Invoke();
@@ -204,7 +204,7 @@ namespace NORLAVEX.Aim {
 
         private void ChangeDistance() {
             UpdateTime();
-            Distance = _totalElapsedTime / _duration;
+            Distance = _endDistanceValue * Mathf.Min(_totalElapsedTime / _duration, 1f);
             if (Distance >= _endDistanceValue) {
                 _startChangeDistance = false;
                 OnChangeCompleteAction?.Invoke();
@@ -235,13 +235,11 @@ namespace NORLAVEX.Aim {
             _uv = new Vector2[SegmentCount * 4 * 2];
             _colors = new Color[SegmentCount * 4 * 2];
             _triangles = new int[SegmentCount * 6 * 2];
-            // The coefficient array exists only if RaycastObstacles was true here. Switching it on
-            // later needs another AllocMemory before a mesh is built.
-            if (RaycastObstacles) {
-                _raycastDistanceKoefs = new float[SegmentCount];
-                // RaycastNonAlloc fills at most 32 hits per ray. Any further hits are dropped.
-                _raycastHits = new RaycastHit[32];
-            }
+            // The coefficient array is always allocated, so RaycastObstacles can be switched on
+            // at any time.
+            _raycastDistanceKoefs = new float[SegmentCount];
+            // RaycastNonAlloc fills at most 32 hits per ray. Any further hits are dropped.
+            _raycastHits = new RaycastHit[32];
 
             GenerateMesh();
         }
@@ -319,10 +317,10 @@ namespace NORLAVEX.Aim {
                         _centerTransformed = _distanceTransformed;
                     }
 
-                    _vertices[this.i + 0] = new Vector3(cos0 * center, 0, sin0 * center);
+                    _vertices[this.i + 0] = new Vector3(cos0 * _centerTransformed, 0, sin0 * _centerTransformed);
                     _vertices[this.i + 1] = new Vector3(cos0 * _distanceTransformed, 0, sin0 * _distanceTransformed);
                     _vertices[this.i + 2] = new Vector3(cos1 * _distanceTransformed, 0, sin1 * _distanceTransformed);
-                    _vertices[this.i + 3] = new Vector3(cos1 * center, 0, sin1 * center);
+                    _vertices[this.i + 3] = new Vector3(cos1 * _centerTransformed, 0, sin1 * _centerTransformed);
                 }
                 else {
                     _vertices[this.i + 0] = new Vector3(cos0 * center, 0, sin0 * center);
