@@ -205,7 +205,6 @@ namespace NORLAVEX.Battle.Betting {
 		private void OnBetPrizeSync(BetPrizeSync betPrizeSync) {
 			List<MaterialItemModel> materialsModel = new List<MaterialItemModel>();
 			List<int> uniqueMaterialIds = new List<int>();
-			betPrizeSync.MaterialIds.AddRange(betPrizeSync.MaterialIds);
 
 			//creating MaterialItemModels and merge them for optimization view
 			foreach (var materialId in betPrizeSync.MaterialIds) {
