@@ -296,7 +296,7 @@ namespace NORLAVEX.Battle.Developer {
             // FireRange acts as a damage multiplier scaled by the enhance factor and never goes
             // below 1. Example: damage 20, FireRange 1.5, factor 0.2 gives 1.5 × 1.2 = 1.8 and
             // RoundToInt(36) = 36.
-            var fireRange = (float) fireRangeAttribute.Value * (dealDamageNotify.EnhancedFactor + 1);
+            var fireRange = (fireRangeAttribute == null ? 0f : (float) fireRangeAttribute.Value) * (dealDamageNotify.EnhancedFactor + 1);
             if (fireRange < 1) {
                 fireRange = 1;
             }
@@ -307,7 +307,7 @@ namespace NORLAVEX.Battle.Developer {
             // so the enhancement always shows.
             if (DealDamageEnhanced && dealDamageNotify.EnhancedFactor < 0.01f) {
                 weaponDamage = 0;
-            } else if (dealDamageNotify.EnhancedFactor > 0.01f && fireRangeAttribute.Value > 0 && playerDamage == weaponDamage) {
+            } else if (dealDamageNotify.EnhancedFactor > 0.01f && fireRangeAttribute != null && fireRangeAttribute.Value > 0 && playerDamage == weaponDamage) {
                 weaponDamage++;
             }
 
