@@ -7,6 +7,6 @@ namespace NORLAVEX.Battle.Domain
     /// </summary>
     public sealed class BattleModel : IBattleModel
     {
-        public ReactiveProperty<float> BattleTime { get; }
+        public ReactiveProperty<float> BattleTime { get; } = new ReactiveProperty<float>();
     }
 }
