@@ -56,12 +56,11 @@ namespace NORLAVEX.Battle.Effects.Handlers
 
         protected override void OnRemoveEffect(StealthEffect effect)
         {
-            if (_effects.Contains(effect))
+            if (_effects.Remove(effect) && _effects.Count == 0)
             {
                 var bushExitNotify = _messageNotifier.GetMessage<BushExitNotify>();
                 bushExitNotify.UnitController = UnitController;
                 _messageNotifier.Send(bushExitNotify);
-                _effects.Remove(effect);
             }
             
             if (_effects.Count > 0)
