@@ -111,8 +111,12 @@ namespace NORLAVEX.Battle.Effects
                 // shrinks by the target's hide distance. Example: 3 + 2 - 1 gives 4, so units
                 // closer than 4 units are revealed.
                 var distance = activeUnitController.Model.StealthDistance + activeUnitController.Model.DetectDistance - detectedUnitController.Model.HideDistance;
-                // Squared distances avoid a square root; a radius of zero or less only looks right
-                // if it is positive, since -4 squared is also 16.
+                // Squared distances avoid a square root; a radius of zero or less is skipped first,
+                // since -4 squared is also 16.
+                if (distance <= 0f)
+                {
+                    continue;
+                }
                 if ((activeUnitController.View.Transform.position - detectedUnitController.View.Transform.position).sqrMagnitude < distance * distance)
                 {
                     ResetEffect(detectedUnitController);
