@@ -338,6 +338,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
             if (Time.realtimeSinceStartup > _startTime && _initGame == false)
             {
                 _initGame = true;
+                _lastSyncTime = Time.realtimeSinceStartup;
                 Debug.Log("Init game");
                 InitGame();
             }
@@ -347,7 +348,7 @@ namespace NORLAVEX.Battle.Network.LiteNet
                 var deltaSyncTime = Time.realtimeSinceStartup - _lastSyncTime;
 
                 // Syncs at most about every 20 ms. The delta is measured from the previous send,
-                // so the first one can be large because _lastSyncTime starts at 0.
+                // or from init for the first one.
                 if (_sendMessage && deltaSyncTime > 0.02f)
                 {
                     _lastSyncTime = Time.realtimeSinceStartup;
