@@ -70,7 +70,7 @@ namespace NORLAVEX.Battle.Targeting.Aiming
         public IDestroyableController CheckTarget(Vector3 position, Vector3 direction, float distance)
         {
             // Adds 0.1 to the distance before squaring, e.g. 5 becomes 26.01. CheckEnemies then
-            // compares this squared value with a plain distance, not a squared one.
+            // compares this squared value with a squared distance.
             var sqrDist = Mathf.Pow(distance + 0.1f, 2f);
             ITargetSelectable target = CheckEnemies(position, direction, 3f, sqrDist);
             return target?.DestroyableController;
@@ -87,7 +87,7 @@ namespace NORLAVEX.Battle.Targeting.Aiming
                 Vector2 oldPosition = new Vector2(position.x, position.z) - direction;
                 Vector2 targetPosition = new Vector2(target.TargetTransform.position.x, target.TargetTransform.position.z);
                 float angle = Vector2.Angle(targetPosition - oldPosition, direction);
-                float dist = Vector2.Distance(oldPosition, targetPosition);
+                float dist = (targetPosition - oldPosition).sqrMagnitude;
                 if ((angle <= maxAngle) && (dist <= range))
                 {
                     return target;
