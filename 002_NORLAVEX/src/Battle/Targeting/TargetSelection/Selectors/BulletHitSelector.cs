@@ -135,7 +135,7 @@ namespace NORLAVEX.Battle.Targeting.TargetSelection.Selectors
         private void OnDealDamageSync(DealDamageNotify dealDamageNotify)
         {
             // Only damage dealt by this shooter with a non-throwing weapon selects a target.
-            if ((dealDamageNotify.Shooter == Shooter.DestroyableController) && (_unitController.GetActiveWeapon().WeaponModel.WeaponBehavior != WeaponBehavior.Throw))
+            if ((dealDamageNotify.Shooter == Shooter.DestroyableController) && (_unitController != null) && (_unitController.GetActiveWeapon().WeaponModel.WeaponBehavior != WeaponBehavior.Throw))
             { // выбор нового
                 CheckTarget(dealDamageNotify.Target);
             }
