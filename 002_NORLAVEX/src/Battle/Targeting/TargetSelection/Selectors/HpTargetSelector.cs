@@ -21,10 +21,15 @@ namespace NORLAVEX.Battle.Targeting.TargetSelection.Selectors
 
 			ITargetSelectableView mostSuitedTarget = null;
 
-			// Range, visibility and death are not checked here; the base update drops such a pick
-			// in the same frame. Ties keep the earlier view.
+			// Range and visibility are not checked here; the base update drops such a pick
+			// in the same frame. Dead views are skipped. Ties keep the earlier view.
 			for (var i = 0; i < TargetSelectableViews.Count; i++)
 			{
+				if (TargetSelectableViews[i].Target.Health <= 0)
+				{
+					continue;
+				}
+
 				if (mostSuitedTarget == null || TargetSelectableViews[i].Target.Health < mostSuitedTarget.Target.Health)
 				{
 					mostSuitedTarget = TargetSelectableViews[i];
