@@ -99,6 +99,8 @@ namespace NORLAVEX.Battle.Targeting.TargetSelection
                     //если эта цель сокрылась - сбрасываем таргет
                     if (!ActiveTarget.Target.Visible)
                     {
+                        Shooter.SetAutoTarget(false, Vector3.zero);
+                        ActiveTarget.Target.OnDestroyEvent -= OnTargetDestroyed;
                         ActiveTarget = null;
                     }
                 }
