@@ -30,11 +30,12 @@ namespace NORLAVEX.Battle.Targeting.TargetSelection
 
         /// <summary>
         /// Non-helper selectors only get targets from other teams or with no team info. The
-        /// available list only grows and is never reset.
+        /// available list is rebuilt from the given targets on every call.
         /// </summary>
         public override void RefillTarget(List<ITargetSelectableView> targets)
         {
             //наполняем активные пилюльки только проверочными целями
+            _availableTargets.Clear();
             for (int i = 0; i < targets.Count; i++)
             {
                 if (_availableTargets.Contains(targets[i]))
