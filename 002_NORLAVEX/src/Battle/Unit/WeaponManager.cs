@@ -93,15 +93,18 @@ namespace NORLAVEX.Battle.Unit
             
             target = aimController.GetTarget();
 
-            // Distance is only measured for auto-targeted shots; a directional shot keeps
-            // sqrDistance at zero, so its accuracy still gets the close-range distance bonus.
-            if (!isDirectionShoot && target != null)
+            // Distance is measured whenever there is a target, so both auto and directional shots
+            // get the distance bonus only from their real range.
+            if (target != null)
             {
                 sqrDistance = Vector3.SqrMagnitude(
                     target.DestroyableView.Transform.position - _unitController.View.BodyTransform.position);
                 // Turns the unit's container toward the auto target so the shot visually leaves in
                 // the target's direction.
-                _unitController.View.TransformContainer.forward = (target.DestroyableView.Transform.position - _unitController.View.Transform.position).normalized;
+                if (!isDirectionShoot)
+                {
+                    _unitController.View.TransformContainer.forward = (target.DestroyableView.Transform.position - _unitController.View.Transform.position).normalized;
+                }
             }
 
             // On a miss the shot is reported as a graze along a random yaw spread; a DismissAngle
