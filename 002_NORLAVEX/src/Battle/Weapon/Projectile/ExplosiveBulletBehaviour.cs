@@ -117,7 +117,7 @@ namespace NORLAVEX.Battle.Weapon.Projectile
         }
 
         /// <summary>
-        /// Scales _aoeDamage by a factor that is interpolated from the squared distance to the
+        /// Scales _aoeDamage by a factor that is interpolated from the distance to the
         /// target over _radius. Lerp clamps its last argument to the range 0 to 1.
         /// </summary>
         public void CalculateDamage(Transform target)
@@ -127,7 +127,7 @@ namespace NORLAVEX.Battle.Weapon.Projectile
                 return;
             }
 
-            var dist = (transform.position - target.position).sqrMagnitude;
+            var dist = (transform.position - target.position).magnitude;
 
             var damageFactor = Mathf.Lerp(
                 _minDamageFactor,
