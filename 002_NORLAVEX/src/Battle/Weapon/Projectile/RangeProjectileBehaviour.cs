@@ -225,6 +225,7 @@ namespace NORLAVEX.Battle.Weapon.Projectile
             var hitSize = Physics.RaycastNonAlloc(ray, _raycastHits, distance, (int) PlayerAndSkritingMask);
             if (hitSize > 0)
             {
+                var nearest = -1;
                 for (var i = 0; i < hitSize; i++)
                 {
                     RaycastHit hitt = _raycastHits[i];
@@ -233,11 +234,14 @@ namespace NORLAVEX.Battle.Weapon.Projectile
                         continue;
                     }
 
-                    if (hitt.collider.gameObject.layer != 9)
+                    if (nearest < 0 || hitt.distance < _raycastHits[nearest].distance)
                     {
-                        break;
+                        nearest = i;
                     }
+                }
 
+                if (nearest >= 0 && _raycastHits[nearest].collider.gameObject.layer == 9)
+                {
                     OnOutOfRange();
                     return;
                 }
