@@ -64,9 +64,6 @@ namespace NORLAVEX.Build
                 throw;
             }
 
-            // The stored date is always moved back one day before it is returned.
-            result.BuildDateTime = result.BuildDateTime.Subtract(TimeSpan.FromDays(1));
-            
             return result;
         }
     }
