@@ -353,7 +353,7 @@ public class CharacterAnimationController : MonoBehaviour
         weaponDirectionRotation = transform.rotation;
         currentWeapon = weapon;
 
-        float angle = Vector3.SignedAngle(transform.forward, transform.forward, Vector3.up);
+        float angle = Vector3.SignedAngle(this.transform.forward, transform.forward, Vector3.up);
         rotationTo = angle / 180f;
     }
 
@@ -390,7 +390,7 @@ public class CharacterAnimationController : MonoBehaviour
 
         if (currentWeapon != null)
         {
-            Quaternion.Lerp(currentWeapon.transform.rotation, weaponDirectionRotation, Time.deltaTime);        
+            currentWeapon.transform.rotation = Quaternion.Lerp(currentWeapon.transform.rotation, weaponDirectionRotation, Time.deltaTime);        
         }
 
         _look = Mathf.Lerp(_look, _lookTo, Time.deltaTime * 4);
