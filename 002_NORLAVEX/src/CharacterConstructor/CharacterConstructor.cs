@@ -515,8 +515,12 @@ namespace NORLAVEX.CharacterConstructor
                         break;
                     }
                 }
+                if (!boneLinked)
+                {
+                    sortedBones.Add(renderer.bones[k]);
+                }
             }
-            // An unmatched bone is left out, which shifts the later indexes down by one.
+            // An unmatched bone keeps the outfit's own bone, so the later indexes stay in place.
             renderer.bones = sortedBones.ToArray();
         }
 
