@@ -62,12 +62,19 @@ namespace NORLAVEX.CharacterConstructor
                     wBones.Add(bone);
                 }
 
-                // A mesh without a texture adds no atlas rect, so the UV rects below no longer
-                // line up with meshes.
+                // A mesh without a texture adds a plain white texture, so every mesh keeps its
+                // own atlas rect.
                 if (wSkinnedMesh.material.mainTexture != null)
                 {
                     wTextures.Add(
                         wSkinnedMesh.GetComponent<Renderer>().material.mainTexture as Texture2D);
+                }
+                else
+                {
+                    var wBlank = new Texture2D(1, 1);
+                    wBlank.SetPixel(0, 0, Color.white);
+                    wBlank.Apply();
+                    wTextures.Add(wBlank);
                 }
 
                 wBoneWeight.mesh = wSkinnedMesh.sharedMesh;
@@ -75,7 +82,7 @@ namespace NORLAVEX.CharacterConstructor
                 // indexed by mesh although sized by submesh count.
                 wVertexCountIds[i] = wBoneWeight.mesh.vertexCount;
 
-                wBoneWeight.transform = wSkinnedMesh.transform.localToWorldMatrix;
+                wBoneWeight.transform = gameObject.transform.worldToLocalMatrix * wSkinnedMesh.transform.localToWorldMatrix;
                 wCombines.Add(wBoneWeight);
                 // Destroy is deferred to frame end, so the data read below is still there.
                 Object.Destroy(wSkinnedMesh.gameObject); //destory source mesh
@@ -86,7 +93,7 @@ namespace NORLAVEX.CharacterConstructor
             for (var i = 0; i < wBones.Count; i++)
             {
                 // Bind pose for each bone relative to the combined object.
-                wTransforms.Add(wBones[i].worldToLocalMatrix * gameObject.transform.worldToLocalMatrix);
+                wTransforms.Add(wBones[i].worldToLocalMatrix * gameObject.transform.localToWorldMatrix);
             }
 
             //Add new skinned mesh renderer to this object
@@ -115,8 +122,8 @@ namespace NORLAVEX.CharacterConstructor
                 wUvs[j].x = (wUVs[j].x * uvList[wCurrentMatIndex].width) + uvList[wCurrentMatIndex].x;
                 wUvs[j].y = (wUVs[j].y * uvList[wCurrentMatIndex].height) + uvList[wCurrentMatIndex].y;
 
-                // Moves on to the next rect one vertex after a mesh's range ends.
-                if (j >= wVertexCountIds[wCurrentMatIndex] + wCurrentVertexStart)
+                // Moves on to the next rect once a mesh's range ends.
+                if (j + 1 >= wVertexCountIds[wCurrentMatIndex] + wCurrentVertexStart)
                 {
                     wCurrentVertexStart += wVertexCountIds[wCurrentMatIndex];
                     wCurrentMatIndex++;
