@@ -74,13 +74,15 @@ namespace NORLAVEX.Core.ZenjectUi.Layers
                 for (int i = 0; i < _inLineViews.Count; i++)
                 {
                     // Inserts right after the first queued entry whose type matches the current
-                    // window; if no entry matches, nothing is added.
+                    // window; if no entry matches, the view goes to the front of the queue.
                     if (_inLineViews[i].ViewServiceType == CurrentWindow.GetType())
                     {
                         _inLineViews.Insert(i + 1, new ViewInfo(viewServiceType, options));
                         return;
                     }
                 }
+
+                _inLineViews.Insert(0, new ViewInfo(viewServiceType, options));
             }
         }
 
