@@ -72,6 +72,8 @@ namespace NORLAVEX.Tests
                 var popup = session.WaitFor<UniversalPopup>();
                 Assert.True(popup.transform.Find("NewVersionContainer").gameObject.activeSelf);
                 Assert.False(popup.transform.Find("MaintenanceContainer").gameObject.activeSelf);
+                // A required update can't be closed into the game.
+                Assert.False(popup.transform.Find("CloseButton").gameObject.activeSelf);
                 Assert.Null(GameSession.Find<LobbyPresenter>());
             }
         }

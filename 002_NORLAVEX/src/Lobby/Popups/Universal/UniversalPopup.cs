@@ -40,12 +40,12 @@ namespace NORLAVEX.Lobby.Popups.Universal
             _blockByDeviceContainer.gameObject.SetActive(Data.UniversalPopupType == UniversalPopupType.BlockByDevice);
             _newVersionContainer.gameObject.SetActive(Data.UniversalPopupType == UniversalPopupType.NewVersion);
 
-            if (Data.UniversalPopupType == UniversalPopupType.Maintenance)
+            if (Data.UniversalPopupType == UniversalPopupType.NewVersion)
             {
                 _closePopupButton.gameObject.SetActive(Data.VersionCheckResult == VersionCheckResult.UpdateRecommended);
             }
 
-            else if (Data.UniversalPopupType == UniversalPopupType.BlockByDevice)
+            else if (Data.UniversalPopupType == UniversalPopupType.BlockByDevice || Data.UniversalPopupType == UniversalPopupType.Maintenance)
             {
                 _closePopupButton.gameObject.SetActive(false);
             }
@@ -69,7 +69,7 @@ namespace NORLAVEX.Lobby.Popups.Universal
 
         private void OnClosePopupClick()
         {
-            if (Data.UniversalPopupType == UniversalPopupType.Maintenance)
+            if (Data.UniversalPopupType == UniversalPopupType.NewVersion)
             {
                 _signalBus.Fire<StartLoadGameSignal>();
                 Close();
