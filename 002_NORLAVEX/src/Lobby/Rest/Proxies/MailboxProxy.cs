@@ -29,8 +29,8 @@ namespace NORLAVEX.Lobby.Rest.Proxies
 
         /// <summary>
         /// One "read" request is sent per id, reusing a single request object and serializing it
-        /// before each send. The result is decided as soon as the loop ends. If the requests
-        /// complete later, their failures are not counted yet. Success and fail are called without
+        /// before each send. The result is decided once every request has completed, and fail
+        /// receives the last error reported. Success and fail are called without
         /// a null check, so both must be given.
         /// </summary>
         public void Read(string[] mailIds, Action success, Action<IErrorInfo> fail)
@@ -38,26 +38,42 @@ namespace NORLAVEX.Lobby.Rest.Proxies
             var request = new ReadMailRequest();
             var isFail = false;
             IErrorInfo errorInfo = null;
+            var pending = mailIds.Length;
+            Action complete = () =>
+            {
+                if (--pending > 0)
+                {
+                    return;
+                }
+
+                if (isFail)
+                {
+                    fail.Invoke(errorInfo);
+                }
+                else
+                {
+                    success.Invoke();
+                }
+            };
+
+            if (pending == 0)
+            {
+                success.Invoke();
+                return;
+            }
+
             for (var i = 0; i < mailIds.Length; ++i)
             {
                 request.MailId = mailIds[i];
 
-                // This passes a null success callback, cast to Action so the non-generic overload
+                // This passes a shared completion callback, typed as Action so the non-generic overload
                 // is chosen.
-                PostWaitableRequest("read", request.ToJson(), (Action)null, (error) =>
+                PostWaitableRequest("read", request.ToJson(), complete, (error) =>
                 {
                     isFail = true;
                     errorInfo = error;
+                    complete();
                 });
-            }
-
-            if (isFail)
-            {
-                fail.Invoke(errorInfo);
-            }
-            else
-            {
-                success.Invoke();
             }
         }
 
