@@ -92,7 +92,8 @@ namespace NORLAVEX.Lobby.Screens
                 if (outfit.EndStamp.Subtract(TimerManager.CurrentTime).TotalSeconds < -1d && !_completingCraft.Contains(outfit.OutfitLevelId))
                 {
                     _completingCraft.Add(outfit.OutfitLevelId);
-                    _craftService.Complete(outfit.OutfitLevelId, OnCraftCompleteSuccess, OnCraftCompleteFail);
+                    int? outfitLevelId = outfit.OutfitLevelId;
+                    _craftService.Complete(outfitLevelId, OnCraftCompleteSuccess, () => { _completingCraft.Remove(outfitLevelId); OnCraftCompleteFail(); });
                     // At most one completion request is sent per one-second tick.
                     break;
                 }
