@@ -169,7 +169,7 @@ namespace NORLAVEX.Lobby.Screens
         {
             // Only the first pending invite is handled per response. The rest wait for later
             // polls.
-            var invite = _teamService.InvitationsToTeam.FirstOrDefault();
+            var invite = _teamService.InvitationsToTeam.FirstOrDefault(i => !_viewedInvites.Contains(i.Id));
             // Ids that have already been shown are never shown again, even if the server keeps
             // returning them.
             if (invite != null && !_viewedInvites.Contains(invite.Id))
