@@ -13,6 +13,8 @@ namespace NORLAVEX.Lobby.Screens.Quests {
     public sealed class QuestsUpdateChecker : IInitializable, IDisposable {
 	    [Inject, UsedImplicitly] private IQuestsService _questsService;
 	    [Inject, UsedImplicitly] private readonly SignalBus _signalBus;
+	    private IDisposable _timer;
+	    private DateTime? _timerEndTime;
 	    
 	    public void Initialize() {
 		    _signalBus.Subscribe<QuestStatusUpdatedSignal>(OnQuestsStatusUpdated);
@@ -22,6 +24,8 @@ namespace NORLAVEX.Lobby.Screens.Quests {
 
 	    public void Dispose() {
 		    _signalBus.TryUnsubscribe<QuestStatusUpdatedSignal>(OnQuestsStatusUpdated);
+		    _timer?.Dispose();
+		    _timer = null;
 	    }
 
 	    private void OnUpdateQuests(long time) {
@@ -30,11 +34,17 @@ namespace NORLAVEX.Lobby.Screens.Quests {
 	    }
 
 	    /// <summary>
-	    /// Every status update starts another one-shot timer, and earlier ones are not cancelled. A
-	    /// past end time gives a negative delay, which fires at once.
+	    /// Every status update replaces the pending one-shot timer. A past end time fires at once,
+	    /// the first time only, so a reload that does not advance the end time does not repeat.
 	    /// </summary>
 	    private void OnQuestsStatusUpdated() {
-		    Observable.Timer(_questsService.DailyEndTime - TimerManager.CurrentTime).Subscribe(OnUpdateQuests);
+		    var delay = _questsService.DailyEndTime - TimerManager.CurrentTime;
+		    if (delay < TimeSpan.Zero && _timerEndTime == _questsService.DailyEndTime) {
+			    return;
+		    }
+		    _timer?.Dispose();
+		    _timerEndTime = _questsService.DailyEndTime;
+		    _timer = Observable.Timer(delay).Subscribe(OnUpdateQuests);
 	    }
     }
 }
