@@ -94,6 +94,11 @@ namespace NORLAVEX.Lobby.Screens.Shop
 
         private void OnBuyButtonClick()
         {
+            if (_specialOfferStatus == null)
+            {
+                return;
+            }
+
             var marketItem = new SpecialOfferMarketItem(_specialOfferStatus.Id, _specialOfferStatus.Offer.Id, null, _specialOfferStatus.Segment.ProductId);
             _marketService.Buy(marketItem, OnBuySuccess, OnBuyFail);
         }
