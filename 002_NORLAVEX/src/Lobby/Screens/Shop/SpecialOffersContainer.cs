@@ -138,12 +138,17 @@ namespace NORLAVEX.Lobby.Screens.Shop
             
             for (int i = 0; i < count; i++)
             {
-                // Only the first count views are switched on; views left active by an earlier,
-                // larger offer are never hidden here.
+                // Only the first count views are switched on; the remaining views are hidden
+                // after this loop.
                 _specialOfferItems[i].gameObject.SetActive(true);
                 _specialOfferItems[i].ApplyItem(status.Segment.Loot.Items[i], xPosition);
 
                 xPosition += ItemSize;
+            }
+
+            for (int i = count; i < _specialOfferItems.Count; i++)
+            {
+                _specialOfferItems[i].gameObject.SetActive(false);
             }
         }
     }
