@@ -50,6 +50,11 @@ namespace NORLAVEX.Tests
                 session.WaitFor<NoInternetPresenter>();
                 Assert.Equal(1, account.Upgrades[2]);
                 Assert.Equal(2, account.UpgradePoints);
+
+                // Space resets the upgrades: the points come back on the screen.
+                Game.Execute("key Space");
+                Assert.True(Game.RunUntil(() => Game.Screen().Contains("Container/UpgradePoints: \"3\""), 10));
+                Assert.Empty(account.Upgrades);
             }
         }
 

@@ -11,6 +11,9 @@ namespace UnityEngine
 {
     public static class Debug
     {
+        // The host runs the scripts as the editor does, where this is true.
+        public static bool isDebugBuild => true;
+
         public static void Log(object message) => Console.Out.WriteLine(message);
         public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
         public static void LogWarning(object message) => Console.Error.WriteLine("Warning: " + message);

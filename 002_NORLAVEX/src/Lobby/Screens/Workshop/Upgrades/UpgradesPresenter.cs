@@ -6,7 +6,6 @@ using JetBrains.Annotations;
 using NORLAVEX.Core.ZenjectUi.Presenters;
 using NORLAVEX.Factory;
 using NORLAVEX.Lobby.Profile;
-using NORLAVEX.Lobby.Rest.Proxies;
 using NORLAVEX.Lobby.Screens.Workshop.Materials;
 using NORLAVEX.Lobby.Services;
 using NORLAVEX.Lobby.Signals;
@@ -31,7 +30,6 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Upgrades
         [Inject][UsedImplicitly] private readonly ICharacterService _characterService;
         [Inject][UsedImplicitly] private readonly ILobbyNotificationInfo _lobbyNotificationInfo;
         [Inject][UsedImplicitly] private SignalBus _signalBus;
-        [Inject][UsedImplicitly] private IUpgradeProxy _upgradeProxy;
 
         private LockedUpgradeGroupState _lockedUpgradeGroupState;
 
@@ -180,14 +178,21 @@ namespace NORLAVEX.Lobby.Screens.Workshop.Upgrades
         }
 
         /// <summary>
-        /// Resets upgrades when Space is pressed
+        /// Resets upgrades when Space is pressed in development builds
         /// </summary>
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (UnityEngine.Debug.isDebugBuild && Input.GetKeyDown(KeyCode.Space))
             {
-                // Passes null for both arguments.
-                _upgradeProxy.ResetUpgrade(null, null);
+                _characterService.ResetUpgrade(OnUpgradesReset);
+            }
+        }
+
+        private void OnUpgradesReset()
+        {
+            foreach (var element in _upgradeGroupElements)
+            {
+                element.Initialize(_characterService.Upgrades.FirstOrDefault(u => u.Upgrade.Id == element.UpgradeGroupId));
             }
         }
     }
