@@ -217,6 +217,10 @@ namespace NORLAVEX.Lobby.Services
                             {
                                 string fbId = pair.Key;
                                 CharacterInfoDto characterInfo = Array.Find(charactersInfo, e => e.Id == characterId);
+                                if (characterInfo == null)
+                                {
+                                    continue;
+                                }
                                 FacebookService.FacebookFriend fbFriend = fbFriendList.Find(f => f.Id == fbId);
 
                                 SuggestedFacebookFriend suggestedFacebookFriend = _suggestedFacebookFriendPool.Spawn();
