@@ -117,11 +117,11 @@
             var outfit = _designSnapshot.Outfits.FirstOrDefault(o => o.Id == playerOutfit.Id);
             if (outfit != null && outfit.Category == category)
             {
-              // Unlike the other lookups, a missing level entry makes item null and the next line
-              // throws.
+              // A missing level entry leaves the names null; the model still gives the caller the
+              // worn outfit's id.
               var item =  outfit.Levels.FirstOrDefault(o => o.Level == playerOutfit.Level)?.Outfit;
               return new OutfitItemModel(playerOutfit.Id,  playerOutfit.Level, playerOutfit.Dressed, category,
-                item.DesignName, item.DesignNotes, item.AssetName, null);
+                item?.DesignName, item?.DesignNotes, item?.AssetName, null);
             }
           }
         }
