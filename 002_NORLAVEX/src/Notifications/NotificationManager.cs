@@ -131,6 +131,11 @@ namespace NORLAVEX.Notifications
 
         public void ClearNotification<T>() where T : INotificationMessage
         {
+            if (_notificationAdapter == null)
+            {
+                return;
+            }
+
             INotificationMessage notificationMessage;
             if (_availableNotifications.TryGetValue(typeof(T), out notificationMessage) == false)
             {
