@@ -80,13 +80,16 @@ namespace NORLAVEX.Tutorial.Battle
                 _popupLayer.OnAddViewAction -= OnAddScreenToLayerAction;
             }
             
-            // Assumes LocalPlayer and its WeaponManager still exist at dispose; removing a handler
+            // LocalPlayer may not exist yet at dispose; removing a handler
             // that was never added does nothing.
             if (_tutorialClient != null)
             {
                 _tutorialClient.BattleStartAction -= OnBattleStartListener;
-                _tutorialClient.LocalPlayer.WeaponManager.ReloadWeaponFinishEvent -= OnReloadWeaponFinish;
-                _tutorialClient.LocalPlayer.WeaponManager.WeaponSlotSwitchEvent -= OnWeaponSlotSwitchEvent;
+                if (_tutorialClient.LocalPlayer != null)
+                {
+                    _tutorialClient.LocalPlayer.WeaponManager.ReloadWeaponFinishEvent -= OnReloadWeaponFinish;
+                    _tutorialClient.LocalPlayer.WeaponManager.WeaponSlotSwitchEvent -= OnWeaponSlotSwitchEvent;
+                }
                 _tutorialClient.PickupManager.ItemSelected -= OnItemSelected;
             }
             
