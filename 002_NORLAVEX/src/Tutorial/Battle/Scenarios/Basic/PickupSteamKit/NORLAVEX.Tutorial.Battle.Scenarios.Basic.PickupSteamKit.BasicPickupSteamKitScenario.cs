@@ -177,9 +177,8 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Basic.PickupSteamKit
 			if (useKitEndNotify.Type == KitType.Steam)
 			{
 				TutorialViewManager.JoystickControlView.BlockControl = false;
-				// This subscribes again rather than unsubscribing; OnFinishScenario then removes
-				// one subscription.
-				TutorialClient.MessageSubscriber.Subscribe<UseKitEndNotify>(OnUseKitEnd);
+				// Unsubscribes here; OnFinishScenario's later unsubscribe finds nothing left.
+				TutorialClient.MessageSubscriber.Unsubscribe<UseKitEndNotify>(OnUseKitEnd);
 				FinishScenario();
 			}
 		}
