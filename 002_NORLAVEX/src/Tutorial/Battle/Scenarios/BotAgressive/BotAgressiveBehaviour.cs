@@ -136,7 +136,7 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.BotAgressive
                     message.Time = Time.realtimeSinceStartup;
                     message.PlayerId = _botId;
                     message.Target = TargetController;
-                    message.ShooterPosition = TargetController.DestroyableView.Transform.position;
+                    message.ShooterPosition = _botUnit.DestroyableView.Transform.position;
                     _tutorialClient.MessageSyncNotifier.Send<WeaponShootSync>(message);
                 }
                 else
