@@ -36,11 +36,15 @@ namespace NORLAVEX.Tutorial.Battle.Scenarios.Inventory
             // step is running.
             TutorialClient.MessageSubscriber.Subscribe<UseKitEndNotify>(OnUseKitEnd);
 
-            // With no kits the pickup step is chosen; otherwise CurrentStep is left as it already
-            // is before RunStep.
+            // With no kits the pickup step is chosen; otherwise the use step is chosen before
+            // RunStep.
             if (TutorialClient.LocalPlayer.Inventory.MedicalKitsSlot.Count <= 0)
             {
                 CurrentStep = _inventorySteps[InventoryStepType.PickupWait];
+            }
+            else
+            {
+                CurrentStep = _inventorySteps[InventoryStepType.HealthKitUse];
             }
 
             RunStep();
