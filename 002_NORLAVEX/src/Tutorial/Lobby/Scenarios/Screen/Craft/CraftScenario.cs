@@ -18,11 +18,6 @@ using TutorialScenario = NORLAVEX.Tutorial.Battle.Scenarios.TutorialScenario;
 
 namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft
 {
-    public enum CraftStepEnum
-    {
-        OpenCraft,
-        SelectAndCraft
-    }
     /// <summary>
     /// Two-step craft tutorial: open the workshop from the lobby, then select and craft a starter
     /// primary outfit. Starting any craft ends it early.
