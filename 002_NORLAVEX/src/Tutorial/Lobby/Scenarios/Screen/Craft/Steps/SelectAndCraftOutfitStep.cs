@@ -142,9 +142,10 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Craft.Steps
                 {
                     if (item.IsSelected)
                     {
-                        // A starter item already selected ends the step, but the loop still goes
-                        // on through the remaining items.
+                        // A starter item already selected ends the step and stops processing the
+                        // remaining items.
                         FinishStep();
+                        return;
                     }
                     else
                     {
