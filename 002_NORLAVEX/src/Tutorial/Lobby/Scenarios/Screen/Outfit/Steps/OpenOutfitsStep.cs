@@ -41,6 +41,10 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Outfit.Steps
 				{
 					FinishStep();
 				}
+				else
+				{
+					ShowTab();
+				}
 			}
 		}
 
@@ -60,8 +64,7 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Outfit.Steps
 		private void ShowTab()
 		{
 			TutorialViewManager.ShowAnimation(TutorialAnimationType.OutfitSlots, _workshopPresenter.WorkshopScreenSwitcher.OutfitsToggleButton.transform);
-			// Nothing in this file calls ShowTab, so the toggle listener is attached only if
-			// called from elsewhere.
+			// Called when the workshop shows another tab; attaches the toggle listener.
 			_workshopPresenter.WorkshopScreenSwitcher.OutfitsToggleButton.onValueChanged.AddListener(OnToggleClick);
 		}
 
@@ -73,6 +76,10 @@ namespace NORLAVEX.Tutorial.Lobby.Scenarios.Screen.Outfit.Steps
 				if (_workshopPresenter.OutfitsPresenter.isActiveAndEnabled)
 				{
 					FinishStep();
+				}
+				else
+				{
+					ShowTab();
 				}
 			}
 			else
