@@ -47,8 +47,8 @@ namespace NORLAVEX.Tutorial.Services
 
 
         /// <summary>
-        /// The profile flag is set before the request is sent, so a failed request is not retried
-        /// by a later call in this session.
+        /// The profile flag is set before the request is sent and cleared again if the request
+        /// fails, so a later call in this session retries it.
         /// </summary>
         public void CompleteBattle(bool skipped, Action onComplete)
         {
@@ -67,6 +67,7 @@ namespace NORLAVEX.Tutorial.Services
                 onComplete?.Invoke();
             }, (code) =>
             {
+                _lobbyProfileModel.TutorialCompleted = false;
                 LogService.Log(this, LogType.Network, $"Complete tutorial fail, httpStatusCode: {code}");
             });
         }
