@@ -51,9 +51,9 @@ namespace NORLAVEX.UI.Game
                     OnHealthChanged(_destroyableController.DestroyableModel.Health.Value);
                 })
                 .AddTo(_compositeDisposable);
-            // This draws with MaxHealth as the health value, giving a full bar until the
-            // subscriptions deliver Health.
-            OnHealthChanged(destroyableController.DestroyableModel.MaxHealth.Value);
+            // This draws again from current Health, matching what the subscriptions already
+            // delivered.
+            OnHealthChanged(destroyableController.DestroyableModel.Health.Value);
         }
 
         public void ApplyHealthColor(Color color) {
