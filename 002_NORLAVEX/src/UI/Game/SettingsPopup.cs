@@ -73,6 +73,16 @@ namespace NORLAVEX.UI.Game
             _sensitivitySlider.minValue = 0.1f;
             _sensitivitySlider.maxValue = 10f;
             _sensitivitySlider.value = SettingsManager.Instance.Sensitivity;
+            _sensitivitySlider.onValueChanged.AddListener(OnSensitivityChanged);
+
+            _ignoreZoneSlider.minValue = MinIgnoreZone;
+            _ignoreZoneSlider.maxValue = MaxIgnoreZone;
+            LoadAndBind(_ignoreZoneSlider, IgnoreZonePrefs, OnIgnoreZoneChanged);
+            LoadAndBind(_distanceToUnlockTarget, "DistanceToUnlockTarget", DistanceToUnlockTarget);
+            LoadAndBind(_distanceToLockTarget, "DistanceToLockTarget", DistanceToLockTarget);
+            LoadAndBind(_distanceToLockCrossfadeTarget, "DistanceToLockCrossfadeTarget", DistanceToLockCrossfadeTarget);
+            LoadAndBind(_distanceToUnLockCrossfadeTarget, "DistanceToUnLockCrossfadeTarget", DistanceToUnLockCrossfadeTarget);
+            LoadAndBind(_timeToChangeTarget, "TimeToChangeTarget", TimeToChangeTarget);
            
             _closeButton.onClick.AddListener(Close);
             _leaveBattleButton.onClick.AddListener(LeaveBattle);
@@ -110,6 +120,15 @@ namespace NORLAVEX.UI.Game
         private void TimeToChangeTarget(float data)
         {
             PlayerPrefs.SetFloat("TimeToChangeTarget", data);
+        }
+
+        private static void LoadAndBind(Slider slider, string key, UnityAction<float> onChanged)
+        {
+            if (PlayerPrefs.HasKey(key))
+            {
+                slider.value = PlayerPrefs.GetFloat(key);
+            }
+            slider.onValueChanged.AddListener(onChanged);
         }
 
         [UsedImplicitly]
