@@ -109,19 +109,24 @@ namespace NORLAVEX.Lobby.Services
 
         private void OnReadMailSuccess(string id)
         {
-            // Find returns null when the id is not cached, for example after a reload dropped it,
-            // and the property access would then throw.
-            _mails.Find(m => m.Id == id).ReadStatus = true;
+            // Find returns null when the id is not cached, for example after a reload dropped it;
+            // such an id is skipped.
+            var mail = _mails.Find(m => m.Id == id);
+            if (mail != null)
+                mail.ReadStatus = true;
             _mails.Sort(MailComparison);
             _signalBus.Fire(new MailUpdatedSignal { MailModels = _mails });
         }
 
         private void OnReadMailSuccess(string[] ids)
         {
-            // Each id is looked up separately; one id not in the cache stops the loop before the
-            // sort and the signal.
+            // Each id is looked up separately; an id not in the cache is skipped.
             foreach (var id in ids)
-                _mails.Find(m => m.Id == id).ReadStatus = true;
+            {
+                var mail = _mails.Find(m => m.Id == id);
+                if (mail != null)
+                    mail.ReadStatus = true;
+            }
             
             _mails.Sort(MailComparison);
             _signalBus.Fire(new MailUpdatedSignal { MailModels = _mails });
