@@ -50,6 +50,7 @@ namespace NORLAVEX.Battle.Minimap.Marker
             // Kills a running shrink tween so a reused marker is not scaled to zero or despawned
             // mid-use.
             _image.transform.DOKill();
+            _isDeactivating = false;
             _image.transform.localScale = Vector3.one;
             gameObject.SetActive(true);
             SceneObjectContainer = container;
@@ -64,19 +65,16 @@ namespace NORLAVEX.Battle.Minimap.Marker
                             _image.sprite = _boxSprite;
                             break;
                         default:
-                            _image.sprite = _materialSprite;
+                            _image.sprite = _ammoSprite;
                             break;
                     }
 
                     break;
-                // The sprite assignments here are offset by one type (Armor gets the ammo sprite,
-                // Backpack the armor sprite, Bag the backpack sprite); changing one changes the
-                // icon shown for the type above it.
                 case Torderia.Messaging.Protocol.Dto.Enums.PickupType.Armor:
-                    _image.sprite = _ammoSprite;
+                    _image.sprite = _armorSprite;
                     break;
                 case Torderia.Messaging.Protocol.Dto.Enums.PickupType.Backpack:
-                    _image.sprite = _armorSprite;
+                    _image.sprite = _backpackSprite;
                     break;
                 case Torderia.Messaging.Protocol.Dto.Enums.PickupType.Bag:
                     _image.sprite = _backpackSprite;
@@ -114,6 +112,7 @@ namespace NORLAVEX.Battle.Minimap.Marker
         public void InitPlayerMarker(TeamMemberColor color)
         {
             _image.transform.DOKill();
+            _isDeactivating = false;
             _image.transform.localScale = Vector3.one;
             gameObject.SetActive(true);
             switch (color)
