@@ -410,14 +410,13 @@ namespace NORLAVEX.Battle.Minimap
             _minimapCamera.gameObject.SetActive(false);
             _minimapCanvas.gameObject.SetActive(false);
             
-            // Sets up the minimap state and reparents the objects container to the render canvas
-            // before its local transform is read below.
-            SetWorldMapMode(false, 0);
-
-            // Saved so the container can be returned to its pose under the mask when switching to
-            // the world map.
+            // Saved before the container leaves the mask, so it can be returned to its pose there
+            // when switching to the world map.
             storedMinimapPosition = _minimapView.MinimapMask.MapObjectsContainer.transform.localPosition;
             storedMinimapRotation = _minimapView.MinimapMask.MapObjectsContainer.transform.localRotation;
+
+            // Sets up the minimap state and reparents the objects container to the render canvas.
+            SetWorldMapMode(false, 0);
 
             Debug.DebugBreak();
         }
