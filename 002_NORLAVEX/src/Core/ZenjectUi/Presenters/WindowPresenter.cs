@@ -150,10 +150,10 @@ namespace NORLAVEX.Core.ZenjectUi.Presenters
         {
             base.Start();
 
-            // PlayIn can finish synchronously and set IsEnabled to true, which the next line then
-            // overrides; input stays blocked until an asynchronous transition completes.
-            PlayIn();
+            // Input stays blocked until the opening transition completes, which PlayIn may do
+            // synchronously.
             IsEnabled = false;
+            PlayIn();
 
             // Without a close button the back key is never wired, so OnAndroidBackClick has no
             // default handler.
