@@ -28,11 +28,7 @@ namespace NORLAVEX.Lobby.Rest.Proxies
             GetRequest("float?key=" + key, null, success, fail);
         }
 
-        /// <summary>
-        /// The value parameter is an int here, so only whole numbers can be sent to the float
-        /// route.
-        /// </summary>
-        public void SetFloat(string key, int value, Action success, Action<IErrorInfo> fail)
+        public void SetFloat(string key, float value, Action success, Action<IErrorInfo> fail)
         {
             PostRequest($"float?key={key}&value={value}", null, success, fail);
         }
@@ -42,10 +38,7 @@ namespace NORLAVEX.Lobby.Rest.Proxies
             GetRequest("string?key=" + key, null, success, fail);
         }
 
-        /// <summary>
-        /// The value parameter is an int here too, and it is formatted into the query as digits.
-        /// </summary>
-        public void SetString(string key, int value, Action success, Action<IErrorInfo> fail)
+        public void SetString(string key, string value, Action success, Action<IErrorInfo> fail)
         {
             PostRequest($"string?key={key}&value={value}", null, success, fail);
         }

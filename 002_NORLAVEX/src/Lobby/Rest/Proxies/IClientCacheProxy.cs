@@ -15,9 +15,9 @@ namespace NORLAVEX.Lobby.Rest.Proxies
         void SetInt(string key, int value, Action success, Action<IErrorInfo> fail);
 
         void GetFloat(string key, Action<CacheFloatResponse> success, Action<IErrorInfo> fail);
-        void SetFloat(string key, int value, Action success, Action<IErrorInfo> fail);
+        void SetFloat(string key, float value, Action success, Action<IErrorInfo> fail);
 
         void GetString(string key, Action<CacheStringResponse> success, Action<IErrorInfo> fail);
-        void SetString(string key, int value, Action success, Action<IErrorInfo> fail);
+        void SetString(string key, string value, Action success, Action<IErrorInfo> fail);
     }
 }
