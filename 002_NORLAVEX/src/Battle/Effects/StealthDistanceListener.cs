@@ -89,7 +89,9 @@ namespace NORLAVEX.Battle.Effects
 
         protected void CheckDistance(IUnitController activeUnitController)
         {
-            if (activeUnitController == null)
+            // A dead detector reveals no one, unless it is the spectated unit.
+            if (activeUnitController == null ||
+                !activeUnitController.Model.IsAlive && !activeUnitController.Model.IsSpectatorTarget)
             {
                 return;
             }
