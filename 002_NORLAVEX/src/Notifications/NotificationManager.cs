@@ -221,7 +221,7 @@ namespace NORLAVEX.Notifications
             {
                 // Get notification by id.
                 var notificationInfoById = _availableNotifications.Values.FirstOrDefault(n => n.Id == notificationInfo.Key);
-                if (notificationInfoById != null
+                if (notificationInfoById != null && notificationInfoById.RepeatInterval == RepeatInterval.None
                     && notificationInfo.Value + notificationInfoById.DelayTime + CancelNotificationSecondsOnAir <= DateTime.UtcNow)
                 {
                     CancelNotification(notificationInfoById.GetType());
