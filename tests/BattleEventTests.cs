@@ -7,11 +7,13 @@ using GameServer;
 using NORLAVEX.Battle;
 using NORLAVEX.Battle.Mapping;
 using NORLAVEX.Battle.Minimap;
+using NORLAVEX.Battle.Minimap.Marker;
 using NORLAVEX.Battle.Messages.Domain.Notify;
 using NORLAVEX.Battle.Popups;
 using NORLAVEX.Battle.Safezone;
 using NORLAVEX.Battle.SceneObjects;
 using NORLAVEX.Battle.SceneObjects.Domain;
+using NORLAVEX.Battle.Screens;
 using NORLAVEX.Battle.Squad.UI.Minimap;
 using NORLAVEX.Battle.Unit;
 using NORLAVEX.Host;
@@ -19,6 +21,7 @@ using NORLAVEX.Lobby.Profile;
 using NORLAVEX.Lobby.Room.RoomPresenter;
 using NORLAVEX.Lobby.Screens;
 using NORLAVEX.Lobby.Screens.Rewards;
+using Torderia.Messaging.Protocol.Dto.Enums;
 using Xunit;
 using P = Torderia.Messaging.Protocol;
 
@@ -46,6 +49,15 @@ namespace NORLAVEX.Tests
                     .Select(p => string.Format(CultureInfo.InvariantCulture, "\n  _mapTransform/MinimapMarker ({0:F1}, {1:F1})", p.x, p.z)).ToList();
                 Assert.True(Game.RunUntil(() => Regex.Matches(Game.Screen(), "MinimapMarker").Count == loot.Count && loot.All(Game.Screen().Contains), 2),
                     "the minimap does not mark the loot");
+                var ammoMarkers = UnityEngine.Object.FindObjectsOfType<MinimapMarker>().Where(m => m.SceneObjectModel.RuntimeType == PickupType.Ammo).ToList();
+                Assert.NotEmpty(ammoMarkers);
+                Assert.All(ammoMarkers, m => Assert.Equal("_ammoSprite", m.GetComponentInChildren<UnityEngine.UI.Image>().sprite.name));
+
+                // A tap on the minimap opens the world map, and the back key closes it.
+                Game.Click(GameSession.Find<MinimapView>().TouchButton.gameObject);
+                Assert.True(Game.RunUntil(() => GameSession.Find<WorldMapPresenter>() != null, 2), "the world map did not open");
+                Game.Execute("key Escape");
+                Assert.True(Game.RunUntil(() => GameSession.Find<WorldMapPresenter>() == null, 2), "the back key did not close the world map");
                 var zone = session.Scene.Resolve<SafezoneManager>();
                 var minimapZone = GameSession.Find<MinimapSafezone>().transform;
                 var current = (UnityEngine.RectTransform) minimapZone.Find("_currentCircle");
